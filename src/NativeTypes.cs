@@ -1,0 +1,401 @@
+// The native types that Module1.cs names: value types sized as the module's pointer arithmetic uses them
+// on the 32-bit layout; a type the module only points at has no members.
+using System.Runtime.InteropServices;
+
+namespace ATL
+{
+    internal struct CAtlComModule { }
+    internal struct IAtlStringMgr { }
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
+    internal struct gm { }
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
+    internal struct gn { }
+    [StructLayout(LayoutKind.Sequential, Size = 132)]
+    internal struct mh { }
+}
+
+namespace RSTagLib
+{
+    internal struct CPictureTag { }
+    internal struct CTags { }
+    internal struct ITagsReader { }
+}
+
+namespace SearchMusic
+{
+    [StructLayout(LayoutKind.Sequential, Size = 16)]
+    internal struct CDownloadDataHelper { }
+}
+
+namespace a
+{
+    [StructLayout(LayoutKind.Sequential, Size = 2)]
+    internal struct cy { }
+}
+
+namespace boost
+{
+    namespace detail
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal struct ib { }
+        [StructLayout(LayoutKind.Sequential, Size = 24)]
+        internal struct ic { }
+        internal struct ih { }
+        internal struct ii { }
+        internal struct ka { }
+        internal struct kb { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal struct kk { }
+        internal struct kl { }
+        internal struct lj { }
+        internal struct ls { }
+        internal struct lt { }
+        internal struct lu { }
+        internal struct lv { }
+        [StructLayout(LayoutKind.Sequential, Size = 16)]
+        internal struct mo { }
+        internal struct mp { }
+        [StructLayout(LayoutKind.Sequential, Size = 4)]
+        internal struct shared_count { }
+    }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct ge { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct gg { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct hi { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct hj { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct hx { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct hy { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct hz { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct ia { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct ip { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct iq { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct it { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct iv { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct ix { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct kj { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct ko { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct lp { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct lq { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct lr { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct md { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct me { }
+}
+
+namespace f
+{
+    internal struct __clr_placement_new_t { }
+}
+
+namespace i
+{
+    namespace __l2
+    {
+        internal struct hu { }
+    }
+}
+
+namespace std
+{
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct _Fac_node { }
+    internal struct _Facet_base { }
+    internal struct _Is_slash_oper { }
+    internal struct _Lockit { }
+    internal struct _Ref_count_base { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct al { }
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
+    internal struct am { }
+    internal struct av { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct bf { }
+    internal struct bi { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal struct bj { }
+    internal struct bl { }
+    internal struct bn { }
+    internal struct bo { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct bp { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)]
+    internal struct bq { }
+    [StructLayout(LayoutKind.Sequential, Size = 32)]
+    internal struct br { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct bs { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct bt { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct bu { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)]
+    internal struct bv { }
+    internal struct bw { }
+    internal struct ca { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct cb { }
+    internal struct cc { }
+    internal struct ce { }
+    internal struct cf { }
+    internal struct cg { }
+    internal struct ch { }
+    [StructLayout(LayoutKind.Sequential, Size = 64)]
+    internal struct ci { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct cj { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct cl { }
+    internal struct cm { }
+    internal struct co { }
+    [StructLayout(LayoutKind.Sequential, Size = 48)]
+    internal struct cq { }
+    internal struct cr
+    {
+        internal struct _Bxty { }
+    }
+    internal struct cs { }
+    internal struct cu { }
+    internal struct cv
+    {
+        internal struct _Bxty { }
+    }
+    [StructLayout(LayoutKind.Sequential, Size = 2)]
+    internal struct cw { }
+    internal struct cx { }
+    [StructLayout(LayoutKind.Sequential, Size = 44)]
+    internal struct dc { }
+    internal struct df { }
+    internal struct dh { }
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
+    internal struct dj { }
+    internal struct dl { }
+    internal struct dq { }
+    internal struct dr { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)]
+    internal struct dy { }
+    [StructLayout(LayoutKind.Sequential, Size = 140)]
+    internal struct ea { }
+    [StructLayout(LayoutKind.Sequential, Size = 148)]
+    internal struct eb { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct ee { }
+    internal struct fm { }
+    internal struct fp { }
+    internal struct gi { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)]
+    internal struct gl { }
+    [StructLayout(LayoutKind.Sequential, Size = 16)]
+    internal struct go { }
+    internal struct gq { }
+    internal struct gr { }
+    internal struct gt { }
+    internal struct hg { }
+    internal struct hk { }
+    internal struct ho { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)]
+    internal struct hp { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)]
+    internal struct ie { }
+    internal struct ig { }
+    internal struct ios_base { }
+    internal struct iu { }
+    internal struct iw { }
+    internal struct ja { }
+    internal struct jd { }
+    internal struct jh { }
+    [StructLayout(LayoutKind.Sequential, Size = 16)]
+    internal struct jj { }
+    [StructLayout(LayoutKind.Sequential, Size = 16)]
+    internal struct jl { }
+    [StructLayout(LayoutKind.Sequential, Size = 16)]
+    internal struct jn { }
+    internal struct jp { }
+    internal struct jq { }
+    internal struct jr { }
+    [StructLayout(LayoutKind.Sequential, Size = 32)]
+    internal struct js { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal struct jt { }
+    internal struct ju { }
+    internal struct jv { }
+    internal struct jw { }
+    internal struct jx { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct kw { }
+    [StructLayout(LayoutKind.Sequential, Size = 28)]
+    internal struct kz { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal struct la { }
+    internal struct lb { }
+    internal struct ld { }
+    internal struct li { }
+    internal struct lk { }
+    internal struct locale
+    {
+        internal struct _Locimp { }
+        internal struct facet { }
+        internal struct id { }
+    }
+    internal struct mg { }
+    [StructLayout(LayoutKind.Sequential, Size = 16)]
+    internal struct mk { }
+    internal struct mm { }
+}
+
+internal struct AFX_MAINTAIN_STATE2 { }
+
+internal struct AFX_MODULE_STATE { }
+
+internal struct AFX_MSGMAP { }
+
+internal struct CAlternativeQualityFormat { }
+
+[StructLayout(LayoutKind.Sequential, Size = 28)]
+internal struct CArchive { }
+
+internal struct CButton { }
+
+[StructLayout(LayoutKind.Sequential, Size = 32)]
+internal struct CCriticalSection { }
+
+internal struct CDataExchange { }
+
+internal struct CDialog { }
+
+internal struct CDialogWithExceptionHandler { }
+
+internal struct CDownloadConfirmationDlg { }
+
+internal struct CDownloadPreparator { }
+
+internal struct CDownloadingTrackResult { }
+
+internal struct CListCtrl { }
+
+internal struct CMediaFileExtensionCorrector { }
+
+internal struct CNativeSearchOperation { }
+
+internal struct CObject { }
+
+internal struct CPlex { }
+
+internal struct CPrimaryAlternativeQualityFormat { }
+
+internal struct CRuntimeClass { }
+
+internal struct CSearchDownloadJob { }
+
+internal struct CSearchInfo { }
+
+internal struct CSearchMusicNativeFacade { }
+
+internal struct CSingleLock { }
+
+internal struct CStatic { }
+
+internal struct CStringArray { }
+
+internal struct CStringList { }
+
+internal struct CSyncObject { }
+
+internal struct CTrackResult { }
+
+internal struct CWnd { }
+
+[StructLayout(LayoutKind.Sequential, Size = 32)]
+internal struct EHExceptionRecord { }
+
+internal struct HINSTANCE__ { }
+
+internal struct HWND__ { }
+
+internal struct IAudioCore { }
+
+internal struct INativeToManagedConverter { }
+
+internal struct ITormeraManager { }
+
+internal struct ITrackResult { }
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+internal struct PostDllMain { }
+
+internal struct PostRawDllMain { }
+
+internal struct RSConfig { }
+
+[StructLayout(LayoutKind.Sequential, Size = 132)]
+internal struct UDEErrorSignal { }
+
+[StructLayout(LayoutKind.Sequential, Size = 108)]
+internal struct UDESignal { }
+
+internal struct UDESignalFactory { }
+
+internal struct UDESignalFunctionalityFactory { }
+
+[StructLayout(LayoutKind.Sequential, Size = 124)]
+internal struct UDESuccessSignal { }
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+internal struct _EXCEPTION_POINTERS { }
+
+[StructLayout(LayoutKind.Sequential, Size = 16)]
+internal struct _GUID { }
+
+[StructLayout(LayoutKind.Sequential, Size = 24)]
+internal struct _RTL_CRITICAL_SECTION { }
+
+internal struct __std_exception_data { }
+
+internal struct __std_type_info_data { }
+
+internal struct _s__ThrowInfo { }
+
+[StructLayout(LayoutKind.Sequential, Size = 4)]
+internal struct gk { }
+
+[StructLayout(LayoutKind.Sequential, Size = 4)]
+internal struct hl { }
+
+[StructLayout(LayoutKind.Sequential, Size = 4)]
+internal struct hm { }
+
+[StructLayout(LayoutKind.Sequential, Size = 4)]
+internal struct hn { }
+
+[StructLayout(LayoutKind.Sequential, Size = 4)]
+internal struct mi { }
+
+[StructLayout(LayoutKind.Sequential, Size = 4)]
+internal struct mj { }
+
+internal struct type_info { }
+
+[StructLayout(LayoutKind.Sequential, Size = 28)]
+internal struct mn
+{
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal struct CNode { }
+}
