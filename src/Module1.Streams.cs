@@ -1,9 +1,73 @@
-using System;
-using System.Runtime.InteropServices;
-
 internal unsafe partial class Module1
 {
-    internal static unsafe std.cf* asi(std.cf* stream, char* data, uint size) => throw new NotImplementedException();
+    internal static unsafe std.cf* asi(std.cf* stream, char* data, uint size)
+    {
+        // The ios part is a virtual base: entry 1 of the base table at offset 0 holds its offset.
+        std.cg* ios = (std.cg*)((byte*)stream + *(int*)(*(int*)stream + 4));
+        long width = GetStreamWidth((std.ios_base*)ios);
+        long pad = width <= (long)size ? 0L : width - size;
+        int state = 0;
+        if (!IsStreamGood((std.ios_base*)ios))
+        {
+            state = 4;
+        }
+        else
+        {
+            std.ch* buffer = GetStreamBuffer(ios);
+            char fill = GetFillCharacter(ios);
+            // The fill goes first unless the adjust field (0x1C0) says left (0x40); a refused
+            // character or a short write sets the bad bit (4).
+            if ((GetStreamFlags((std.ios_base*)ios) & 448) != 64)
+            {
+                for (; pad > 0L && state == 0; pad = pad - 1L)
+                {
+                    if (PutCharacter(buffer, fill) == 65535)
+                    {
+                        state = 4;
+                    }
+                }
+            }
 
-    internal static unsafe void aow(std.bl* self) => throw new NotImplementedException();
+            if (state == 0 && WriteCharacters(buffer, data, size) != size)
+            {
+                state = 4;
+            }
+
+            for (; pad > 0L && state == 0; pad = pad - 1L)
+            {
+                if (PutCharacter(buffer, fill) == 65535)
+                {
+                    state = 4;
+                }
+            }
+
+            SetStreamWidth((std.ios_base*)ios, 0L);
+        }
+
+        SetStreamState(ios, state, false);
+        return stream;
+    }
+
+    internal static unsafe void aow(std.bl* self)
+    {
+        // Given the ios part (+80), the string buffer sits 76 bytes before it, after the base table
+        // pointer. Bit 1 of its state word marks characters it allocated over the write area.
+        std.ch* buffer = (std.ch*)((byte*)self - 76);
+        if ((*(int*)((byte*)buffer + 60) & 1) != 0)
+        {
+            void* block = GetWriteBase(buffer);
+            uint bytes = (uint)(GetWriteEnd(buffer) - (char*)block) * 2U;
+            if (bytes >= 4096U)
+            {
+                AdjustAlignedPointer(&block, &bytes);
+            }
+
+            delete(block, bytes);
+        }
+
+        SetReadPointers(buffer, null, null, null);
+        SetWritePointers(buffer, null, null, null);
+        *(int*)((byte*)buffer + 60) = *(int*)((byte*)buffer + 60) & ~1;
+        DestroyStreamBuffer(buffer);
+    }
 }

@@ -132,6 +132,7 @@ namespace std
     internal struct bi { }
     [StructLayout(LayoutKind.Sequential, Size = 24)]
     internal struct bj { }
+    [StructLayout(LayoutKind.Sequential, Size = 104)]
     internal struct bl { }
     internal struct bn { }
     internal struct bo { }
@@ -153,10 +154,13 @@ namespace std
     internal struct ca { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal struct cb { }
+    [StructLayout(LayoutKind.Sequential, Size = 64)]
     internal struct cc { }
     internal struct ce { }
     internal struct cf { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
     internal struct cg { }
+    [StructLayout(LayoutKind.Sequential, Size = 56)]
     internal struct ch { }
     [StructLayout(LayoutKind.Sequential, Size = 64)]
     internal struct ci { }
