@@ -1,6 +1,6 @@
 /* Stand-in library: the C++ library's wide stream pieces that the module calls (msvcp140.dll), and the
    constructors a caller uses to build a wide string stream. The module reads only the string buffer's
-   own words (+56 and its state word at +60 of the buffer) and finds the ios part of an output stream
+   state word (+60 of the buffer, past the 56 bytes below) and finds the ios part of an output stream
    through the stream's base table (offset at entry 1 of the table at +0); everything else is read
    through the functions below, so the layouts here are the stand-in's own. */
 #include <string.h>
