@@ -4,7 +4,87 @@ using System.Threading;
 
 internal unsafe partial class Module1
 {
-    internal static unsafe void aur(int block) => throw new NotImplementedException();
+    // The count blocks' method tables, static data of the module: a block's first word points at its
+    // table. Slots: 1 dispose (the object), 2 destroy (the block), 3 get_deleter, 4 get_local_deleter,
+    // 5 get_untyped_deleter; slot 0, the destructor, is called by none of the module's members.
+    internal static readonly void** moTable = CountTable((delegate*<boost.detail.mo*, void>)&DisposeConverter,
+        (delegate*<boost.detail.mo*, void>)&DestroyCountBlock, (delegate*<boost.detail.mo*, type_info*, void*>)&GetDeleter,
+        (delegate*<boost.detail.mo*, type_info*, void*>)&GetLocalDeleter, (delegate*<boost.detail.mo*, void*>)&GetUntypedDeleter);
+
+    internal static readonly void** mpTable = CountTable((delegate*<boost.detail.mp*, void>)&DisposeConverter,
+        (delegate*<boost.detail.mo*, void>)&DestroyCountBlock, (delegate*<boost.detail.mp*, type_info*, void*>)&GetDeleter,
+        (delegate*<boost.detail.mp*, type_info*, void*>)&GetLocalDeleter, (delegate*<boost.detail.mp*, void*>)&GetUntypedDeleter);
+
+    // The objects of these three blocks are of types the module does not know: their dispose is not here.
+    internal static readonly void** kaTable = CountTable(null,
+        (delegate*<boost.detail.mo*, void>)&DestroyCountBlock, (delegate*<boost.detail.ka*, type_info*, void*>)&GetDeleter,
+        (delegate*<boost.detail.ka*, type_info*, void*>)&GetLocalDeleter, (delegate*<boost.detail.ka*, void*>)&GetUntypedDeleter);
+
+    internal static readonly void** kbTable = CountTable(null,
+        (delegate*<boost.detail.mo*, void>)&DestroyCountBlock, (delegate*<boost.detail.kb*, type_info*, void*>)&GetDeleter,
+        (delegate*<boost.detail.kb*, type_info*, void*>)&GetLocalDeleter, (delegate*<boost.detail.kb*, void*>)&GetUntypedDeleter);
+
+    internal static readonly void** ljTable = CountTable(null,
+        (delegate*<boost.detail.mo*, void>)&DestroyCountBlock, (delegate*<boost.detail.lj*, type_info*, void*>)&GetDeleter,
+        (delegate*<boost.detail.lj*, type_info*, void*>)&GetLocalDeleter, (delegate*<boost.detail.lj*, void*>)&GetUntypedDeleter);
+
+    // The in-place blocks hold their object at +16; the untyped deleter lookup gives that storage.
+    internal static readonly void** ihTable = CountTable((delegate*<boost.detail.ih*, void>)&DestroyStorage,
+        (delegate*<boost.detail.ih*, void>)&DestroyCountBlock, null, null, (delegate*<boost.detail.ih*, void*>)&GetStorage);
+
+    internal static readonly void** iiTable = CountTable((delegate*<boost.detail.ii*, void>)&DestroyStorage,
+        (delegate*<boost.detail.ii*, void>)&DestroyCountBlock, null, null, (delegate*<boost.detail.ii*, void*>)&GetStorage);
+
+    internal static readonly void** klTable = CountTable((delegate*<boost.detail.kl*, void>)&DestroyStorage,
+        (delegate*<boost.detail.ih*, void>)&DestroyCountBlock, null, null, (delegate*<boost.detail.kl*, void*>)&GetStorage);
+
+    private static unsafe void** CountTable(void* dispose, void* destroy, void* deleter, void* localDeleter, void* untypedDeleter)
+    {
+        void** table = (void**)Marshal.AllocHGlobal(24).ToPointer();
+        table[0] = null;
+        table[1] = dispose;
+        table[2] = destroy;
+        table[3] = deleter;
+        table[4] = localDeleter;
+        table[5] = untypedDeleter;
+        return table;
+    }
+
+    // destroy frees the block itself: 16 bytes (table, uses, weaks, pointer) for a block that points at
+    // its object, 16 more than the stored object for an in-place block (kl's is the size of ih's).
+    internal static unsafe void DestroyCountBlock(boost.detail.mo* self)
+    {
+        delete(self, 16U);
+    }
+
+    internal static unsafe void DestroyCountBlock(boost.detail.ih* self)
+    {
+        delete(self, 24U);
+    }
+
+    internal static unsafe void DestroyCountBlock(boost.detail.ii* self)
+    {
+        delete(self, 40U);
+    }
+
+    internal static unsafe void DisposeConverter(boost.detail.mp* self)
+    {
+        DeleteConverter(*(INativeToManagedConverter**)((byte*)self + 12));
+    }
+
+    internal static unsafe void aur(int block)
+    {
+        // The std block's table: slot 0 destroys the object, slot 1 deletes the block.
+        void** table = *(void***)block;
+        if (Interlocked.Decrement(ref *(int*)((byte*)block + 4)) == 0)
+        {
+            ((delegate*<void*, void>)table[0])((void*)block);
+            if (Interlocked.Decrement(ref *(int*)((byte*)block + 8)) == 0)
+            {
+                ((delegate*<void*, void>)table[1])((void*)block);
+            }
+        }
+    }
 
     internal static unsafe void axc(int block)
     {
@@ -38,11 +118,81 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe void bar(boost.detail.ib* self) => throw new NotImplementedException();
+    internal static unsafe void bar(boost.detail.ib* self)
+    {
+        // The 4-byte object at +4 holds no memory the module knows of; it is destroyed by clearing the
+        // flag that marks it built.
+        if (*(byte*)self != 0)
+        {
+            *(sbyte*)self = 0;
+        }
+    }
 
-    internal static unsafe boost.ge* aza(std.gl* self, boost.ge* format) => throw new NotImplementedException();
+    internal static unsafe boost.ge* aza(std.gl* self, boost.ge* format)
+    {
+        boost.ge* last = *(boost.ge**)((byte*)self + 4);
+        // An empty pointer assigned the format: both words copied and one use added.
+        *(long*)last = 0L;
+        bjo((boost.gg*)last, (boost.gg*)format);
+        *(boost.ge**)((byte*)self + 4) = (boost.ge*)((byte*)last + 8);
+        return last;
+    }
 
-    internal static unsafe boost.ge* azk(std.gl* self, boost.ge* where, boost.ge* format) => throw new NotImplementedException();
+    internal static unsafe boost.ge* azk(std.gl* self, boost.ge* where, boost.ge* format)
+    {
+        byte* first = *(byte**)self;
+        byte* last = *(byte**)((byte*)self + 4);
+        uint size = (uint)(last - first) / 8U;
+        uint capacity = (uint)(*(byte**)((byte*)self + 8) - first) / 8U;
+        // The capacity grows by half, and at least to hold the new pointer.
+        uint newCapacity = capacity + capacity / 2U;
+        if (newCapacity < size + 1U)
+        {
+            newCapacity = size + 1U;
+        }
 
-    internal static unsafe void azd(std.gl* self) => throw new NotImplementedException();
+        byte* block = (byte*)AllocateElements((std.gr*)self, newCapacity);
+        uint before = (uint)((byte*)where - first);
+        boost.ge* copy = (boost.ge*)(block + before);
+        *(long*)copy = 0L;
+        bjo((boost.gg*)copy, (boost.gg*)format);
+        // Moved pointers keep their uses: they are copied bytewise and the old block is freed alone.
+        Buffer.MemoryCopy(first, block, before, before);
+        Buffer.MemoryCopy(first + before, block + before + 8, last - first - before, last - first - before);
+        if (first != null)
+        {
+            void* old = first;
+            uint bytes = capacity * 8U;
+            if (bytes >= 4096U)
+            {
+                AdjustAlignedPointer(&old, &bytes);
+            }
+
+            delete(old, bytes);
+        }
+
+        *(byte**)self = block;
+        *(byte**)((byte*)self + 4) = block + (size + 1U) * 8U;
+        *(byte**)((byte*)self + 8) = block + newCapacity * 8U;
+        return copy;
+    }
+
+    internal static unsafe void azd(std.gl* self)
+    {
+        void* first = *(void**)self;
+        if (first != null)
+        {
+            DestroyRange(self, (boost.ge*)first, *(boost.ge**)((byte*)self + 4));
+            uint bytes = (uint)(*(byte**)((byte*)self + 8) - (byte*)first);
+            if (bytes >= 4096U)
+            {
+                AdjustAlignedPointer(&first, &bytes);
+            }
+
+            delete(first, bytes);
+            *(int*)self = 0;
+            *(int*)((byte*)self + 4) = 0;
+            *(int*)((byte*)self + 8) = 0;
+        }
+    }
 }

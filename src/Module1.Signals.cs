@@ -3,19 +3,129 @@ using System.Runtime.InteropServices;
 
 internal unsafe partial class Module1
 {
-    internal static unsafe void asy(std.br* entry, uint flags) => throw new NotImplementedException();
+    internal static unsafe void asy(std.br* entry, uint flags)
+    {
+        DestroyContainer((std.bp*)((byte*)entry + 24));
+        // A message of capacity 8 or more owns a heap block of capacity + 1 characters.
+        uint capacity = *(uint*)((byte*)entry + 20);
+        if (8U <= capacity)
+        {
+            void* block = *(void**)entry;
+            uint bytes = (capacity + 1U) * 2U;
+            if (bytes >= 4096U)
+            {
+                AdjustAlignedPointer(&block, &bytes);
+            }
 
-    internal static unsafe std.br* anr(std.bq* self, std.bj* message, std.bp* parameters) => throw new NotImplementedException();
+            delete(block, bytes);
+        }
 
-    internal static unsafe std.br* aql(std.bq* self, std.br* where, std.bj* message, std.bp* parameters) => throw new NotImplementedException();
+        *(int*)((byte*)entry + 16) = 0;
+        *(int*)((byte*)entry + 20) = 7;
+        *(short*)entry = 0;
+        if ((flags & 1U) != 0U)
+        {
+            delete(entry, 32U);
+        }
+    }
 
-    internal static unsafe void cba(int address, std.br* entry) => throw new NotImplementedException();
+    // Builds an entry at the given place: an empty inline message (capacity 7) and an empty map, then
+    // copies of the message and the parameters into them.
+    private static unsafe void ConstructErrorEntry(std.br* entry, std.bj* message, std.bp* parameters)
+    {
+        *(short*)entry = 0;
+        *(int*)((byte*)entry + 16) = 0;
+        *(int*)((byte*)entry + 20) = 7;
+        AssignString((std.bj*)entry, message, default(std.av));
+        std.bp* copy = (std.bp*)((byte*)entry + 24);
+        *(std.ci**)copy = CreateHeadNode((std.co*)copy);
+        *(int*)((byte*)copy + 4) = 0;
+        AssignParameters(copy, parameters);
+    }
 
-    internal static unsafe void apo(std.bq* self) => throw new NotImplementedException();
+    internal static unsafe std.br* anr(std.bq* self, std.bj* message, std.bp* parameters)
+    {
+        std.br* entry = *(std.br**)((byte*)self + 4);
+        ConstructErrorEntry(entry, message, parameters);
+        *(std.br**)((byte*)self + 4) = (std.br*)((byte*)entry + 32);
+        return entry;
+    }
 
-    internal static unsafe void anp(UDEErrorSignal* self, std.bj* message, std.bp* parameters) => throw new NotImplementedException();
+    internal static unsafe std.br* aql(std.bq* self, std.br* where, std.bj* message, std.bp* parameters)
+    {
+        byte* first = *(byte**)self;
+        byte* last = *(byte**)((byte*)self + 4);
+        uint size = (uint)(last - first) / 32U;
+        uint capacity = (uint)(*(byte**)((byte*)self + 8) - first) / 32U;
+        // The capacity grows by half, and at least to hold the new entry.
+        uint newCapacity = capacity + capacity / 2U;
+        if (newCapacity < size + 1U)
+        {
+            newCapacity = size + 1U;
+        }
 
-    internal static unsafe void amr(UDESignal* self) => throw new NotImplementedException();
+        byte* block = (byte*)AllocateElements((std.ce*)self, newCapacity);
+        uint before = (uint)((byte*)where - first);
+        std.br* entry = (std.br*)(block + before);
+        ConstructErrorEntry(entry, message, parameters);
+        // The entries hold no pointer into themselves, so they move bytewise; the old block is then
+        // freed without destroying them.
+        Buffer.MemoryCopy(first, block, before, before);
+        Buffer.MemoryCopy(first + before, block + before + 32, last - first - before, last - first - before);
+        if (first != null)
+        {
+            void* old = first;
+            uint bytes = capacity * 32U;
+            if (bytes >= 4096U)
+            {
+                AdjustAlignedPointer(&old, &bytes);
+            }
 
-    internal static unsafe void anu(UDESignalFactory* self) => throw new NotImplementedException();
+            delete(old, bytes);
+        }
+
+        *(byte**)self = block;
+        *(byte**)((byte*)self + 4) = block + (size + 1U) * 32U;
+        *(byte**)((byte*)self + 8) = block + newCapacity * 32U;
+        return entry;
+    }
+
+    internal static unsafe void cba(int address, std.br* entry)
+    {
+        ConstructErrorEntry((std.br*)address, (std.bj*)entry, (std.bp*)((byte*)entry + 24));
+    }
+
+    internal static unsafe void apo(std.bq* self)
+    {
+        void* first = *(void**)self;
+        if (first != null)
+        {
+            DestroyRange(self, (std.br*)first, *(std.br**)((byte*)self + 4));
+            uint bytes = (uint)(*(byte**)((byte*)self + 8) - (byte*)first);
+            if (bytes >= 4096U)
+            {
+                AdjustAlignedPointer(&first, &bytes);
+            }
+
+            delete(first, bytes);
+            *(int*)self = 0;
+            *(int*)((byte*)self + 4) = 0;
+            *(int*)((byte*)self + 8) = 0;
+        }
+    }
+
+    internal static unsafe void anp(UDEErrorSignal* self, std.bj* message, std.bp* parameters)
+    {
+        AppendErrorEntry((std.bq*)((byte*)self + 8), message, parameters);
+    }
+
+    internal static unsafe void amr(UDESignal* self)
+    {
+        ResetSignalActive(self);
+    }
+
+    internal static unsafe void anu(UDESignalFactory* self)
+    {
+        // The module knows no field of the factory, so there is nothing of it to release here.
+    }
 }
