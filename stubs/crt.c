@@ -1,8 +1,10 @@
 /* Stand-in library: the C runtime's and C++ runtime's heap functions that the module calls
-   (ucrtbase.dll, the C++ operators new and delete), on the C library's heap; calloc and free are
+   (ucrtbase.dll, the C++ operators new and delete) and its invalid-parameter end, on the C library's heap; calloc and free are
    the C library's own, found through this library's dependencies. */
 #include <malloc.h>
+#include <stdio.h>
 #include <stdlib.h>
+#include <unistd.h>
 #include <string.h>
 #include "standins.h"
 
@@ -30,4 +32,12 @@ void *_recalloc(void *pointer, uint32_t count, uint32_t size)
     if (block != NULL && bytes > old)
         memset(block + old, 0, bytes - old);
     return block;
+}
+
+/* Ends the process as the real one does: the module calls it where going on would free or use a corrupt
+   block (AdjustAlignedPointer, AllocateAligned) and no caller of those catches anything. */
+void _invalid_parameter_noinfo_noreturn(void)
+{
+    fputs("Invalid parameter passed to a C runtime function.\n", stderr);
+    _exit(3);
 }
