@@ -1,6 +1,7 @@
 /* Stand-in library: the C runtime's and C++ runtime's heap functions that the module calls
-   (ucrtbase.dll, the C++ operators new and delete) and its invalid-parameter end, on the C library's heap; calloc and free are
-   the C library's own, found through this library's dependencies. */
+   (ucrtbase.dll, the C++ operators new and delete), on the C library's heap; calloc and free are
+   the C library's own, found through this library's dependencies. Also the C runtime's end on an
+   invalid parameter. */
 #include <malloc.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -34,8 +35,7 @@ void *_recalloc(void *pointer, uint32_t count, uint32_t size)
     return block;
 }
 
-/* Ends the process as the real one does: the module calls it where going on would free or use a corrupt
-   block (AdjustAlignedPointer, AllocateAligned) and no caller of those catches anything. */
+/* Ends the process as the real one does: the module calls it only where going on would use a corrupt block. */
 void _invalid_parameter_noinfo_noreturn(void)
 {
     fputs("Invalid parameter passed to a C runtime function.\n", stderr);
