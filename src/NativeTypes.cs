@@ -309,6 +309,8 @@ internal struct CSearchInfo { }
 
 internal struct CSearchMusicNativeFacade { }
 
+// The CCriticalSection it locks at 0, nonzero at +4 while it holds the lock (read by SingleLockUnlock).
+[StructLayout(LayoutKind.Sequential, Size = 8)]
 internal struct CSingleLock { }
 
 internal struct CStatic { }
