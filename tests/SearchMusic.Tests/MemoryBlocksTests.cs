@@ -56,6 +56,7 @@ public unsafe class MemoryBlocksTests
         Assert.Equal(5035U, bytes);
         Assert.InRange((uint)first - raw, 4U, 35U);
 
+        Assert.Throws<OutOfMemoryException>(() => (IntPtr)Module1.AllocateElements((std.cs*)null, 2147483648U));
         Module1.AllocateByteBuffer((std.bv*)buffer, 0U);
         Assert.True(*(byte**)buffer == null && *(byte**)(buffer + 8) == null);
     }
