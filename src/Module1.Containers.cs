@@ -1,35 +1,110 @@
 using System;
 using System.Runtime.InteropServices;
 
+// Lists (head at 0, size at +4; node: next 0, previous +4) and vectors (first 0, last +4, end +8)
+// whose element contents the module does not know: only their memory is freed.
 internal unsafe partial class Module1
 {
-    internal static unsafe void apk(std.ca* self) => throw new NotImplementedException();
+    internal static unsafe void apk(std.ca* self)
+    {
+        FreeListNodes(self, 48U);
+    }
 
-    internal static unsafe void aps(std.bo* self) => throw new NotImplementedException();
+    internal static unsafe void aps(std.bo* self)
+    {
+        apj((std.bv*)self);
+    }
 
-    internal static unsafe void apj(std.bv* self) => throw new NotImplementedException();
+    internal static unsafe void apj(std.bv* self)
+    {
+        sbyte* first = *(sbyte**)self;
+        if (first != null)
+        {
+            // The block spans first to end, the byte count AllocateElements took it with.
+            FreeElements(first, (uint)(*(sbyte**)((byte*)self + 8) - first));
+            *(int*)self = 0;
+            *(int*)((byte*)self + 4) = 0;
+            *(int*)((byte*)self + 8) = 0;
+        }
+    }
 
-    internal static unsafe void apj(int block) => throw new NotImplementedException();
+    internal static unsafe void apj(int block)
+    {
+        apj((std.bv*)block);
+    }
 
-    internal static unsafe void arv(std.df* self) => throw new NotImplementedException();
+    internal static unsafe void arv(std.df* self)
+    {
+        apj((std.bv*)self);
+    }
 
-    internal static unsafe void arw(std.dh* self) => throw new NotImplementedException();
+    internal static unsafe void arw(std.dh* self)
+    {
+        apj((std.bv*)self);
+    }
 
-    internal static unsafe void awr(std.gi* self) => throw new NotImplementedException();
+    internal static unsafe void awr(std.gi* self)
+    {
+        FreeListNodes(self, 16U);
+    }
 
-    internal static unsafe void bcf(std.ja* self) => throw new NotImplementedException();
+    internal static unsafe void bcf(std.ja* self)
+    {
+        FreeListNodes(self, 16U);
+    }
 
-    internal static unsafe void bch(std.jd* self) => throw new NotImplementedException();
+    internal static unsafe void bch(std.jd* self)
+    {
+        FreeListNodes(self, 16U);
+    }
 
-    internal static unsafe void bcj(std.jh* self) => throw new NotImplementedException();
+    internal static unsafe void bcj(std.jh* self)
+    {
+        FreeListNodes(self, 16U);
+    }
 
-    internal static unsafe void bfb(std.hk* self) => throw new NotImplementedException();
+    internal static unsafe void bfb(std.hk* self)
+    {
+        FreeListNodes(self, 12U);
+    }
 
-    internal static unsafe void bfd(std.iw* self) => throw new NotImplementedException();
+    internal static unsafe void bfd(std.iw* self)
+    {
+        FreeListNodes(self, 24U);
+    }
 
-    internal static unsafe void bff(std.iu* self) => throw new NotImplementedException();
+    internal static unsafe void bff(std.iu* self)
+    {
+        FreeListNodes(self, 32U);
+    }
 
-    internal static unsafe void bgj(std.li* self) => throw new NotImplementedException();
+    internal static unsafe void bgj(std.li* self)
+    {
+        // A tree of CString-keyed nodes: every node from the root, then the head.
+        std.kz* head = *(std.kz**)self;
+        EraseSubtree((std.la*)self, (std.lb*)self, *(std.kz**)((byte*)head + 4));
+        FreeElements(head, 28U);
+    }
 
-    internal static unsafe void bju(std.mg* self) => throw new NotImplementedException();
+    internal static unsafe void bju(std.mg* self)
+    {
+        FreeListNodes(self, 16U);
+    }
+
+    /// <summary>
+    /// Frees every node of a list from the head's next round to the head, then the head itself.
+    /// </summary>
+    internal static unsafe void FreeListNodes(void* self, uint nodeBytes)
+    {
+        void* head = *(void**)self;
+        void* node = *(void**)head;
+        while (node != head)
+        {
+            void* next = *(void**)node;
+            FreeElements(node, nodeBytes);
+            node = next;
+        }
+
+        FreeElements(head, nodeBytes);
+    }
 }
