@@ -53,6 +53,7 @@ build() {
   log "building the stand-ins with $CC"
   "$CC" -shared -fPIC -O1 -Wall -o "$OUT/libstandins.so" "$ROOT"/stubs/*.c -ldl
   log "building the module and its tests"
+  rm -f "$OUT/tests/SearchMusic.Tests.dll"
   dotnet build "$ROOT/tests/SearchMusic.Tests" -c Release -nologo -v q -o "$OUT/tests" | grep -E "error|warn" || true
   [ -f "$OUT/tests/SearchMusic.Tests.dll" ] || { echo "build failed" >&2; exit 1; }
   cp "$OUT/libstandins.so" "$OUT/tests/"
@@ -77,7 +78,9 @@ run_tests() {
 }
 
 run_example() {
+  rm -f "$OUT/example/SearchMusic.Example.exe"
   dotnet build "$ROOT/examples/SearchMusic.Example" -c Release -nologo -v q -o "$OUT/example" | grep -E "error" || true
+  [ -f "$OUT/example/SearchMusic.Example.exe" ] || { echo "build failed" >&2; exit 1; }
   cp "$OUT/libstandins.so" "$OUT/example/"
   (cd "$OUT/example" && "${MONO[@]}" SearchMusic.Example.exe "$@")
 }
