@@ -1,8 +1,11 @@
 /* Stand-in library: the C runtime's and C++ runtime's heap functions that the module calls
    (ucrtbase.dll, the C++ operators new and delete), on the C library's heap; calloc and free are
-   the C library's own, found through this library's dependencies. */
+   the C library's own, found through this library's dependencies. Also the C runtime's end on an
+   invalid parameter. */
 #include <malloc.h>
+#include <stdio.h>
 #include <stdlib.h>
+#include <unistd.h>
 #include <string.h>
 #include "standins.h"
 
@@ -30,4 +33,11 @@ void *_recalloc(void *pointer, uint32_t count, uint32_t size)
     if (block != NULL && bytes > old)
         memset(block + old, 0, bytes - old);
     return block;
+}
+
+/* Ends the process as the real one does: the module calls it only where going on would use a corrupt block. */
+void _invalid_parameter_noinfo_noreturn(void)
+{
+    fputs("Invalid parameter passed to a C runtime function.\n", stderr);
+    _exit(3);
 }
