@@ -161,14 +161,7 @@ internal unsafe partial class Module1
         Buffer.MemoryCopy(first + before, block + before + 8, last - first - before, last - first - before);
         if (first != null)
         {
-            void* old = first;
-            uint bytes = capacity * 8U;
-            if (bytes >= 4096U)
-            {
-                AdjustAlignedPointer(&old, &bytes);
-            }
-
-            delete(old, bytes);
+            FreeElements(first, capacity * 8U);
         }
 
         *(byte**)self = block;
@@ -183,13 +176,7 @@ internal unsafe partial class Module1
         if (first != null)
         {
             DestroyRange(self, (boost.ge*)first, *(boost.ge**)((byte*)self + 4));
-            uint bytes = (uint)(*(byte**)((byte*)self + 8) - (byte*)first);
-            if (bytes >= 4096U)
-            {
-                AdjustAlignedPointer(&first, &bytes);
-            }
-
-            delete(first, bytes);
+            FreeElements(first, (uint)(*(byte**)((byte*)self + 8) - (byte*)first));
             *(int*)self = 0;
             *(int*)((byte*)self + 4) = 0;
             *(int*)((byte*)self + 8) = 0;

@@ -6,23 +6,7 @@ internal unsafe partial class Module1
     internal static unsafe void asy(std.br* entry, uint flags)
     {
         DestroyContainer((std.bp*)((byte*)entry + 24));
-        // A message of capacity 8 or more owns a heap block of capacity + 1 characters.
-        uint capacity = *(uint*)((byte*)entry + 20);
-        if (8U <= capacity)
-        {
-            void* block = *(void**)entry;
-            uint bytes = (capacity + 1U) * 2U;
-            if (bytes >= 4096U)
-            {
-                AdjustAlignedPointer(&block, &bytes);
-            }
-
-            delete(block, bytes);
-        }
-
-        *(int*)((byte*)entry + 16) = 0;
-        *(int*)((byte*)entry + 20) = 7;
-        *(short*)entry = 0;
+        ReleaseString((std.bj*)entry);
         if ((flags & 1U) != 0U)
         {
             delete(entry, 32U);
@@ -74,14 +58,7 @@ internal unsafe partial class Module1
         Buffer.MemoryCopy(first + before, block + before + 32, last - first - before, last - first - before);
         if (first != null)
         {
-            void* old = first;
-            uint bytes = capacity * 32U;
-            if (bytes >= 4096U)
-            {
-                AdjustAlignedPointer(&old, &bytes);
-            }
-
-            delete(old, bytes);
+            FreeElements(first, capacity * 32U);
         }
 
         *(byte**)self = block;
@@ -101,13 +78,7 @@ internal unsafe partial class Module1
         if (first != null)
         {
             DestroyRange(self, (std.br*)first, *(std.br**)((byte*)self + 4));
-            uint bytes = (uint)(*(byte**)((byte*)self + 8) - (byte*)first);
-            if (bytes >= 4096U)
-            {
-                AdjustAlignedPointer(&first, &bytes);
-            }
-
-            delete(first, bytes);
+            FreeElements(first, (uint)(*(byte**)((byte*)self + 8) - (byte*)first));
             *(int*)self = 0;
             *(int*)((byte*)self + 4) = 0;
             *(int*)((byte*)self + 8) = 0;

@@ -1,0 +1,115 @@
+using System;
+using System.Runtime.InteropServices;
+using Xunit;
+
+public unsafe class SignalsTests
+{
+    [DllImport("libc")]
+    private static extern Heap mallinfo();
+
+    private struct Heap
+    {
+        public fixed int Fields[10];
+    }
+
+    // Bytes the C heap has handed out and not had back (uordblks and hblkhd).
+    private static long InUse()
+    {
+        Heap heap = mallinfo();
+        return (long)(uint)heap.Fields[7] + (uint)heap.Fields[4];
+    }
+
+    private static void Init(std.bj* s, string text)
+    {
+        *(int*)((byte*)s + 16) = 0;
+        *(int*)((byte*)s + 20) = 7;
+        fixed (char* p = text)
+        {
+            Module1.aut(s, p, (uint)text.Length);
+        }
+    }
+
+    // A parameter map of one entry, key=value, with the module's helpers.
+    private static void Map(std.bp* map, string key, string value)
+    {
+        std.ci* head = Module1.CreateHeadNode((std.co*)map);
+        std.ci* node = Module1.AllocateElements((std.co*)map, 1);
+        *(void**)node = *(void**)((byte*)node + 4) = *(void**)((byte*)node + 8) = head;
+        *(short*)((byte*)node + 12) = 1;
+        Init((std.bj*)((byte*)node + 16), key);
+        Init((std.bj*)((byte*)node + 40), value);
+        *(void**)head = *(void**)((byte*)head + 4) = *(void**)((byte*)head + 8) = node;
+        *(void**)map = head;
+        *(int*)((byte*)map + 4) = 1;
+    }
+
+    [Fact]
+    public void Signals()
+    {
+        // Messages and values of 200 KB: the heap figures, read around the module's calls alone, show
+        // their memory taken and returned, give or take half of one.
+        const int big = 100000;
+        std.bj* message = WideStringsTests.Make(new string('m', big));
+        std.bp parameters;
+        Map(&parameters, "track", new string('v', big));
+        byte* holder = (byte*)Marshal.AllocHGlobal(148);
+        Module1.ConstructBytes((sbyte*)holder, 148U, null);
+        UDEErrorSignal* error = (UDEErrorSignal*)(holder + 16);
+        UDESignal* signal = (UDESignal*)((byte*)error + 24);
+        Module1.SetAreaDetail(signal, 5U);
+        *((byte*)signal + 104) = 1;
+        Assert.Equal(5, *(int*)((byte*)signal + 20));
+        Assert.True(Module1.IsSignalActive(signal));
+        Assert.False(Module1.HasErrorEntries(error));
+
+        // Capacities 1, 2, 3, 4: each message past the first reallocates the entries.
+        long before = InUse();
+        for (int i = 0; i < 4; i++)
+        {
+            Module1.SetErrorMessage(error, message, &parameters);
+        }
+
+        Assert.InRange(InUse() - before, 16 * big, 17 * big);
+        Assert.True(Module1.HasErrorEntries(error));
+        byte* first = *(byte**)((byte*)error + 8);
+        Assert.True(*(byte**)((byte*)error + 12) == first + 128);
+        for (byte* entry = first; entry < first + 128; entry += 32)
+        {
+            Assert.Equal(big, WideStringsTests.Text((std.bj*)entry).Length);
+            byte* node = *(byte**)(*(byte**)(entry + 24) + 4);
+            Assert.Equal((1, "track", big), (*(int*)(entry + 28), WideStringsTests.Text((std.bj*)(node + 16)),
+                WideStringsTests.Text((std.bj*)(node + 40)).Length));
+        }
+
+        // Cleared: no entries, the block and its capacity kept, the messages' memory returned.
+        before = InUse();
+        Module1.ClearErrors(error);
+        Assert.InRange(before - InUse(), 15 * big, 17 * big);
+        Assert.False(Module1.HasErrorEntries(error));
+        Assert.True(*(byte**)((byte*)error + 8) == first && *(byte**)((byte*)error + 16) == first + 128);
+
+        Module1.SetErrorMessage(error, message, &parameters);
+        before = InUse();
+        Module1.DestroySignalHolder((std.eb*)holder);
+        Assert.InRange(before - InUse(), 3 * big, 5 * big);
+        Assert.False(Module1.IsSignalActive(signal));
+        Assert.Equal(0L, *(long*)((byte*)error + 8));
+
+        // A success signal: its parameters cleared, then torn down with a copy of the long value.
+        UDESuccessSignal* success = (UDESuccessSignal*)(holder + 16);
+        std.bp* own = (std.bp*)((byte*)success + 8);
+        Map(own, "track", "7");
+        Module1.ClearParameters(success);
+        byte* head = *(byte**)own;
+        Assert.True(*(byte**)(head + 4) == head && *(int*)((byte*)own + 4) == 0);
+        Module1.AssignParameters(own, &parameters);
+        *((byte*)success + 16 + 104) = 1;
+        before = InUse();
+        Module1.DestroySignalHolder((std.ea*)holder);
+        Assert.InRange(before - InUse(), big, 3 * big);
+        Assert.False(Module1.IsSignalActive((UDESignal*)((byte*)success + 16)));
+        Module1.DestroyContainer(&parameters);
+        WideStringsTests.Free(message);
+        Marshal.FreeHGlobal((IntPtr)holder);
+    }
+}
