@@ -28,7 +28,8 @@ namespace BelsaTra.BaseServicesNet
     {
         internal static readonly IConfig Instance = new Config();
 
-        private readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        // The values by name, as the maker's library loads them from its settings.
+        internal readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         public void Set(string name, bool value)
         {

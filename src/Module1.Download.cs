@@ -3,15 +3,39 @@ using System.Runtime.InteropServices;
 
 internal unsafe partial class Module1
 {
-    internal static unsafe bool axq(CDownloadingTrackResult* self) => throw new NotImplementedException();
+    // Received bytes at +8, total bytes at +16 (0 until the size is known), status text at +24.
+    internal static unsafe bool axq(CDownloadingTrackResult* self)
+    {
+        return *(long*)((byte*)self + 16) > 0L;
+    }
 
-    internal static unsafe void axs(CDownloadingTrackResult* self, int* percent, ATL.gm* status) => throw new NotImplementedException();
+    internal static unsafe void axs(CDownloadingTrackResult* self, int* percent, ATL.gm* status)
+    {
+        *percent = CalculatePercent(self, *(long*)((byte*)self + 8), *(long*)((byte*)self + 16));
+        AssignCString(status, GetStringBuffer((ATL.gn*)((byte*)self + 24)));
+    }
 
-    internal static unsafe bool axw(CDownloadingTrackResult* self) => throw new NotImplementedException();
+    internal static unsafe bool axw(CDownloadingTrackResult* self)
+    {
+        return axq(self) && *(long*)((byte*)self + 8) >= *(long*)((byte*)self + 16);
+    }
 
-    internal static unsafe bool bhl(CSearchDownloadJob* self) => throw new NotImplementedException();
+    // The started flag is at +4.
+    internal static unsafe bool bhl(CSearchDownloadJob* self)
+    {
+        return !*(bool*)((byte*)self + 4);
+    }
 
-    internal static unsafe void bhn(CSearchDownloadJob* self) => throw new NotImplementedException();
+    internal static unsafe void bhn(CSearchDownloadJob* self)
+    {
+        *(bool*)((byte*)self + 4) = true;
+    }
 
-    internal static unsafe void bjb(SearchMusic.CDownloadDataHelper* self) => throw new NotImplementedException();
+    // Members go in reverse order: the shared pointer, the duplicates handle, the link-data handle.
+    internal static unsafe void bjb(SearchMusic.CDownloadDataHelper* self)
+    {
+        ReleaseSharedPointer((boost.gg*)((byte*)self + 8));
+        FreeHandle((mi*)((byte*)self + 4));
+        FreeHandle((mj*)self);
+    }
 }

@@ -265,10 +265,13 @@ internal struct AFX_MAINTAIN_STATE2 { }
 
 internal struct AFX_MODULE_STATE { }
 
+// The base map's getter, then the entries.
+[StructLayout(LayoutKind.Sequential, Size = 8)]
 internal struct AFX_MSGMAP { }
 
 internal struct CAlternativeQualityFormat { }
 
+// The stand-in's memory archive: its block at 0, the bytes held at +4, the read position at +8; the mode at +24.
 [StructLayout(LayoutKind.Sequential, Size = 28)]
 internal struct CArchive { }
 
@@ -283,11 +286,26 @@ internal struct CDialog { }
 
 internal struct CDialogWithExceptionHandler { }
 
-internal struct CDownloadConfirmationDlg { }
+// Past the controls (+176 to +688): the two static controls' texts, then the tracks (two CStrings
+// each, artist and title) from first to last.
+[StructLayout(LayoutKind.Explicit, Size = 704)]
+internal unsafe struct CDownloadConfirmationDlg
+{
+    [FieldOffset(688)] internal ATL.gm firstText;
+    [FieldOffset(692)] internal ATL.gm secondText;
+    [FieldOffset(696)] internal ATL.gm* firstTrack;
+    [FieldOffset(700)] internal ATL.gm* lastTrack;
+}
 
 internal struct CDownloadPreparator { }
 
-internal struct CDownloadingTrackResult { }
+[StructLayout(LayoutKind.Explicit, Size = 28)]
+internal struct CDownloadingTrackResult
+{
+    [FieldOffset(8)] internal long received;
+    [FieldOffset(16)] internal long total;
+    [FieldOffset(24)] internal ATL.gm status;
+}
 
 internal struct CListCtrl { }
 
@@ -303,7 +321,11 @@ internal struct CPrimaryAlternativeQualityFormat { }
 
 internal struct CRuntimeClass { }
 
-internal struct CSearchDownloadJob { }
+[StructLayout(LayoutKind.Explicit, Size = 8)]
+internal struct CSearchDownloadJob
+{
+    [FieldOffset(4)] internal bool started;
+}
 
 internal struct CSearchInfo { }
 
