@@ -3,7 +3,7 @@ using Xunit;
 
 public unsafe class ConfirmationDialogTests
 {
-    [DllImport("libstandins.so")]
+    [DllImport("libstandins.so", CallingConvention = CallingConvention.Cdecl)]
     private static extern int GetDialogResult(HWND__* dialog);
 
     private static HWND__* Handle(void* window) => *(HWND__**)((byte*)window + 32);

@@ -66,9 +66,9 @@ public unsafe class DownloadDataTests
         Module1.SerializeDownloadData((CArchive*)archive, (SearchMusic.CDownloadDataHelper*)elements, 1);
         *(int*)(archive + 24) = 1;
         var shortRead = Assert.Throws<SEHException>(() => Module1.SerializeDownloadData((CArchive*)archive, (SearchMusic.CDownloadDataHelper*)elements, 2));
-        Assert.Contains("Archive", shortRead.Message);
+        Assert.Contains("CArchiveException cause 3", shortRead.Message);
         var nullArray = Assert.Throws<SEHException>(() => Module1.SerializeDownloadData((CArchive*)archive, null, 1));
-        Assert.Contains("InvalidArg", nullArray.Message);
+        Assert.Contains("CInvalidArgException", nullArray.Message);
         Module1.SerializeDownloadData((CArchive*)archive, null, 0);
     }
 }
