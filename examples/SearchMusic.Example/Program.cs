@@ -19,6 +19,17 @@ internal static unsafe class Program
             return PrintUtf8(args[1]);
         }
 
+        if (args.Length == 3 && args[0] == "progress" && long.TryParse(args[1], out long received) &&
+            long.TryParse(args[2], out long total))
+        {
+            return PrintProgress(received, total);
+        }
+
+        if (args.Length == 2 && (args[1] == "checked" || args[1] == "unchecked") && args[0] == "confirm")
+        {
+            return Confirm(args[1] == "checked");
+        }
+
         Console.Error.WriteLine(Usage);
         return 1;
     }
@@ -56,6 +67,59 @@ internal static unsafe class Program
 
         Console.WriteLine(hex.ToString());
         Module1.FreeConversionBuffer(converted);
+        return 0;
+    }
+
+    private static ATL.gm Text(string value)
+    {
+        ATL.gm text;
+        fixed (char* chars = value)
+        {
+            Module1.ConstructString(&text, chars);
+        }
+
+        return text;
+    }
+
+    private static string Read(ATL.gm* text) => new string(Module1.GetStringBuffer((ATL.gn*)text));
+
+    private static int PrintProgress(long received, long total)
+    {
+        CDownloadingTrackResult download = new CDownloadingTrackResult
+        {
+            received = received, total = total, status = Text("Downloading " + received + " of " + total + " bytes")
+        };
+        ATL.gm status = Text(""), tooltip = Text("");
+        int percent;
+        Module1.GetDownloadProgress(&download, &status, &tooltip, &percent);
+        Console.WriteLine("percent: " + percent);
+        Console.WriteLine("status: " + Read(&status));
+        Console.WriteLine("state: " + Module1.GetDownloadState(&download));
+        return 0;
+    }
+
+    private static int Confirm(bool check)
+    {
+        CDownloadConfirmationDlg* dialog = (CDownloadConfirmationDlg*)Module1.calloc(1U, (uint)sizeof(CDownloadConfirmationDlg));
+        dialog->firstText = Text("1 track to download");
+        dialog->secondText = Text("Download it now?");
+        ATL.gm* track = (ATL.gm*)Module1.calloc(2U, 4U);
+        track[0] = Text("Some Artist");
+        track[1] = Text("Some Title");
+        dialog->firstTrack = track;
+        dialog->lastTrack = track + 2;
+
+        // The framework's data exchange binds the controls; the dialog is at +4 of it.
+        int* exchange = stackalloc int[2] { 0, (int)dialog };
+        Module1.ExchangeConfirmationDialogData(dialog, (CDataExchange*)exchange);
+        Module1.InitConfirmationDialog(dialog);
+        HWND__* checkBox = *(HWND__**)((byte*)dialog + 560 + 32);
+        Module1.SendMessageW(checkBox, 241U, check ? 1U : 0U, 0);
+        Module1.ConfirmDownloadDialog(dialog);
+
+        ATL.gm key = Text("AskBeforeDownload");
+        Console.WriteLine("ask again: " + Module1.GetConfigBool(&key));
+        Module1.DestroyExceptionHandlerDialog((CDialogWithExceptionHandler*)dialog);
         return 0;
     }
 }
