@@ -200,6 +200,7 @@ namespace std
     internal struct ee { }
     internal struct fm { }
     internal struct fp { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal struct gi { }
     [StructLayout(LayoutKind.Sequential, Size = 12)]
     internal struct gl { }
@@ -207,6 +208,7 @@ namespace std
     internal struct go { }
     internal struct gq { }
     internal struct gr { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal struct gt { }
     internal struct hg { }
     internal struct hk { }
@@ -248,6 +250,7 @@ namespace std
     internal struct lb { }
     internal struct ld { }
     internal struct li { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal struct lk { }
     internal struct locale
     {

@@ -5,9 +5,10 @@ using Xunit;
 public unsafe class WideStringsTests
 {
     // An empty string as the module keeps one (inline, capacity 7), given its text by the module.
-    internal static std.bj* Make(string text)
+    internal static std.bj* Make(string text) => Init((std.bj*)Marshal.AllocHGlobal(24), text);
+
+    internal static std.bj* Init(std.bj* s, string text)
     {
-        std.bj* s = (std.bj*)Marshal.AllocHGlobal(24);
         *(int*)((byte*)s + 16) = 0;
         *(int*)((byte*)s + 20) = 7;
         *(char*)s = '\0';

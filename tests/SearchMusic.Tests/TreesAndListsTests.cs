@@ -1,0 +1,176 @@
+using System;
+using System.Runtime.InteropServices;
+using Xunit;
+
+public unsafe class TreesAndListsTests
+{
+    private struct MallInfo
+    {
+        public fixed int Fields[10];
+    }
+
+    [DllImport("libc")]
+    private static extern MallInfo mallinfo();
+
+    // Bytes the C heap has handed out and not had back (uordblks and hblkhd).
+    private static long InUse()
+    {
+        MallInfo info = mallinfo();
+        return (long)(uint)info.Fields[7] + (uint)info.Fields[4];
+    }
+
+    // The link word at an offset of a node (0 left or next, 4 parent or previous, 8 right).
+    private static void** L(void* node, int offset) => (void**)((byte*)node + offset);
+
+    private static bool IsHead(void* node) => *((sbyte*)node + 13) != 0;
+
+    private static std.ci* Node(std.bp* map, void* parent, string key, string value)
+    {
+        std.ci* node = Module1.AllocateElements((std.co*)map, 1);
+        *L(node, 0) = *L(node, 8) = *(void**)map;
+        *L(node, 4) = parent;
+        *(short*)L(node, 12) = 0;
+        WideStringsTests.Init((std.bj*)L(node, 16), key);
+        WideStringsTests.Init((std.bj*)L(node, 40), value);
+        return node;
+    }
+
+    // The map a=<value>, b=2, c=3: b black over red a and c, with the module's helpers.
+    private static void Build(std.bp* map, string value)
+    {
+        std.ci* head = Module1.CreateHeadNode((std.co*)map);
+        *(void**)map = head;
+        std.ci* b = Node(map, head, "b", "2");
+        *((sbyte*)b + 12) = 1;
+        *L(head, 0) = *L(b, 0) = Node(map, b, "a", value);
+        *L(head, 8) = *L(b, 8) = Node(map, b, "c", "3");
+        *L(head, 4) = b;
+        *(int*)L(map, 4) = 3;
+    }
+
+    // The entries in order, checking the parent links, the size and the head's extremes.
+    private static string Contents(std.bp* map)
+    {
+        void* head = *(void**)map;
+        string Walk(void* node, void* parent)
+        {
+            Assert.True(IsHead(node) || *L(node, 4) == parent);
+            string value = IsHead(node) ? "" : WideStringsTests.Text((std.bj*)L(node, 40));
+            return IsHead(node) ? "" : Walk(*L(node, 0), node) + WideStringsTests.Text((std.bj*)L(node, 16)) + "=" +
+                (value.Length > 9 ? value.Length.ToString() : value) + ";" + Walk(*L(node, 8), node);
+        }
+
+        string text = Walk(*L(head, 4), head);
+        Assert.Equal(text.Split(';').Length - 1, *(int*)L(map, 4));
+        void* min = *L(head, 4), max = min;
+        while (!IsHead(*L(min, 0))) min = *L(min, 0);
+        while (!IsHead(*L(max, 8))) max = *L(max, 8);
+        Assert.True(*L(head, 0) == min && *L(head, 8) == max);
+        return text;
+    }
+
+    [Fact]
+    public void TreesAndLists()
+    {
+        const string entries = "a=100000;b=2;c=3;";
+        std.bp map, copy;
+        Build(&map, new string('x', 100000));
+        *(void**)&copy = Module1.CreateHeadNode((std.co*)&copy);
+        *(int*)L(&copy, 4) = 0;
+        Module1.AssignParameters(&copy, &map);
+        Assert.Equal(entries, Contents(&copy));
+
+        // Cleared: the head linked to itself, size 0; the copy keeps its own entries.
+        Module1.ClearParameterTree((std.bf*)&map);
+        void* head = *(void**)&map;
+        Assert.True(*L(head, 0) == head && *L(head, 4) == head && *L(head, 8) == head);
+        Assert.Equal("", Contents(&map));
+        Assert.Equal(entries, Contents(&copy));
+
+        void* copyHead = *(void**)&copy;
+        Module1.SwapParameterTrees((std.bf*)&map, (std.bf*)&copy);
+        Assert.True(*(void**)&map == copyHead && *(void**)&copy == head);
+        Assert.Equal(entries, Contents(&map));
+        Assert.Equal("", Contents(&copy));
+        Module1.DestroyContainer(&copy);
+
+        // Assigning over entries replaces them.
+        Build(&copy, "1");
+        Module1.AssignParameters(&copy, &map);
+        Assert.Equal(entries, Contents(&copy));
+
+        // A guard whose tree was handed on frees nothing; with the tree it destroys it. Both maps
+        // hold the 200 KB value: destroying them returns both.
+        long built = InUse();
+        std.ee guard;
+        *(void**)&guard = &map;
+        *L(&guard, 4) = null;
+        Module1.DestroyTreeGuard(&guard);
+        *L(&guard, 4) = &map;
+        Module1.DestroyTreeGuard(&guard);
+        Module1.DestroyContainer(&copy);
+        Assert.InRange(built - InUse(), 300000, 500000);
+    }
+
+    [Fact]
+    public void LowerBoundMatchesRealNodesNotAboveTheKey()
+    {
+        std.lk tree;
+        std.kz* head = Module1.CreateHeadNode((std.lb*)&tree);
+        std.kz* node = Module1.AllocateElements((std.lb*)&tree, 1);
+        *(void**)&tree = head;
+        *(int*)L(&tree, 4) = 1;
+        *L(head, 0) = *L(head, 4) = *L(head, 8) = node;
+        *L(node, 0) = *L(node, 4) = *L(node, 8) = head;
+        *(short*)L(node, 12) = 1;
+        string key = "k" + new string('y', 50000);
+        fixed (char* p = key)
+        {
+            Module1.ConstructString((ATL.gm*)L(node, 16), p);
+        }
+
+        foreach (var (search, matches) in new[] { (key, true), ("l", true), ("k", false) })
+        {
+            ATL.gm text;
+            fixed (char* p = search)
+            {
+                Module1.ConstructString(&text, p);
+            }
+
+            Assert.Equal(matches, Module1.LowerBoundMatches((std.kw*)&tree, node, &text));
+            Assert.False(Module1.LowerBoundMatches((std.kw*)&tree, head, &text));
+            Module1.DestroyString(&text);
+        }
+
+        long built = InUse();
+        Module1.DestroyContainer(&tree); // frees the 100 KB key with its node
+        Assert.True(built - InUse() >= 80000);
+    }
+
+    [Fact]
+    public void InsertNodeLinksBetweenNeighbours()
+    {
+        std.gi list;
+        std.gt builder;
+        std.go* head = Module1.AllocateElements((std.gq*)&list, 1);
+        *L(head, 0) = *L(head, 4) = *(void**)&list = head;
+        *(void**)&builder = &list;
+        var nodes = new IntPtr[2000];
+        for (int i = 0; i < nodes.Length; i++)
+        {
+            // Two nodes after the head, then each one between the first and the one after it.
+            std.go* node = Module1.AllocateElements((std.gq*)&list, 1);
+            *L(&builder, 4) = node;
+            nodes[i] = (IntPtr)node;
+            Assert.True(Module1.InsertNode(&builder, i < 2 ? head : (std.go*)nodes[1]) == node && *L(&builder, 4) == null);
+        }
+
+        *(int*)L(&list, 4) = nodes.Length;
+        void* first = (void*)nodes[0], second = (void*)nodes[1], last = (void*)nodes[1999];
+        Assert.True(*L(head, 0) == first && *L(first, 0) == (void*)nodes[2] && *L(last, 0) == second && *L(second, 0) == head);
+        Assert.True(*L(head, 4) == second && *L(second, 4) == last && *L((void*)nodes[2], 4) == first && *L(first, 4) == head);
+        long built = InUse();
+        Module1.DestroyContainer(&list);
+        Assert.True(built - InUse() >= 2000 * 16);
+    }
+}
