@@ -19,16 +19,6 @@ public unsafe class SignalsTests
         return (long)(uint)heap.Fields[7] + (uint)heap.Fields[4];
     }
 
-    private static void Init(std.bj* s, string text)
-    {
-        *(int*)((byte*)s + 16) = 0;
-        *(int*)((byte*)s + 20) = 7;
-        fixed (char* p = text)
-        {
-            Module1.aut(s, p, (uint)text.Length);
-        }
-    }
-
     // A parameter map of one entry, key=value, with the module's helpers.
     private static void Map(std.bp* map, string key, string value)
     {
@@ -36,8 +26,8 @@ public unsafe class SignalsTests
         std.ci* node = Module1.AllocateElements((std.co*)map, 1);
         *(void**)node = *(void**)((byte*)node + 4) = *(void**)((byte*)node + 8) = head;
         *(short*)((byte*)node + 12) = 1;
-        Init((std.bj*)((byte*)node + 16), key);
-        Init((std.bj*)((byte*)node + 40), value);
+        WideStringsTests.Init((std.bj*)((byte*)node + 16), key);
+        WideStringsTests.Init((std.bj*)((byte*)node + 40), value);
         *(void**)head = *(void**)((byte*)head + 4) = *(void**)((byte*)head + 8) = node;
         *(void**)map = head;
         *(int*)((byte*)map + 4) = 1;
