@@ -55,14 +55,8 @@ internal unsafe partial class Module1
         std.ch* buffer = (std.ch*)((byte*)self - 76);
         if ((*(int*)((byte*)buffer + 60) & 1) != 0)
         {
-            void* block = GetWriteBase(buffer);
-            uint bytes = (uint)(GetWriteEnd(buffer) - (char*)block) * 2U;
-            if (bytes >= 4096U)
-            {
-                AdjustAlignedPointer(&block, &bytes);
-            }
-
-            delete(block, bytes);
+            char* first = GetWriteBase(buffer);
+            FreeElements(first, (uint)(GetWriteEnd(buffer) - first) * 2U);
         }
 
         SetReadPointers(buffer, null, null, null);

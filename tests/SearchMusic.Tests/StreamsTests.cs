@@ -37,17 +37,11 @@ public unsafe class StreamsTests
     // Writes a short string padded to width 8 with '*'; returns the stream's state word.
     private static int Write(byte* s, string text)
     {
-        byte* str = stackalloc byte[sizeof(std.bj)];
-        fixed (char* data = text)
-        {
-            Buffer.MemoryCopy(data, str, 16, text.Length * 2);
-        }
-
-        *(uint*)(str + 16) = (uint)text.Length;
-        *(uint*)(str + 20) = 7U;
+        std.bj* str = stackalloc std.bj[1];
+        WideStringsTests.Init(str, text);
         Module1.SetStreamWidth((std.ios_base*)(s + 80), 8L);
         Module1.SetFillCharacter((std.cg*)(s + 80), '*');
-        Assert.True(Module1.WriteStringToStream((std.cf*)s, (std.bj*)str) == (std.cf*)s);
+        Assert.True(Module1.WriteStringToStream((std.cf*)s, str) == (std.cf*)s);
         Assert.Equal(0L, Module1.GetStreamWidth((std.ios_base*)(s + 80)));
         return *(int*)(s + 80);
     }
