@@ -3,61 +3,249 @@ using System.Runtime.InteropServices;
 
 internal unsafe partial class Module1
 {
-    internal static unsafe delegate*<void>* akk;
+    // The process exit list: begin, end (both encoded) and its size in entries.
+    internal static unsafe void** akk;
 
-    internal static unsafe delegate*<void>* ako;
+    internal static unsafe void** ako;
 
     internal static uint akl;
 
+    // The head of the facet list.
     internal static unsafe std._Fac_node* akj;
 
+    // The per-process start is done.
     internal static bool akv;
 
+    // The native start is done.
     internal static bool alc;
 
+    // The native start was made by this module.
     internal static bool akz;
 
+    // The module's start has run to its end.
     internal static bool akt;
 
+    // The count of started domains.
     internal static int akw;
 
-    internal static int __scrt_native_dllmain_reason;
+    // -1: no DllMain notification is in progress.
+    internal static int __scrt_native_dllmain_reason = -1;
 
     internal static __scrt_native_startup_state __scrt_current_native_startup_state;
 
-    internal static unsafe char* alv;
+    // The module's static PostDllMain, built by the native start and torn down by blr.
+    internal static PostDllMain postDllMain;
 
-    internal static unsafe char* alw;
+    // The reporting checks compare these; one common value turns crash reporting on.
+    internal static unsafe char* alv = (char*)Marshal.StringToHGlobalUni("1");
 
-    internal static unsafe char* alx;
+    internal static unsafe char* alw = alv;
 
-    internal static unsafe int _atexit_m(delegate*<void> func) => throw new NotImplementedException();
+    internal static unsafe char* alx = alv;
 
-    internal static void _exit_callback() => throw new NotImplementedException();
+    // The module's start, as a C++ module's constructor: runs bsr the first time the module is used.
+    static Module1()
+    {
+        b.LanguageSupport languageSupport;
+        ConstructLanguageSupport(&languageSupport);
+        try
+        {
+            InitializeLanguageSupport(&languageSupport);
+        }
+        finally
+        {
+            DestroyLanguageSupport(&languageSupport);
+        }
+    }
 
-    internal static void _app_exit_callback() => throw new NotImplementedException();
+    internal static unsafe int _atexit_m(delegate*<void> func)
+    {
+        fixed (uint* size = &akl)
+        fixed (void*** end = &ako)
+        fixed (void*** begin = &akk)
+        {
+            return _atexit_helper(func, size, end, begin);
+        }
+    }
 
-    internal static void brg(object value) => throw new NotImplementedException();
+    internal static unsafe void _exit_callback()
+    {
+        fixed (uint* size = &akl)
+        fixed (void*** end = &ako)
+        fixed (void*** begin = &akk)
+        {
+            RunExitList(size, end, begin);
+        }
+    }
 
-    internal static object brh() => throw new NotImplementedException();
+    internal static unsafe void _app_exit_callback()
+    {
+        fixed (uint* size = &__exit_list_size_app_domain)
+        fixed (void*** end = &__onexitend_app_domain)
+        fixed (void*** begin = &__onexitbegin_app_domain)
+        {
+            RunExitList(size, end, begin);
+        }
+    }
 
-    internal static void bri() => throw new NotImplementedException();
+    // Runs the entries of an exit list last to first, each once, then frees the list and resets its
+    // trio. An entry may register more while the list runs; the run then restarts from the new end.
+    internal static unsafe void RunExitList(uint* size, void*** end, void*** begin)
+    {
+        if (*size == 0)
+        {
+            return;
+        }
 
-    internal static bool brz() => throw new NotImplementedException();
+        void** first = (void**)DecodePointer(*begin);
+        void** last = (void**)DecodePointer(*end);
+        void** entry = last;
+        while (entry > first)
+        {
+            entry = entry - 1;
+            delegate*<void> func = (delegate*<void>)*entry;
+            if (func != null)
+            {
+                *entry = null;
+                func();
+                if (DecodePointer(*begin) != first || DecodePointer(*end) != last)
+                {
+                    first = (void**)DecodePointer(*begin);
+                    last = (void**)DecodePointer(*end);
+                    entry = last;
+                }
+            }
+        }
 
-    internal static bool bsa() => throw new NotImplementedException();
+        Marshal.FreeHGlobal(new IntPtr(first));
+        *begin = (void**)EncodePointer(null);
+        *end = *begin;
+        *size = 0U;
+    }
 
-    internal static unsafe void bsr(b.LanguageSupport* self) => throw new NotImplementedException();
+    internal static unsafe void brg(object value)
+    {
+        if (lockHandle == null)
+        {
+            lockHandle = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
+        }
+        else
+        {
+            GCHandle handle = GCHandle.FromIntPtr(new IntPtr(lockHandle));
+            handle.Target = value;
+        }
+    }
 
-    internal static void bsd() => throw new NotImplementedException();
+    internal static object brh()
+    {
+        ValueType handle = GetLockHandle();
+        return handle == null ? null : ((GCHandle)handle).Target;
+    }
 
-    internal static void bsu() => throw new NotImplementedException();
+    internal static unsafe void bri()
+    {
+        if (lockHandle != null)
+        {
+            GCHandle.FromIntPtr(new IntPtr(lockHandle)).Free();
+            lockHandle = null;
+        }
+    }
 
-    internal static void blr() => throw new NotImplementedException();
+    // The module has per-process initializers (AttachRawDllMain, RegisterExitHandler,
+    // RegisterFacetCleanup) and a native one (its PostDllMain).
+    internal static bool brz()
+    {
+        return true;
+    }
 
-    internal static void brb() => throw new NotImplementedException();
+    internal static bool bsa()
+    {
+        return true;
+    }
 
-    internal static int btg(string left, string right, int flags) => throw new NotImplementedException();
+    internal static unsafe void bsr(b.LanguageSupport* self)
+    {
+        // The module has no vtables to fix up; the stage only records its progress.
+        SetMessageString((hm*)self, "The C++ module failed to load during vtable initialization.\n");
+        vtablesProgress = b.Progress.Started;
+        vtablesProgress = b.Progress.Finished;
+
+        InitializeDefaultDomain(self);
+
+        if (CanInitializeNative())
+        {
+            SetMessageString((hm*)self, "The C++ module failed to load during native initialization.\n");
+            nativeProgress = b.Progress.Started;
+            // Native code cannot start inside a DllMain attach or detach.
+            if (!__scrt_is_safe_for_managed_code())
+            {
+                throw new InvalidOperationException();
+            }
+
+            __scrt_current_native_startup_state = __scrt_native_startup_state.initializing;
+            fixed (PostDllMain* main = &postDllMain)
+            {
+                ConstructPostDllMain(main);
+            }
+
+            __scrt_current_native_startup_state = __scrt_native_startup_state.initialized;
+            alc = true;
+            akz = true;
+            nativeProgress = b.Progress.Finished;
+        }
+
+        SetMessageString((hm*)self, "The C++ module failed to load during process initialization.\n");
+        perProcessProgress = b.Progress.Started;
+        _initatexit_m();
+        AttachRawDllMain();
+        RegisterExitHandler();
+        RegisterFacetCleanup();
+        akv = true;
+        perProcessProgress = b.Progress.Finished;
+
+        SetMessageString((hm*)self, "The C++ module failed to load during appdomain initialization.\n");
+        perAppDomainProgress = b.Progress.Started;
+        _initatexit_app_domain();
+        perAppDomainInitialized = 1;
+        perAppDomainProgress = b.Progress.Finished;
+
+        SetMessageString((hm*)self, "The C++ module failed to load during registration for the unload events.\n");
+        RegisterModuleUninitializer(new EventHandler(OnDomainUnload));
+        akt = true;
+    }
+
+    internal static unsafe void bsd()
+    {
+        KeepAliveCallback(null);
+    }
+
+    internal static unsafe void bsu()
+    {
+        RunExitCallbacks(null);
+    }
+
+    internal static unsafe void blr()
+    {
+        fixed (PostDllMain* main = &postDllMain)
+        {
+            DestroyPostDllMain(main);
+        }
+    }
+
+    internal static unsafe void brb()
+    {
+        while (akj != null)
+        {
+            std._Fac_node* node = akj;
+            akj = *(std._Fac_node**)node;
+            delete(node, 8U);
+        }
+    }
+
+    internal static int btg(string left, string right, int flags)
+    {
+        return string.Compare(left, right, (StringComparison)flags);
+    }
 }
 internal enum __scrt_native_startup_state
 {

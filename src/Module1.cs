@@ -16,11 +16,11 @@ using TormeraComponents.MM;
 
 internal unsafe partial class Module1
 {
-    [FixedAddressValueType] internal static unsafe delegate*<void>* __onexitend_app_domain;
+    [FixedAddressValueType] internal static unsafe void** __onexitend_app_domain;
     [FixedAddressValueType] internal static unsafe void* lockHandle;
     [FixedAddressValueType] internal static int lockReferenceCount;
     [FixedAddressValueType] internal static uint __exit_list_size_app_domain;
-    [FixedAddressValueType] internal static unsafe delegate*<void>* __onexitbegin_app_domain;
+    [FixedAddressValueType] internal static unsafe void** __onexitbegin_app_domain;
     [FixedAddressValueType] internal static b.Progress vtablesProgress;
     [FixedAddressValueType] internal static int uninitialized;
     [FixedAddressValueType] internal static b.Progress nativeProgress;
@@ -3532,7 +3532,7 @@ internal unsafe partial class Module1
 
     [SecurityCritical]
     internal static unsafe int _atexit_helper(delegate*<void> func, uint* __pexit_list_size,
-        delegate*<void>** __ponexitend_e, delegate*<void>** __ponexitbegin_e)
+        void*** __ponexitend_e, void*** __ponexitbegin_e)
     {
         delegate*<void> registered = null;
         if (func == null)
@@ -3549,8 +3549,8 @@ internal unsafe partial class Module1
                 {
                     // The list bounds are stored encoded and must be decoded before use and
                     // encoded again afterwards.
-                    delegate*<void>* begin = (delegate*<void>*)DecodePointer(*__ponexitbegin_e);
-                    delegate*<void>* end = (delegate*<void>*)DecodePointer(*__ponexitend_e);
+                    void** begin = (void**)DecodePointer(*__ponexitbegin_e);
+                    void** end = (void**)DecodePointer(*__ponexitend_e);
                     int usedBytes = (int)((nint)end - (nint)begin);
                     // The list grows when it is full. usedBytes shifted right by 2 gives the entry
                     // count, at 4 bytes per entry.
@@ -3565,20 +3565,20 @@ internal unsafe partial class Module1
                             uint growth = currentBytes < 2048U ? currentBytes : 2048U;
                             IntPtr newSize = new IntPtr((int)(currentBytes + growth));
                             IntPtr reallocated = Marshal.ReAllocHGlobal(new IntPtr(begin), newSize);
-                            end = (delegate*<void>*)((byte*)reallocated.ToPointer() + usedBytes);
-                            begin = (delegate*<void>*)reallocated.ToPointer();
+                            end = (void**)((byte*)reallocated.ToPointer() + usedBytes);
+                            begin = (void**)reallocated.ToPointer();
                             uint size = *__pexit_list_size;
                             uint extra = 512U < size ? 512U : size;
                             *__pexit_list_size = size + extra;
                         }
                         catch (OutOfMemoryException)
                         {
-                            // If that fails, it tries a smaller step of 8 bytes. The entry counter
-                            // is still increased by 4 here, which is more than the bytes added.
-                            IntPtr newSize = new IntPtr(*(int*)__pexit_list_size * 4 + 8);
+                            // If that fails, it tries a smaller step of 16 bytes, room for the 4
+                            // entries the counter grows by.
+                            IntPtr newSize = new IntPtr(*(int*)__pexit_list_size * 4 + 16);
                             IntPtr reallocated = Marshal.ReAllocHGlobal(new IntPtr(begin), newSize);
-                            end = (delegate*<void>*)((byte*)reallocated.ToPointer() + ((byte*)end - (byte*)begin));
-                            begin = (delegate*<void>*)reallocated.ToPointer();
+                            end = (void**)((byte*)reallocated.ToPointer() + ((byte*)end - (byte*)begin));
+                            begin = (void**)reallocated.ToPointer();
                             *__pexit_list_size = *__pexit_list_size + 4;
                         }
                     }
@@ -3587,8 +3587,8 @@ internal unsafe partial class Module1
                     end = end + 1;
                     // Success is reported only after the handler has been stored.
                     registered = func;
-                    *__ponexitbegin_e = (delegate*<void>*)EncodePointer(begin);
-                    *__ponexitend_e = (delegate*<void>*)EncodePointer(end);
+                    *__ponexitbegin_e = (void**)EncodePointer(begin);
+                    *__ponexitend_e = (void**)EncodePointer(end);
                 }
                 catch (OutOfMemoryException)
                 {
@@ -3618,7 +3618,7 @@ internal unsafe partial class Module1
             // The list starts with room for 32 four-byte entries, which is 128 bytes, and begin
             // equals end.
             IntPtr memory = Marshal.AllocHGlobal(128);
-            akk = (delegate*<void>*)EncodePointer(memory.ToPointer());
+            akk = (void**)EncodePointer(memory.ToPointer());
             ako = akk;
             akl = 32U;
             result = 1;
@@ -3634,7 +3634,7 @@ internal unsafe partial class Module1
         if (InitializeLock())
         {
             IntPtr memory = Marshal.AllocHGlobal(128);
-            __onexitbegin_app_domain = (delegate*<void>*)EncodePointer(memory.ToPointer());
+            __onexitbegin_app_domain = (void**)EncodePointer(memory.ToPointer());
             __onexitend_app_domain = __onexitbegin_app_domain;
             __exit_list_size_app_domain = 32U;
         }
