@@ -1,30 +1,25 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using Xunit;
 
 public unsafe class CrashHandlingTests
 {
+    [DllImport("libc")]
+    private static extern int system(string command);
+
     // Runs this test again in a child process under the same Mono, where it takes the given path.
     private static (int code, string output) RunChild(string path)
     {
         string tests = typeof(CrashHandlingTests).Assembly.Location;
-        var start = new ProcessStartInfo("/bin/sh", "-c \"" + Environment.GetEnvironmentVariable("SEARCHMUSIC_MONO") + " " +
-            Assembly.GetEntryAssembly().Location + " " + tests + " -noappdomain -method CrashHandlingTests.CrashHandling 2>&1\"")
-        {
-            UseShellExecute = false,
-            RedirectStandardOutput = true,
-            WorkingDirectory = Path.GetDirectoryName(tests)
-        };
-        start.EnvironmentVariables["SEARCHMUSIC_CHILD"] = path;
-        start.EnvironmentVariables["MONO_DEBUG"] = "no-gdb-backtrace";
-        using (Process child = Process.Start(start))
-        {
-            string output = child.StandardOutput.ReadToEnd();
-            child.WaitForExit();
-            return (child.ExitCode, output);
-        }
+        string log = Path.GetTempFileName();
+        int status = system("cd " + Path.GetDirectoryName(tests) + " && SEARCHMUSIC_CHILD=" + path +
+            " MONO_DEBUG=no-gdb-backtrace $SEARCHMUSIC_MONO " + Assembly.GetEntryAssembly().Location + " " + tests +
+            " -noappdomain -method CrashHandlingTests.CrashHandling >" + log + " 2>&1; exit $?");
+        string output = File.ReadAllText(log);
+        File.Delete(log);
+        return (status >> 8, output);
     }
 
     [Fact]
