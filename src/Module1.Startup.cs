@@ -89,7 +89,7 @@ internal unsafe partial class Module1
     }
 
     // Runs the entries of an exit list last to first, each once, then frees the list and resets its
-    // trio. An entry may register more while the list runs; the run then restarts from the new end.
+    // trio.
     internal static unsafe void RunExitList(uint* size, void*** end, void*** begin)
     {
         if (*size == 0)
@@ -98,23 +98,12 @@ internal unsafe partial class Module1
         }
 
         void** first = (void**)DecodePointer(*begin);
-        void** last = (void**)DecodePointer(*end);
-        void** entry = last;
-        while (entry > first)
+        for (void** entry = (void**)DecodePointer(*end); entry > first;)
         {
             entry = entry - 1;
             delegate*<void> func = (delegate*<void>)*entry;
-            if (func != null)
-            {
-                *entry = null;
-                func();
-                if (DecodePointer(*begin) != first || DecodePointer(*end) != last)
-                {
-                    first = (void**)DecodePointer(*begin);
-                    last = (void**)DecodePointer(*end);
-                    entry = last;
-                }
-            }
+            *entry = null;
+            func();
         }
 
         Marshal.FreeHGlobal(new IntPtr(first));
@@ -247,6 +236,7 @@ internal unsafe partial class Module1
         return string.Compare(left, right, (StringComparison)flags);
     }
 }
+
 internal enum __scrt_native_startup_state
 {
     uninitialized,
