@@ -4,21 +4,6 @@ using Xunit;
 
 public unsafe class SignalsTests
 {
-    [DllImport("libc")]
-    private static extern Heap mallinfo();
-
-    private struct Heap
-    {
-        public fixed int Fields[10];
-    }
-
-    // Bytes the C heap has handed out and not had back (uordblks and hblkhd).
-    private static long InUse()
-    {
-        Heap heap = mallinfo();
-        return (long)(uint)heap.Fields[7] + (uint)heap.Fields[4];
-    }
-
     // A parameter map of one entry, key=value, with the module's helpers.
     private static void Map(std.bp* map, string key, string value)
     {
@@ -53,13 +38,13 @@ public unsafe class SignalsTests
         Assert.False(Module1.HasErrorEntries(error));
 
         // Capacities 1, 2, 3, 4: each message past the first reallocates the entries.
-        long before = InUse();
+        long before = TreesAndListsTests.InUse();
         for (int i = 0; i < 4; i++)
         {
             Module1.SetErrorMessage(error, message, &parameters);
         }
 
-        Assert.InRange(InUse() - before, 16 * big, 17 * big);
+        Assert.InRange(TreesAndListsTests.InUse() - before, 16 * big, 17 * big);
         Assert.True(Module1.HasErrorEntries(error));
         byte* first = *(byte**)((byte*)error + 8);
         Assert.True(*(byte**)((byte*)error + 12) == first + 128);
@@ -72,16 +57,16 @@ public unsafe class SignalsTests
         }
 
         // Cleared: no entries, the block and its capacity kept, the messages' memory returned.
-        before = InUse();
+        before = TreesAndListsTests.InUse();
         Module1.ClearErrors(error);
-        Assert.InRange(before - InUse(), 15 * big, 17 * big);
+        Assert.InRange(before - TreesAndListsTests.InUse(), 15 * big, 17 * big);
         Assert.False(Module1.HasErrorEntries(error));
         Assert.True(*(byte**)((byte*)error + 8) == first && *(byte**)((byte*)error + 16) == first + 128);
 
         Module1.SetErrorMessage(error, message, &parameters);
-        before = InUse();
+        before = TreesAndListsTests.InUse();
         Module1.DestroySignalHolder((std.eb*)holder);
-        Assert.InRange(before - InUse(), 3 * big, 5 * big);
+        Assert.InRange(before - TreesAndListsTests.InUse(), 3 * big, 5 * big);
         Assert.False(Module1.IsSignalActive(signal));
         Assert.Equal(0L, *(long*)((byte*)error + 8));
 
@@ -94,9 +79,9 @@ public unsafe class SignalsTests
         Assert.True(*(byte**)(head + 4) == head && *(int*)((byte*)own + 4) == 0);
         Module1.AssignParameters(own, &parameters);
         *((byte*)success + 16 + 104) = 1;
-        before = InUse();
+        before = TreesAndListsTests.InUse();
         Module1.DestroySignalHolder((std.ea*)holder);
-        Assert.InRange(before - InUse(), big, 3 * big);
+        Assert.InRange(before - TreesAndListsTests.InUse(), big, 3 * big);
         Assert.False(Module1.IsSignalActive((UDESignal*)((byte*)success + 16)));
         Module1.DestroyContainer(&parameters);
         WideStringsTests.Free(message);

@@ -13,7 +13,7 @@ public unsafe class TreesAndListsTests
     private static extern MallInfo mallinfo();
 
     // Bytes the C heap has handed out and not had back (uordblks and hblkhd).
-    private static long InUse()
+    internal static long InUse()
     {
         MallInfo info = mallinfo();
         return (long)(uint)info.Fields[7] + (uint)info.Fields[4];
