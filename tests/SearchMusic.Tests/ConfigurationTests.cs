@@ -3,33 +3,22 @@ using Xunit;
 
 public unsafe class ConfigurationTests
 {
-    private static ATL.gm Key(string name)
-    {
-        ATL.gm key;
-        fixed (char* chars = name)
-        {
-            Module1.ConstructString(&key, chars);
-        }
-
-        return key;
-    }
-
     [Fact]
     public void Configuration()
     {
-        ATL.gm flag = Key("ShowCovers");
+        ATL.gm flag = DownloadProgressTests.Text("ShowCovers");
         Module1.SetConfigBool(&flag, true);
         Assert.True(Module1.GetConfigBool(&flag));
         Module1.SetConfigBool(&flag, false);
         Assert.False(Module1.GetConfigBool(&flag));
 
-        ATL.gm unset = Key("NeverSet");
+        ATL.gm unset = DownloadProgressTests.Text("NeverSet");
         Assert.False(Module1.GetConfigBool(&unset));
         Assert.Equal(0d, Module1.GetConfigDouble(&unset));
 
         // A double as the settings hold it.
         ((Config)Config.Instance).values["Volume"] = 0.75;
-        ATL.gm volume = Key("Volume");
+        ATL.gm volume = DownloadProgressTests.Text("Volume");
         Assert.Equal(0.75, Module1.GetConfigDouble(&volume));
     }
 }

@@ -2,7 +2,7 @@ using Xunit;
 
 public unsafe class DownloadProgressTests
 {
-    private static ATL.gm Text(string value)
+    internal static ATL.gm Text(string value)
     {
         ATL.gm text;
         fixed (char* chars = value)
