@@ -15,19 +15,6 @@ internal unsafe partial class Module1
         (delegate*<boost.detail.mo*, void>)&DestroyCountBlock, (delegate*<boost.detail.mp*, type_info*, void*>)&GetDeleter,
         (delegate*<boost.detail.mp*, type_info*, void*>)&GetLocalDeleter, (delegate*<boost.detail.mp*, void*>)&GetUntypedDeleter);
 
-    // The objects of these three blocks are of types the module does not know: their dispose is not here.
-    internal static readonly void** kaTable = CountTable(null,
-        (delegate*<boost.detail.mo*, void>)&DestroyCountBlock, (delegate*<boost.detail.ka*, type_info*, void*>)&GetDeleter,
-        (delegate*<boost.detail.ka*, type_info*, void*>)&GetLocalDeleter, (delegate*<boost.detail.ka*, void*>)&GetUntypedDeleter);
-
-    internal static readonly void** kbTable = CountTable(null,
-        (delegate*<boost.detail.mo*, void>)&DestroyCountBlock, (delegate*<boost.detail.kb*, type_info*, void*>)&GetDeleter,
-        (delegate*<boost.detail.kb*, type_info*, void*>)&GetLocalDeleter, (delegate*<boost.detail.kb*, void*>)&GetUntypedDeleter);
-
-    internal static readonly void** ljTable = CountTable(null,
-        (delegate*<boost.detail.mo*, void>)&DestroyCountBlock, (delegate*<boost.detail.lj*, type_info*, void*>)&GetDeleter,
-        (delegate*<boost.detail.lj*, type_info*, void*>)&GetLocalDeleter, (delegate*<boost.detail.lj*, void*>)&GetUntypedDeleter);
-
     // The in-place blocks hold their object at +16; the untyped deleter lookup gives that storage.
     internal static readonly void** ihTable = CountTable((delegate*<boost.detail.ih*, void>)&DestroyStorage,
         (delegate*<boost.detail.ih*, void>)&DestroyCountBlock, null, null, (delegate*<boost.detail.ih*, void*>)&GetStorage);

@@ -36,12 +36,13 @@ internal unsafe partial class Module1
     // The module's static PostDllMain, built by the native start and torn down by blr.
     internal static PostDllMain postDllMain;
 
-    // The reporting checks compare these; one common value turns crash reporting on.
-    internal static unsafe char* alv = (char*)Marshal.StringToHGlobalUni("1");
+    // The reporting checks compare these strings, which the module keeps out of its source: left unset,
+    // each reads as an empty string, so the three compare equal and crash reporting stays on.
+    internal static unsafe char* alv;
 
-    internal static unsafe char* alw = alv;
+    internal static unsafe char* alw;
 
-    internal static unsafe char* alx = alv;
+    internal static unsafe char* alx;
 
     // The module's start, as a C++ module's constructor: runs bsr the first time the module is used.
     static Module1()

@@ -1,36 +1,35 @@
 /* Stand-in library: the KERNEL32.dll functions of the module's text conversion and locks:
-   WideCharToMultiByte (UTF-8, and the ANSI code pages as Latin-1 single bytes) and
-   InitializeCriticalSectionAndSpinCount (a recursive pthread mutex held in the section itself). */
+   WideCharToMultiByte (through the C library's iconv: code page N as "CPN", 0 as the ANSI page 1252,
+   65001 as UTF-8) and InitializeCriticalSectionAndSpinCount (a recursive pthread mutex held in the
+   section itself). */
+#include <iconv.h>
 #include <pthread.h>
+#include <stdio.h>
 #include "standins.h"
 
 #define ERROR_NOT_ENOUGH_MEMORY 8
 #define ERROR_INVALID_PARAMETER 87
 #define ERROR_INSUFFICIENT_BUFFER 122
 
-/* Writes the bytes of one code point in the code page to out; returns their count. */
-static int encode(uint32_t codePage, uint32_t point, char *out, const char *defaultCharacter, int *usedDefault)
+/* A converter from 16-bit characters to the code page, or (iconv_t)-1 for a page iconv does not know. */
+static iconv_t open_code_page(uint32_t codePage)
 {
-    int count = codePage != 65001 || point < 0x80 ? 1 : point < 0x800 ? 2 : point < 0x10000 ? 3 : 4;
-    if (codePage != 65001 && point > 0xFF)
-    {
-        point = defaultCharacter ? (uint8_t)*defaultCharacter : '?';
-        if (usedDefault)
-            *usedDefault = 1;
-    }
-    for (int i = count - 1; i > 0; i--, point >>= 6)
-        out[i] = (char)(0x80 | (point & 0x3F));
-    out[0] = (char)(count == 1 ? point : (0xF00 >> count) | point);
-    return count;
+    char name[16];
+    if (codePage == 65001)
+        return iconv_open("UTF-8", "UTF-16LE");
+    snprintf(name, sizeof name, "CP%u", codePage == 0 ? 1252U : codePage);
+    return iconv_open(name, "UTF-16LE");
 }
 
-/* A length of -1 converts through the terminating 0. An output size of 0 returns the size needed. */
+/* A length of -1 converts through the terminating 0. An output size of 0 returns the size needed.
+   Characters are converted one at a time: one the page lacks becomes the default character. */
 STDCALL int WideCharToMultiByte(uint32_t codePage, uint32_t flags, const wchar16 *wide, int wideLength,
                                 char *bytes, int byteLength, const char *defaultCharacter, int *usedDefault)
 {
     (void)flags;
-    if ((codePage != 65001 && codePage != 0 && codePage != 1252) || wide == NULL || wideLength == 0 ||
-        wideLength < -1 || byteLength < 0 || (byteLength > 0 && bytes == NULL))
+    iconv_t converter = (iconv_t)-1;
+    if (wide == NULL || wideLength == 0 || wideLength < -1 || byteLength < 0 || (byteLength > 0 && bytes == NULL) ||
+        (converter = open_code_page(codePage)) == (iconv_t)-1)
     {
         set_last_error(ERROR_INVALID_PARAMETER);
         return 0;
@@ -43,17 +42,30 @@ STDCALL int WideCharToMultiByte(uint32_t codePage, uint32_t flags, const wchar16
     int written = 0;
     for (int i = 0; i < wideLength; i++)
     {
-        uint32_t point = wide[i];
-        if (point >= 0xD800 && point < 0xDC00 && i + 1 < wideLength && wide[i + 1] >= 0xDC00 && wide[i + 1] < 0xE000)
-            point = 0x10000 + ((point - 0xD800) << 10) + (wide[++i] - 0xDC00);
-        else if (point >= 0xD800 && point < 0xE000 && codePage == 65001)
-            point = 0xFFFD;
-        char out[4];
-        int count = encode(codePage, point, out, defaultCharacter, usedDefault);
+        wchar16 character[2] = {wide[i], 0};
+        size_t inLeft = 2, outLeft = 8;
+        if (wide[i] >= 0xD800 && wide[i] < 0xDC00 && i + 1 < wideLength && wide[i + 1] >= 0xDC00 && wide[i + 1] < 0xE000)
+        {
+            character[1] = wide[++i];
+            inLeft = 4;
+        }
+        else if (wide[i] >= 0xD800 && wide[i] < 0xE000)
+            character[0] = 0xFFFD;
+        char out[8], *in = (char *)character, *end = out;
+        if (iconv(converter, &in, &inLeft, &end, &outLeft) == (size_t)-1)
+        {
+            iconv(converter, NULL, NULL, NULL, NULL);
+            out[0] = defaultCharacter ? *defaultCharacter : '?';
+            end = out + 1;
+            if (usedDefault)
+                *usedDefault = 1;
+        }
+        int count = (int)(end - out);
         if (byteLength > 0)
         {
             if (written + count > byteLength)
             {
+                iconv_close(converter);
                 set_last_error(ERROR_INSUFFICIENT_BUFFER);
                 return 0;
             }
@@ -62,6 +74,7 @@ STDCALL int WideCharToMultiByte(uint32_t codePage, uint32_t flags, const wchar16
         }
         written += count;
     }
+    iconv_close(converter);
     return written;
 }
 

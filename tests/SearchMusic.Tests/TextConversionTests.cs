@@ -5,11 +5,11 @@ using Xunit;
 public unsafe class TextConversionTests
 {
     // Converts into the buffer, whose pointer starts at its inline bytes as the ATL constructor sets it.
-    private static byte[] Convert(ATL.mh* buffer, string text)
+    private static byte[] Convert(ATL.mh* buffer, string text, uint codePage = 65001U)
     {
         fixed (char* source = text)
         {
-            Module1.ConvertWideToMultiByte(buffer, source, 65001U);
+            Module1.ConvertWideToMultiByte(buffer, source, codePage);
         }
 
         byte* bytes = *(byte**)buffer;
@@ -34,6 +34,8 @@ public unsafe class TextConversionTests
         Assert.Equal(new byte[] { 0x4E, 0xC3, 0xA9, 0xE2, 0x82, 0xAC, 0xF0, 0x9F, 0x8E, 0xB5 }, Convert(&buffer, "N\u00E9\u20AC\U0001F3B5"));
         Assert.True(Inline(&buffer));
         Module1.FreeConversionBuffer(&buffer);
+        // Code page 1252 has its own bytes for the euro and the quote; a character it lacks becomes '?'.
+        Assert.Equal(new byte[] { 0x4E, 0xE9, 0x80, 0x92, 0x3F }, Convert(&buffer, "N\u00E9\u20AC\u2019\u4E2D", 1252U));
 
         string track = new string('a', 31);
         Assert.Equal(track, System.Text.Encoding.ASCII.GetString(Convert(&buffer, track)));

@@ -1,4 +1,5 @@
-// The maker's managed classes that the module keeps behind GCHandles and in its configuration.
+// Stand-in: the maker's managed classes that the module keeps behind GCHandles and in its configuration
+// (BaseServicesNet's Config and the managed data classes), with only the members the module calls.
 using System;
 using System.Collections.Generic;
 
@@ -28,7 +29,7 @@ namespace BelsaTra.BaseServicesNet
     {
         internal static readonly IConfig Instance = new Config();
 
-        // The values by name, as the maker's library loads them from its settings.
+        // The values by name: the store starts empty and holds what is set.
         internal readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         public void Set(string name, bool value)
