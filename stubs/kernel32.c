@@ -54,7 +54,6 @@ STDCALL int WideCharToMultiByte(uint32_t codePage, uint32_t flags, const wchar16
         char out[8], *in = (char *)character, *end = out;
         if (iconv(converter, &in, &inLeft, &end, &outLeft) == (size_t)-1)
         {
-            iconv(converter, NULL, NULL, NULL, NULL);
             out[0] = defaultCharacter ? *defaultCharacter : '?';
             end = out + 1;
             if (usedDefault)
