@@ -5,17 +5,17 @@ using System.Runtime.InteropServices;
 // whose element contents the module does not know: only their memory is freed.
 internal unsafe partial class Module1
 {
-    internal static unsafe void apk(std.ca* self)
+    internal static unsafe void FreeList(std.ca* self)
     {
         FreeListNodes(self, 48U);
     }
 
-    internal static unsafe void aps(std.bo* self)
+    internal static unsafe void FreeVector(std.bo* self)
     {
-        apj((std.bv*)self);
+        FreeVector((std.bv*)self);
     }
 
-    internal static unsafe void apj(std.bv* self)
+    internal static unsafe void FreeVector(std.bv* self)
     {
         sbyte* first = *(sbyte**)self;
         if (first != null)
@@ -28,57 +28,57 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe void apj(int block)
+    internal static unsafe void FreeVector(int block)
     {
-        apj((std.bv*)block);
+        FreeVector((std.bv*)block);
     }
 
-    internal static unsafe void arv(std.df* self)
+    internal static unsafe void FreeVector(std.df* self)
     {
-        apj((std.bv*)self);
+        FreeVector((std.bv*)self);
     }
 
-    internal static unsafe void arw(std.dh* self)
+    internal static unsafe void FreeVector(std.dh* self)
     {
-        apj((std.bv*)self);
+        FreeVector((std.bv*)self);
     }
 
-    internal static unsafe void awr(std.gi* self)
-    {
-        FreeListNodes(self, 16U);
-    }
-
-    internal static unsafe void bcf(std.ja* self)
+    internal static unsafe void FreeList(std.gi* self)
     {
         FreeListNodes(self, 16U);
     }
 
-    internal static unsafe void bch(std.jd* self)
+    internal static unsafe void FreeList(std.ja* self)
     {
         FreeListNodes(self, 16U);
     }
 
-    internal static unsafe void bcj(std.jh* self)
+    internal static unsafe void FreeList(std.jd* self)
     {
         FreeListNodes(self, 16U);
     }
 
-    internal static unsafe void bfb(std.hk* self)
+    internal static unsafe void FreeList(std.jh* self)
+    {
+        FreeListNodes(self, 16U);
+    }
+
+    internal static unsafe void FreeList(std.hk* self)
     {
         FreeListNodes(self, 12U);
     }
 
-    internal static unsafe void bfd(std.iw* self)
+    internal static unsafe void FreeList(std.iw* self)
     {
         FreeListNodes(self, 24U);
     }
 
-    internal static unsafe void bff(std.iu* self)
+    internal static unsafe void FreeList(std.iu* self)
     {
         FreeListNodes(self, 32U);
     }
 
-    internal static unsafe void bgj(std.li* self)
+    internal static unsafe void DestroyTree(std.li* self)
     {
         // A tree of CString-keyed nodes: every node from the root, then the head.
         std.kz* head = *(std.kz**)self;
@@ -86,7 +86,7 @@ internal unsafe partial class Module1
         FreeElements(head, 28U);
     }
 
-    internal static unsafe void bju(std.mg* self)
+    internal static unsafe void FreeList(std.mg* self)
     {
         FreeListNodes(self, 16U);
     }

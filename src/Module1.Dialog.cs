@@ -6,13 +6,13 @@ internal unsafe partial class Module1
     private static unsafe AFX_MSGMAP* confirmationDialogMessageMap;
 
     // The two static controls show the dialog's two texts.
-    internal static unsafe void awh(CDownloadConfirmationDlg* self)
+    internal static unsafe void ShowConfirmationTexts(CDownloadConfirmationDlg* self)
     {
         SetWindowText((CWnd*)((byte*)self + 176), GetStringBuffer((ATL.gn*)((byte*)self + 688)));
         SetWindowText((CWnd*)((byte*)self + 304), GetStringBuffer((ATL.gn*)((byte*)self + 692)));
     }
 
-    internal static unsafe void awi(CDownloadConfirmationDlg* self)
+    internal static unsafe void InsertConfirmationColumns(CDownloadConfirmationDlg* self)
     {
         CListCtrl* list = (CListCtrl*)((byte*)self + 432);
         fixed (char* artist = "Artist", title = "Title")
@@ -23,7 +23,7 @@ internal unsafe partial class Module1
     }
 
     // One row per track: a track is two CStrings, artist then title.
-    internal static unsafe void awj(CDownloadConfirmationDlg* self)
+    internal static unsafe void InsertConfirmationRows(CDownloadConfirmationDlg* self)
     {
         CListCtrl* list = (CListCtrl*)((byte*)self + 432);
         ATL.gm* track = *(ATL.gm**)((byte*)self + 696);
@@ -39,7 +39,7 @@ internal unsafe partial class Module1
 
     // The map has no entries of its own: only the end marker (24 zero bytes). The base dialog's map
     // lives in the maker's library, which the module imports no function for, so the link stays null.
-    internal static unsafe AFX_MSGMAP* avx()
+    internal static unsafe AFX_MSGMAP* GetThisMessageMap()
     {
         if (confirmationDialogMessageMap == null)
         {
@@ -51,7 +51,7 @@ internal unsafe partial class Module1
         return confirmationDialogMessageMap;
     }
 
-    internal static unsafe void bpy(bool askAgain)
+    internal static unsafe void SetAskBeforeDownload(bool askAgain)
     {
         ATL.gm key;
         fixed (char* name = "AskBeforeDownload")

@@ -4,35 +4,35 @@ using System.Runtime.InteropServices;
 internal unsafe partial class Module1
 {
     // Received bytes at +8, total bytes at +16 (0 until the size is known), status text at +24.
-    internal static unsafe bool axq(CDownloadingTrackResult* self)
+    internal static unsafe bool HasKnownSize(CDownloadingTrackResult* self)
     {
         return *(long*)((byte*)self + 16) > 0L;
     }
 
-    internal static unsafe void axs(CDownloadingTrackResult* self, int* percent, ATL.gm* status)
+    internal static unsafe void GetPercentAndStatus(CDownloadingTrackResult* self, int* percent, ATL.gm* status)
     {
         *percent = CalculatePercent(self, *(long*)((byte*)self + 8), *(long*)((byte*)self + 16));
         AssignCString(status, GetStringBuffer((ATL.gn*)((byte*)self + 24)));
     }
 
-    internal static unsafe bool axw(CDownloadingTrackResult* self)
+    internal static unsafe bool IsDownloadComplete(CDownloadingTrackResult* self)
     {
-        return axq(self) && *(long*)((byte*)self + 8) >= *(long*)((byte*)self + 16);
+        return HasKnownSize(self) && *(long*)((byte*)self + 8) >= *(long*)((byte*)self + 16);
     }
 
     // The started flag is at +4.
-    internal static unsafe bool bhl(CSearchDownloadJob* self)
+    internal static unsafe bool CanStartJob(CSearchDownloadJob* self)
     {
         return !*(bool*)((byte*)self + 4);
     }
 
-    internal static unsafe void bhn(CSearchDownloadJob* self)
+    internal static unsafe void MarkJobStarted(CSearchDownloadJob* self)
     {
         *(bool*)((byte*)self + 4) = true;
     }
 
     // Members go in reverse order: the shared pointer, the duplicates handle, the link-data handle.
-    internal static unsafe void bjb(SearchMusic.CDownloadDataHelper* self)
+    internal static unsafe void DestroyDownloadDataHelper(SearchMusic.CDownloadDataHelper* self)
     {
         ReleaseSharedPointer((boost.gg*)((byte*)self + 8));
         FreeHandle((mi*)((byte*)self + 4));

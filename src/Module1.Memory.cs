@@ -2,13 +2,13 @@ using System;
 
 internal unsafe partial class Module1
 {
-    internal static void avk()
+    internal static void ThrowCountTooLarge()
     {
         // A count too large for the allocator fails as the module's allocations do.
         throw new OutOfMemoryException();
     }
 
-    internal static unsafe sbyte* atr(sbyte* first, sbyte* last)
+    internal static unsafe sbyte* ZeroBytes(sbyte* first, sbyte* last)
     {
         for (sbyte* current = first; current != last; current = current + 1)
         {

@@ -1,9 +1,9 @@
 internal unsafe partial class Module1
 {
     // The slash predicate is stateless; the path helpers take it by value.
-    internal static readonly std._Is_slash_oper sg;
+    internal static readonly std._Is_slash_oper _Is_slash;
 
-    internal static unsafe uint aqa(void* address)
+    internal static unsafe uint LoadUnaligned(void* address)
     {
         // Two UTF-16 characters read as one 32-bit value; the address need not be aligned.
         byte* bytes = (byte*)address;

@@ -59,7 +59,7 @@ internal unsafe partial class Module1
         DeleteConverter(*(INativeToManagedConverter**)((byte*)self + 12));
     }
 
-    internal static unsafe void aur(int block)
+    internal static unsafe void ReleaseStdCount(int block)
     {
         // The std block's table: slot 0 destroys the object, slot 1 deletes the block.
         void** table = *(void***)block;
@@ -73,7 +73,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe void axc(int block)
+    internal static unsafe void ReleaseBoostCount(int block)
     {
         // The block's first word is its method table: slot 1 disposes the object, slot 2 frees the block.
         void** table = *(void***)block;
@@ -87,7 +87,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe void bjo(boost.gg* self, boost.gg* other)
+    internal static unsafe void AssignSharedPointer(boost.gg* self, boost.gg* other)
     {
         int block = *(int*)((byte*)other + 4);
         if (block != 0)
@@ -101,11 +101,11 @@ internal unsafe partial class Module1
         *(int*)((byte*)self + 4) = block;
         if (old != 0)
         {
-            axc(old);
+            ReleaseBoostCount(old);
         }
     }
 
-    internal static unsafe void bar(boost.detail.ib* self)
+    internal static unsafe void DestroyStoredObject(boost.detail.ib* self)
     {
         // The 4-byte object at +4 holds no memory the module knows of; it is destroyed by clearing the
         // flag that marks it built.
@@ -115,17 +115,17 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe boost.ge* aza(std.gl* self, boost.ge* format)
+    internal static unsafe boost.ge* AppendQualityFormatWithCapacity(std.gl* self, boost.ge* format)
     {
         boost.ge* last = *(boost.ge**)((byte*)self + 4);
         // An empty pointer assigned the format: both words copied and one use added.
         *(long*)last = 0L;
-        bjo((boost.gg*)last, (boost.gg*)format);
+        AssignSharedPointer((boost.gg*)last, (boost.gg*)format);
         *(boost.ge**)((byte*)self + 4) = (boost.ge*)((byte*)last + 8);
         return last;
     }
 
-    internal static unsafe boost.ge* azk(std.gl* self, boost.ge* where, boost.ge* format)
+    internal static unsafe boost.ge* AppendQualityFormatReallocating(std.gl* self, boost.ge* where, boost.ge* format)
     {
         byte* first = *(byte**)self;
         byte* last = *(byte**)((byte*)self + 4);
@@ -142,7 +142,7 @@ internal unsafe partial class Module1
         uint before = (uint)((byte*)where - first);
         boost.ge* copy = (boost.ge*)(block + before);
         *(long*)copy = 0L;
-        bjo((boost.gg*)copy, (boost.gg*)format);
+        AssignSharedPointer((boost.gg*)copy, (boost.gg*)format);
         // Moved pointers keep their uses: they are copied bytewise and the old block is freed alone.
         Buffer.MemoryCopy(first, block, before, before);
         Buffer.MemoryCopy(first + before, block + before + 8, last - first - before, last - first - before);
@@ -157,7 +157,7 @@ internal unsafe partial class Module1
         return copy;
     }
 
-    internal static unsafe void azd(std.gl* self)
+    internal static unsafe void DestroyQualityFormats(std.gl* self)
     {
         void* first = *(void**)self;
         if (first != null)

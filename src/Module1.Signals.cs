@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 internal unsafe partial class Module1
 {
-    internal static unsafe void asy(std.br* entry, uint flags)
+    internal static unsafe void DestroyErrorEntry(std.br* entry, uint flags)
     {
         DestroyContainer((std.bp*)((byte*)entry + 24));
         ReleaseString((std.bj*)entry);
@@ -27,7 +27,7 @@ internal unsafe partial class Module1
         AssignParameters(copy, parameters);
     }
 
-    internal static unsafe std.br* anr(std.bq* self, std.bj* message, std.bp* parameters)
+    internal static unsafe std.br* AppendErrorEntryWithCapacity(std.bq* self, std.bj* message, std.bp* parameters)
     {
         std.br* entry = *(std.br**)((byte*)self + 4);
         ConstructErrorEntry(entry, message, parameters);
@@ -35,7 +35,7 @@ internal unsafe partial class Module1
         return entry;
     }
 
-    internal static unsafe std.br* aql(std.bq* self, std.br* where, std.bj* message, std.bp* parameters)
+    internal static unsafe std.br* AppendErrorEntryReallocating(std.bq* self, std.br* where, std.bj* message, std.bp* parameters)
     {
         byte* first = *(byte**)self;
         byte* last = *(byte**)((byte*)self + 4);
@@ -67,12 +67,12 @@ internal unsafe partial class Module1
         return entry;
     }
 
-    internal static unsafe void cba(int address, std.br* entry)
+    internal static unsafe void ConstructErrorEntryCopy(int address, std.br* entry)
     {
         ConstructErrorEntry((std.br*)address, (std.bj*)entry, (std.bp*)((byte*)entry + 24));
     }
 
-    internal static unsafe void apo(std.bq* self)
+    internal static unsafe void DestroyErrorEntries(std.bq* self)
     {
         void* first = *(void**)self;
         if (first != null)
@@ -85,17 +85,17 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe void anp(UDEErrorSignal* self, std.bj* message, std.bp* parameters)
+    internal static unsafe void RecordErrorMessage(UDEErrorSignal* self, std.bj* message, std.bp* parameters)
     {
         AppendErrorEntry((std.bq*)((byte*)self + 8), message, parameters);
     }
 
-    internal static unsafe void amr(UDESignal* self)
+    internal static unsafe void DestroySignal(UDESignal* self)
     {
         ResetSignalActive(self);
     }
 
-    internal static unsafe void anu(UDESignalFactory* self)
+    internal static unsafe void DestroySignalFactory(UDESignalFactory* self)
     {
         // The module knows no field of the factory, so there is nothing of it to release here.
     }

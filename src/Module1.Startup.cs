@@ -4,47 +4,47 @@ using System.Runtime.InteropServices;
 internal unsafe partial class Module1
 {
     // The process exit list: begin, end (both encoded) and its size in entries.
-    internal static unsafe void** akk;
+    internal static unsafe void** __onexitbegin_m;
 
-    internal static unsafe void** ako;
+    internal static unsafe void** __onexitend_m;
 
-    internal static uint akl;
+    internal static uint __exit_list_size;
 
     // The head of the facet list.
-    internal static unsafe std._Fac_node* akj;
+    internal static unsafe std._Fac_node* facetListHead;
 
     // The per-process start is done.
-    internal static bool akv;
+    internal static bool perProcessInitialized;
 
     // The native start is done.
-    internal static bool alc;
+    internal static bool nativeInitialized;
 
     // The native start was made by this module.
-    internal static bool akz;
+    internal static bool nativeStartedByModule;
 
     // The module's start has run to its end.
-    internal static bool akt;
+    internal static bool startupFinished;
 
     // The count of started domains.
-    internal static int akw;
+    internal static int startedDomainCount;
 
     // -1: no DllMain notification is in progress.
     internal static int __scrt_native_dllmain_reason = -1;
 
     internal static __scrt_native_startup_state __scrt_current_native_startup_state;
 
-    // The module's static PostDllMain, built by the native start and torn down by blr.
+    // The module's static PostDllMain, built by the native start and torn down by DestroyStaticPostDllMain.
     internal static PostDllMain postDllMain;
 
     // The reporting checks compare these strings, which the module keeps out of its source: left unset,
     // each reads as an empty string, so the three compare equal and crash reporting stays on.
-    internal static unsafe char* alv;
+    internal static unsafe char* reportingSetting;
 
-    internal static unsafe char* alw;
+    internal static unsafe char* reportingEnabledValue;
 
-    internal static unsafe char* alx;
+    internal static unsafe char* reportingConfiguredValue;
 
-    // The module's start, as a C++ module's constructor: runs bsr the first time the module is used.
+    // The module's start, as a C++ module's constructor: runs RunStartSequence the first time the module is used.
     static Module1()
     {
         b.LanguageSupport languageSupport;
@@ -61,9 +61,9 @@ internal unsafe partial class Module1
 
     internal static unsafe int _atexit_m(delegate*<void> func)
     {
-        fixed (uint* size = &akl)
-        fixed (void*** end = &ako)
-        fixed (void*** begin = &akk)
+        fixed (uint* size = &__exit_list_size)
+        fixed (void*** end = &__onexitend_m)
+        fixed (void*** begin = &__onexitbegin_m)
         {
             return _atexit_helper(func, size, end, begin);
         }
@@ -71,9 +71,9 @@ internal unsafe partial class Module1
 
     internal static unsafe void _exit_callback()
     {
-        fixed (uint* size = &akl)
-        fixed (void*** end = &ako)
-        fixed (void*** begin = &akk)
+        fixed (uint* size = &__exit_list_size)
+        fixed (void*** end = &__onexitend_m)
+        fixed (void*** begin = &__onexitbegin_m)
         {
             RunExitList(size, end, begin);
         }
@@ -113,7 +113,7 @@ internal unsafe partial class Module1
         *size = 0U;
     }
 
-    internal static unsafe void brg(object value)
+    internal static unsafe void StoreLockObject(object value)
     {
         if (lockHandle == null)
         {
@@ -126,13 +126,13 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static object brh()
+    internal static object GetLockObject()
     {
         ValueType handle = GetLockHandle();
         return handle == null ? null : ((GCHandle)handle).Target;
     }
 
-    internal static unsafe void bri()
+    internal static unsafe void FreeLockHandle()
     {
         if (lockHandle != null)
         {
@@ -143,17 +143,17 @@ internal unsafe partial class Module1
 
     // The module has per-process initializers (AttachRawDllMain, RegisterExitHandler,
     // RegisterFacetCleanup) and a native one (its PostDllMain).
-    internal static bool brz()
+    internal static bool HasPerProcessInitializers()
     {
         return true;
     }
 
-    internal static bool bsa()
+    internal static bool HasNativeInitializers()
     {
         return true;
     }
 
-    internal static unsafe void bsr(b.LanguageSupport* self)
+    internal static unsafe void RunStartSequence(b.LanguageSupport* self)
     {
         // The module has no vtables to fix up; the stage only records its progress.
         SetMessageString((hm*)self, "The C++ module failed to load during vtable initialization.\n");
@@ -179,8 +179,8 @@ internal unsafe partial class Module1
             }
 
             __scrt_current_native_startup_state = __scrt_native_startup_state.initialized;
-            alc = true;
-            akz = true;
+            nativeInitialized = true;
+            nativeStartedByModule = true;
             nativeProgress = b.Progress.Finished;
         }
 
@@ -190,7 +190,7 @@ internal unsafe partial class Module1
         AttachRawDllMain();
         RegisterExitHandler();
         RegisterFacetCleanup();
-        akv = true;
+        perProcessInitialized = true;
         perProcessProgress = b.Progress.Finished;
 
         SetMessageString((hm*)self, "The C++ module failed to load during appdomain initialization.\n");
@@ -201,20 +201,20 @@ internal unsafe partial class Module1
 
         SetMessageString((hm*)self, "The C++ module failed to load during registration for the unload events.\n");
         RegisterModuleUninitializer(new EventHandler(OnDomainUnload));
-        akt = true;
+        startupFinished = true;
     }
 
-    internal static unsafe void bsd()
+    internal static unsafe void StartDefaultDomain()
     {
         KeepAliveCallback(null);
     }
 
-    internal static unsafe void bsu()
+    internal static unsafe void ExitDefaultDomain()
     {
         RunExitCallbacks(null);
     }
 
-    internal static unsafe void blr()
+    internal static unsafe void DestroyStaticPostDllMain()
     {
         fixed (PostDllMain* main = &postDllMain)
         {
@@ -222,17 +222,17 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe void brb()
+    internal static unsafe void FreeFacetList()
     {
-        while (akj != null)
+        while (facetListHead != null)
         {
-            std._Fac_node* node = akj;
-            akj = *(std._Fac_node**)node;
+            std._Fac_node* node = facetListHead;
+            facetListHead = *(std._Fac_node**)node;
             delete(node, 8U);
         }
     }
 
-    internal static int btg(string left, string right, int flags)
+    internal static int CompareText(string left, string right, int flags)
     {
         return string.Compare(left, right, (StringComparison)flags);
     }

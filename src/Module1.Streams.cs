@@ -1,6 +1,6 @@
 internal unsafe partial class Module1
 {
-    internal static unsafe std.cf* asi(std.cf* stream, char* data, uint size)
+    internal static unsafe std.cf* InsertCharacters(std.cf* stream, char* data, uint size)
     {
         // The ios part is a virtual base: entry 1 of the base table at offset 0 holds its offset.
         std.cg* ios = (std.cg*)((byte*)stream + *(int*)(*(int*)stream + 4));
@@ -48,7 +48,7 @@ internal unsafe partial class Module1
         return stream;
     }
 
-    internal static unsafe void aow(std.bl* self)
+    internal static unsafe void DestroyStringStream(std.bl* self)
     {
         // Given the ios part (+80), the string buffer sits 76 bytes before it, after the base table
         // pointer. Bit 1 of its state word marks characters it allocated over the write area.

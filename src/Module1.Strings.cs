@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 internal unsafe partial class Module1
 {
-    internal static unsafe int aqd(char* left, uint leftSize, char* right, uint rightSize)
+    internal static unsafe int CompareCharacters(char* left, uint leftSize, char* right, uint rightSize)
     {
         uint common = leftSize < rightSize ? leftSize : rightSize;
         for (uint i = 0U; i < common; i++)
@@ -23,7 +23,7 @@ internal unsafe partial class Module1
         return leftSize > rightSize ? 1 : 0;
     }
 
-    internal static unsafe void aut(std.bj* self, char* data, uint size)
+    internal static unsafe void AssignCharacters(std.bj* self, char* data, uint size)
     {
         uint capacity = *(uint*)((byte*)self + 20);
         char* buffer = (char*)self;

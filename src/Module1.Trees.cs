@@ -3,40 +3,40 @@ using System.Runtime.InteropServices;
 
 internal unsafe partial class Module1
 {
-    internal static unsafe void ast(std.co* allocator, std.ci* node)
+    internal static unsafe void FreeNode(std.co* allocator, std.ci* node)
     {
         ReleaseString((std.bj*)((byte*)node + 16));
         ReleaseString((std.bj*)((byte*)node + 40));
         FreeElements(node, 64U);
     }
 
-    internal static unsafe void atn(std.cm* allocator, std.dc* node)
+    internal static unsafe void FreeNode(std.cm* allocator, std.dc* node)
     {
         ReleaseString((std.bj*)((byte*)node + 16));
         FreeElements(node, 44U);
     }
 
-    internal static unsafe void bfz(std.lb* allocator, std.kz* node)
+    internal static unsafe void FreeNode(std.lb* allocator, std.kz* node)
     {
         DestroyString((ATL.gm*)((byte*)node + 16));
         FreeElements(node, 28U);
     }
 
-    internal static unsafe void aqu(std.cj* tree, std.co* allocator)
+    internal static unsafe void DestroyTree(std.cj* tree, std.co* allocator)
     {
         std.ci* head = *(std.ci**)tree;
         EraseSubtree(tree, allocator, *(std.ci**)((byte*)head + 4));
         FreeElements(head, 64U);
     }
 
-    internal static unsafe void aqr(std.cl* tree, std.cm* allocator)
+    internal static unsafe void DestroyTree(std.cl* tree, std.cm* allocator)
     {
         std.dc* head = *(std.dc**)tree;
         EraseSubtree(tree, allocator, *(std.dc**)((byte*)head + 4));
         FreeElements(head, 44U);
     }
 
-    internal static unsafe void ase(std.bf* self, std.bf* right)
+    internal static unsafe void CopyParameterTree(std.bf* self, std.bf* right)
     {
         // The copy is built beside the map, swapped in, and the old contents destroyed with it.
         std.co* allocator = (std.co*)self;
@@ -61,7 +61,7 @@ internal unsafe partial class Module1
         *(std.ci**)&copy = head;
         *(int*)((byte*)&copy + 4) = *(int*)((byte*)right + 4);
         SwapParameterTrees(self, &copy);
-        aqu((std.cj*)&copy, allocator);
+        DestroyTree((std.cj*)&copy, allocator);
 
         // Copies a subtree node by node, keeping its shape and colours; a sentinel gives the head.
         static std.ci* CopyNodes(std.ci* source, std.ci* parent, std.ci* head, std.co* allocator)

@@ -1158,7 +1158,7 @@ internal unsafe partial class Module1
             return false;
         }
 
-        uint value = aqa((void*)_First);
+        uint value = LoadUnaligned((void*)_First);
         // Masks out bit 0x20 so lower and upper case compare alike, then one unsigned subtraction
         // tests that the pair is a letter followed by a colon; any value below the base wraps to a
         // huge number and fails the test.
@@ -1204,7 +1204,7 @@ internal unsafe partial class Module1
         // runs to the next slash after the server part.
         if (length >= 3 && (_First[1] == '\\' || _First[1] == '/') && _First[2] != '\\' && _First[2] != '/')
         {
-            return FindFirstSlash(_First + 3, _Last, sg);
+            return FindFirstSlash(_First + 3, _Last, _Is_slash);
         }
 
         return _First;
@@ -1216,7 +1216,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static unsafe char* FindFilenameStart(char* _First, char* _Last)
     {
-        char* relativeStart = SkipSlashes(FindRootNameEnd(_First, _Last), _Last, sg);
+        char* relativeStart = SkipSlashes(FindRootNameEnd(_First, _Last), _Last, _Is_slash);
         while (relativeStart != _Last)
         {
             char previous = _Last[-1];
@@ -1242,7 +1242,7 @@ internal unsafe partial class Module1
     {
         // The ios base is at offset 80, so the stream part is torn down before the virtual base it
         // depends on.
-        aow((std.bl*)((byte*)self + 80));
+        DestroyStringStream((std.bl*)((byte*)self + 80));
         DestroyIos((std.cg*)((byte*)self + 80));
     }
 
@@ -1258,12 +1258,12 @@ internal unsafe partial class Module1
 
     internal static unsafe void DestroyContainer(std.bn* self)
     {
-        apk((std.ca*)self);
+        FreeList((std.ca*)self);
     }
 
     internal static unsafe void DestroyContainer(std.bp* self)
     {
-        aqu((std.cj*)self, (std.co*)self);
+        DestroyTree((std.cj*)self, (std.co*)self);
     }
 
     internal static unsafe void DestroySuccessSignal(UDESuccessSignal* self)
@@ -1271,8 +1271,8 @@ internal unsafe partial class Module1
         // The offsets cancel to 8, so the parameter tree is destroyed before the base signal at
         // offset 16.
         std.bp* parameters = (std.bp*)((byte*)self + 16 - 16 + 8);
-        aqu((std.cj*)parameters, (std.co*)parameters);
-        amr((UDESignal*)((byte*)self + 16));
+        DestroyTree((std.cj*)parameters, (std.co*)parameters);
+        DestroySignal((UDESignal*)((byte*)self + 16));
     }
 
     internal static unsafe void ClearParameters(UDESuccessSignal* self)
@@ -1283,13 +1283,13 @@ internal unsafe partial class Module1
     internal static unsafe void DestroyErrorSignal(UDEErrorSignal* self)
     {
         // The error entry list at offset 8 is destroyed before the base signal at offset 24.
-        apo((std.bq*)((byte*)self + 24 - 24 + 8));
-        amr((UDESignal*)((byte*)self + 24));
+        DestroyErrorEntries((std.bq*)((byte*)self + 24 - 24 + 8));
+        DestroySignal((UDESignal*)((byte*)self + 24));
     }
 
     internal static unsafe void SetErrorMessage(UDEErrorSignal* self, std.bj* msg, std.bp* @params)
     {
-        anp(self, msg, @params);
+        RecordErrorMessage(self, msg, @params);
     }
 
     internal static unsafe void ClearErrors(UDEErrorSignal* self)
@@ -1312,20 +1312,20 @@ internal unsafe partial class Module1
         // at the current end.
         if (*last != *(std.br**)((byte*)self + 8))
         {
-            return anr(self, message, parameters);
+            return AppendErrorEntryWithCapacity(self, message, parameters);
         }
 
-        return aql(self, *last, message, parameters);
+        return AppendErrorEntryReallocating(self, *last, message, parameters);
     }
 
     internal static unsafe void DestroyFunctionalityFactory(UDESignalFunctionalityFactory* self)
     {
-        anu((UDESignalFactory*)self);
+        DestroySignalFactory((UDESignalFactory*)self);
     }
 
     internal static unsafe void DestroyContainer(std.bv* self)
     {
-        apj(self);
+        FreeVector(self);
     }
 
     internal static unsafe void ReleaseSharedReference(std.bu* self)
@@ -1333,7 +1333,7 @@ internal unsafe partial class Module1
         // A zero count pointer means the reference holds nothing, so there is nothing to release.
         if (*(int*)((byte*)self + 4) != 0)
         {
-            aur(*(int*)((byte*)self + 4));
+            ReleaseStdCount(*(int*)((byte*)self + 4));
         }
     }
 
@@ -1341,7 +1341,7 @@ internal unsafe partial class Module1
     {
         if (*(int*)((byte*)self + 4) != 0)
         {
-            aur(*(int*)((byte*)self + 4));
+            ReleaseStdCount(*(int*)((byte*)self + 4));
         }
     }
 
@@ -1349,18 +1349,18 @@ internal unsafe partial class Module1
     {
         if (*(int*)((byte*)self + 4) != 0)
         {
-            aur(*(int*)((byte*)self + 4));
+            ReleaseStdCount(*(int*)((byte*)self + 4));
         }
     }
 
     internal static unsafe void DestroyContainer(std.ca* self)
     {
-        apk(self);
+        FreeList(self);
     }
 
     internal static unsafe void DestroyContainer(std.cb* self)
     {
-        aqr((std.cl*)self, (std.cm*)self);
+        DestroyTree((std.cl*)self, (std.cm*)self);
     }
 
     internal static unsafe ushort PutBackCharacter(std.cc* self, ushort _Meta)
@@ -1397,7 +1397,7 @@ internal unsafe partial class Module1
         // start, so the capacity is kept.
         for (std.br* entry = *first; entry != end; entry = (std.br*)((byte*)entry + 32))
         {
-            asy(entry, 0U);
+            DestroyErrorEntry(entry, 0U);
         }
 
         *last = *first;
@@ -1416,7 +1416,7 @@ internal unsafe partial class Module1
             EraseSubtree(tree, (std.co*)self, *(std.ci**)((byte*)node + 8));
             std.ci* erased = node;
             node = *(std.ci**)node;
-            ast((std.co*)self, erased);
+            FreeNode((std.co*)self, erased);
         }
 
         *(std.ci**)((byte*)head + 4) = head;
@@ -1427,7 +1427,7 @@ internal unsafe partial class Module1
 
     internal static unsafe void DestroyContainer(std.bo* self)
     {
-        aps(self);
+        FreeVector(self);
     }
 
     internal static unsafe std.am* GetStringEnd(std.bj* self, std.am* result)
@@ -1448,7 +1448,7 @@ internal unsafe partial class Module1
     {
         for (std.br* entry = _First; entry != _Last; entry = (std.br*)((byte*)entry + 32))
         {
-            asy(entry, 0U);
+            DestroyErrorEntry(entry, 0U);
         }
     }
 
@@ -1466,7 +1466,7 @@ internal unsafe partial class Module1
             data = *(char**)_Right;
         }
 
-        aut(self, data, size);
+        AssignCharacters(self, data, size);
     }
 
     /// <summary>
@@ -1505,7 +1505,7 @@ internal unsafe partial class Module1
         // larger count is rejected before the multiplication can overflow.
         if (_Count > 89478485U)
         {
-            avk();
+            ThrowCountTooLarge();
         }
 
         uint bytes = _Count * 48U;
@@ -1569,7 +1569,7 @@ internal unsafe partial class Module1
             data = *(char**)_Str;
         }
 
-        return asi(_Ostr, data, size);
+        return InsertCharacters(_Ostr, data, size);
     }
 
     internal static unsafe std.cw* AssignCharacter(std.cw* self, [MarshalAs(UnmanagedType.U2)] char _Ch)
@@ -1585,7 +1585,7 @@ internal unsafe partial class Module1
             EraseSubtree(self, _Al, *(std.ci**)((byte*)_Rootnode + 8));
             std.ci* erased = _Rootnode;
             _Rootnode = *(std.ci**)_Rootnode;
-            ast(_Al, erased);
+            FreeNode(_Al, erased);
         }
     }
 
@@ -1619,7 +1619,7 @@ internal unsafe partial class Module1
     {
         if (*(int*)self != 0)
         {
-            apj(*(int*)self);
+            FreeVector(*(int*)self);
         }
     }
 
@@ -1644,7 +1644,7 @@ internal unsafe partial class Module1
         // 97612893 times 44 is the largest product that stays within 32 bits.
         if (_Count > 97612893U)
         {
-            avk();
+            ThrowCountTooLarge();
         }
 
         uint bytes = _Count * 44U;
@@ -1670,7 +1670,7 @@ internal unsafe partial class Module1
         // 134217727 times 32 is the largest product that stays within 32 bits.
         if (_Count > 134217727U)
         {
-            avk();
+            ThrowCountTooLarge();
         }
 
         uint bytes = _Count * 32U;
@@ -1693,7 +1693,7 @@ internal unsafe partial class Module1
 
     internal static unsafe std.bp* AssignParameters(std.bp* self, std.bp* _Right)
     {
-        ase((std.bf*)self, (std.bf*)_Right);
+        CopyParameterTree((std.bf*)self, (std.bf*)_Right);
         return self;
     }
 
@@ -1702,7 +1702,7 @@ internal unsafe partial class Module1
         // 67108863 times 64 is the largest product that stays within 32 bits.
         if (_Count > 67108863U)
         {
-            avk();
+            ThrowCountTooLarge();
         }
 
         uint bytes = _Count * 64U;
@@ -1725,12 +1725,12 @@ internal unsafe partial class Module1
 
     internal static unsafe void DestroyContainer(std.dq* self)
     {
-        arv((std.df*)self);
+        FreeVector((std.df*)self);
     }
 
     internal static unsafe void DestroyContainer(std.dr* self)
     {
-        arw((std.dh*)self);
+        FreeVector((std.dh*)self);
     }
 
     /// <summary>
@@ -1809,13 +1809,13 @@ internal unsafe partial class Module1
             EraseSubtree(self, _Al, *(std.dc**)((byte*)_Rootnode + 8));
             std.dc* erased = _Rootnode;
             _Rootnode = *(std.dc**)_Rootnode;
-            atn(_Al, erased);
+            FreeNode(_Al, erased);
         }
     }
 
     internal static unsafe sbyte* ConstructBytes(sbyte* _First, uint _Count, std.bw* _Al)
     {
-        atr(_First, _First + _Count);
+        ZeroBytes(_First, _First + _Count);
         return _First + _Count;
     }
 
@@ -1824,7 +1824,7 @@ internal unsafe partial class Module1
         std.br* end = *(std.br**)((byte*)self + 4);
         for (std.br* entry = *(std.br**)self; entry != end; entry = (std.br*)((byte*)entry + 32))
         {
-            asy(entry, 0U);
+            DestroyErrorEntry(entry, 0U);
         }
     }
 
@@ -1842,7 +1842,7 @@ internal unsafe partial class Module1
     {
         // The entry is built at the end pointer, which then moves forward one 32-byte slot; room
         // must already be reserved.
-        cba(*(int*)((byte*)self + 4), entry);
+        ConstructErrorEntryCopy(*(int*)((byte*)self + 4), entry);
         *(int*)((byte*)self + 4) = *(int*)((byte*)self + 4) + 32;
     }
 
@@ -1868,7 +1868,7 @@ internal unsafe partial class Module1
             leftData = *(char**)self;
         }
 
-        return aqd(leftData, leftSize, rightData, rightSize);
+        return CompareCharacters(leftData, leftSize, rightData, rightSize);
     }
 
     internal static unsafe void DestroyTreeGuard(std.ee* self)
@@ -1876,7 +1876,7 @@ internal unsafe partial class Module1
         // A null tree pointer means ownership was handed on, so the guard frees nothing.
         if (*(int*)((byte*)self + 4) != 0)
         {
-            aqu(*(std.cj**)((byte*)self + 4), *(std.co**)self);
+            DestroyTree(*(std.cj**)((byte*)self + 4), *(std.co**)self);
         }
     }
 
@@ -1887,7 +1887,7 @@ internal unsafe partial class Module1
             EraseNodes(self, _Al, *(std.ci**)((byte*)_Rootnode + 8));
             std.ci* erased = _Rootnode;
             _Rootnode = *(std.ci**)_Rootnode;
-            ast(_Al, erased);
+            FreeNode(_Al, erased);
         }
     }
 
@@ -1900,7 +1900,7 @@ internal unsafe partial class Module1
         // 2147483647 times 2 is the largest product that stays within 32 bits.
         if (_Count > 2147483647U)
         {
-            avk();
+            ThrowCountTooLarge();
         }
 
         uint bytes = _Count * 2U;
@@ -1940,7 +1940,7 @@ internal unsafe partial class Module1
         // A wrapped sum means the request is too large for the padding.
         if (size <= _Bytes)
         {
-            avk();
+            ThrowCountTooLarge();
         }
 
         uint raw = (uint)@new(size);
@@ -1985,7 +1985,7 @@ internal unsafe partial class Module1
 
     internal static unsafe AFX_MSGMAP* GetConfirmationDialogMessageMap(CDownloadConfirmationDlg* self)
     {
-        return avx();
+        return GetThisMessageMap();
     }
 
     internal static unsafe void DestroyExceptionHandlerDialog(CDialogWithExceptionHandler* self)
@@ -1998,7 +1998,7 @@ internal unsafe partial class Module1
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
         {
-            axc(*(int*)count);
+            ReleaseBoostCount(*(int*)count);
         }
     }
 
@@ -2015,9 +2015,9 @@ internal unsafe partial class Module1
     internal static unsafe int InitConfirmationDialog(CDownloadConfirmationDlg* self)
     {
         DialogOnInit((CDialog*)self);
-        awh(self);
-        awi(self);
-        awj(self);
+        ShowConfirmationTexts(self);
+        InsertConfirmationColumns(self);
+        InsertConfirmationRows(self);
         // Returning 1 lets the dialog manager set the default focus.
         return 1;
     }
@@ -2027,20 +2027,20 @@ internal unsafe partial class Module1
         HWND__* checkBox = *(HWND__**)((byte*)self + 560 + 32);
         // Message 240 reads the check state of the button, where 1 means checked; the unchecked
         // state is passed on before the dialog closes.
-        bpy(SendMessageW(checkBox, 240U, 0U, 0) != 1);
+        SetAskBeforeDownload(SendMessageW(checkBox, 240U, 0U, 0) != 1);
         DialogOnOk((CDialog*)self);
     }
 
     internal static unsafe void DestroyContainer(std.gi* self)
     {
-        awr(self);
+        FreeList(self);
     }
 
     internal static unsafe std.go* AllocateElements(std.gq* self, uint _Count)
     {
         if (_Count > 268435455U)
         {
-            avk();
+            ThrowCountTooLarge();
         }
 
         uint bytes = _Count * 16U;
@@ -2077,7 +2077,7 @@ internal unsafe partial class Module1
     {
         if (*(int*)self != 0)
         {
-            axc(*(int*)self);
+            ReleaseBoostCount(*(int*)self);
         }
     }
 
@@ -2086,7 +2086,7 @@ internal unsafe partial class Module1
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
         {
-            axc(*(int*)count);
+            ReleaseBoostCount(*(int*)count);
         }
     }
 
@@ -2095,7 +2095,7 @@ internal unsafe partial class Module1
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
         {
-            axc(*(int*)count);
+            ReleaseBoostCount(*(int*)count);
         }
     }
 
@@ -2103,9 +2103,9 @@ internal unsafe partial class Module1
         int* iProgressPercent)
     {
         // -1 tells the caller that no percentage is known.
-        if (axq(self))
+        if (HasKnownSize(self))
         {
-            axs(self, iProgressPercent, statusText);
+            GetPercentAndStatus(self, iProgressPercent, statusText);
         }
         else
         {
@@ -2125,7 +2125,7 @@ internal unsafe partial class Module1
 
     internal static unsafe IPostProcessingQueue.CJob.eStates GetDownloadState(CDownloadingTrackResult* self)
     {
-        return axw(self) ? IPostProcessingQueue.CJob.eStates.Finished : IPostProcessingQueue.CJob.eStates.Running;
+        return IsDownloadComplete(self) ? IPostProcessingQueue.CJob.eStates.Finished : IPostProcessingQueue.CJob.eStates.Running;
     }
 
     internal static unsafe void delete(void* pointer, void* place, f.__clr_placement_new_t tag)
@@ -2147,7 +2147,7 @@ internal unsafe partial class Module1
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
         {
-            axc(*(int*)count);
+            ReleaseBoostCount(*(int*)count);
         }
     }
 
@@ -2156,7 +2156,7 @@ internal unsafe partial class Module1
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
         {
-            axc(*(int*)count);
+            ReleaseBoostCount(*(int*)count);
         }
     }
 
@@ -2165,7 +2165,7 @@ internal unsafe partial class Module1
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
         {
-            axc(*(int*)count);
+            ReleaseBoostCount(*(int*)count);
         }
     }
 
@@ -2174,7 +2174,7 @@ internal unsafe partial class Module1
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
         {
-            axc(*(int*)count);
+            ReleaseBoostCount(*(int*)count);
         }
     }
 
@@ -2183,7 +2183,7 @@ internal unsafe partial class Module1
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
         {
-            axc(*(int*)count);
+            ReleaseBoostCount(*(int*)count);
         }
     }
 
@@ -2192,15 +2192,15 @@ internal unsafe partial class Module1
         boost.ge** last = (boost.ge**)((byte*)self + 4);
         if (*last != *(boost.ge**)((byte*)self + 8))
         {
-            return aza(self, format);
+            return AppendQualityFormatWithCapacity(self, format);
         }
 
-        return azk(self, *last, format);
+        return AppendQualityFormatReallocating(self, *last, format);
     }
 
     internal static unsafe void DestroyContainer(std.gl* self)
     {
-        azd(self);
+        DestroyQualityFormats(self);
     }
 
     internal static unsafe void DestroyRange(std.gl* self, boost.ge* _First, boost.ge* _Last)
@@ -2211,7 +2211,7 @@ internal unsafe partial class Module1
             boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)format + 4);
             if (*(int*)count != 0)
             {
-                axc(*(int*)count);
+                ReleaseBoostCount(*(int*)count);
             }
         }
     }
@@ -2220,7 +2220,7 @@ internal unsafe partial class Module1
     {
         if (_Count > 536870911U)
         {
-            avk();
+            ThrowCountTooLarge();
         }
 
         uint bytes = _Count * 8U;
@@ -2249,7 +2249,7 @@ internal unsafe partial class Module1
             boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)format + 4);
             if (*(int*)count != 0)
             {
-                axc(*(int*)count);
+                ReleaseBoostCount(*(int*)count);
             }
         }
     }
@@ -2272,7 +2272,7 @@ internal unsafe partial class Module1
 
     internal static unsafe void DestroyStorage(boost.detail.ih* self)
     {
-        bar((boost.detail.ib*)((byte*)self + 16));
+        DestroyStoredObject((boost.detail.ib*)((byte*)self + 16));
     }
 
     internal static unsafe void* GetStorage(boost.detail.ii* self)
@@ -2300,7 +2300,7 @@ internal unsafe partial class Module1
         if (*(byte*)self != 0)
         {
             boost.detail.ic* format = (boost.detail.ic*)((byte*)self + 4);
-            azd((std.gl*)((byte*)format + 8));
+            DestroyQualityFormats((std.gl*)((byte*)format + 8));
             *(sbyte*)self = 0;
         }
     }
@@ -2325,7 +2325,7 @@ internal unsafe partial class Module1
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
         {
-            axc(*(int*)count);
+            ReleaseBoostCount(*(int*)count);
         }
     }
 
@@ -2334,7 +2334,7 @@ internal unsafe partial class Module1
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
         {
-            axc(*(int*)count);
+            ReleaseBoostCount(*(int*)count);
         }
     }
 
@@ -2343,7 +2343,7 @@ internal unsafe partial class Module1
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
         {
-            axc(*(int*)count);
+            ReleaseBoostCount(*(int*)count);
         }
     }
 
@@ -2352,7 +2352,7 @@ internal unsafe partial class Module1
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
         {
-            axc(*(int*)count);
+            ReleaseBoostCount(*(int*)count);
         }
     }
 
@@ -2361,30 +2361,30 @@ internal unsafe partial class Module1
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
         {
-            axc(*(int*)count);
+            ReleaseBoostCount(*(int*)count);
         }
     }
 
     internal static unsafe void DestroyContainer(std.ja* self)
     {
-        bcf(self);
+        FreeList(self);
     }
 
     internal static unsafe void DestroyContainer(std.jd* self)
     {
-        bch(self);
+        FreeList(self);
     }
 
     internal static unsafe void DestroyContainer(std.jh* self)
     {
-        bcj(self);
+        FreeList(self);
     }
 
     internal static unsafe std.jj* AllocateElements(std.jp* self, uint _Count)
     {
         if (_Count > 268435455U)
         {
-            avk();
+            ThrowCountTooLarge();
         }
 
         uint bytes = _Count * 16U;
@@ -2409,7 +2409,7 @@ internal unsafe partial class Module1
     {
         if (_Count > 268435455U)
         {
-            avk();
+            ThrowCountTooLarge();
         }
 
         uint bytes = _Count * 16U;
@@ -2434,7 +2434,7 @@ internal unsafe partial class Module1
     {
         if (_Count > 268435455U)
         {
-            avk();
+            ThrowCountTooLarge();
         }
 
         uint bytes = _Count * 16U;
@@ -2483,7 +2483,7 @@ internal unsafe partial class Module1
     {
         if (_Count > 134217727U)
         {
-            avk();
+            ThrowCountTooLarge();
         }
 
         uint bytes = _Count * 32U;
@@ -2508,7 +2508,7 @@ internal unsafe partial class Module1
     {
         if (_Count > 178956970U)
         {
-            avk();
+            ThrowCountTooLarge();
         }
 
         uint bytes = _Count * 24U;
@@ -2597,7 +2597,7 @@ internal unsafe partial class Module1
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
         {
-            axc(*(int*)count);
+            ReleaseBoostCount(*(int*)count);
         }
     }
 
@@ -2639,30 +2639,30 @@ internal unsafe partial class Module1
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
         {
-            axc(*(int*)count);
+            ReleaseBoostCount(*(int*)count);
         }
     }
 
     internal static unsafe void DestroyContainer(std.hk* self)
     {
-        bfb(self);
+        FreeList(self);
     }
 
     internal static unsafe void DestroyContainer(std.iw* self)
     {
-        bfd(self);
+        FreeList(self);
     }
 
     internal static unsafe void DestroyContainer(std.iu* self)
     {
-        bff(self);
+        FreeList(self);
     }
 
     internal static unsafe std.hp* AllocateElements(std.ho* self, uint _Count)
     {
         if (_Count > 357913941U)
         {
-            avk();
+            ThrowCountTooLarge();
         }
 
         uint bytes = _Count * 12U;
@@ -2710,7 +2710,7 @@ internal unsafe partial class Module1
     {
         if (_Count > 153391689U)
         {
-            avk();
+            ThrowCountTooLarge();
         }
 
         uint bytes = _Count * 28U;
@@ -2747,7 +2747,7 @@ internal unsafe partial class Module1
             EraseSubtree(self, _Al, *(std.kz**)((byte*)_Rootnode + 8));
             std.kz* erased = _Rootnode;
             _Rootnode = *(std.kz**)_Rootnode;
-            bfz(_Al, erased);
+            FreeNode(_Al, erased);
         }
     }
 
@@ -2768,7 +2768,7 @@ internal unsafe partial class Module1
 
     internal static unsafe void DestroyContainer(std.lk* self)
     {
-        bgj((std.li*)self);
+        DestroyTree((std.li*)self);
     }
 
     internal static unsafe void GetJobProgress(IPostProcessingQueue.CJob* self, ATL.gm* statusText, ATL.gm* tooltipText,
@@ -2784,16 +2784,16 @@ internal unsafe partial class Module1
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
         {
-            axc(*(int*)count);
+            ReleaseBoostCount(*(int*)count);
         }
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool TryStartDownloadJob(CSearchDownloadJob* self)
     {
-        if (bhl(self))
+        if (CanStartJob(self))
         {
-            bhn(self);
+            MarkJobStarted(self);
             return true;
         }
 
@@ -2805,7 +2805,7 @@ internal unsafe partial class Module1
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
         {
-            axc(*(int*)count);
+            ReleaseBoostCount(*(int*)count);
         }
     }
 
@@ -2814,7 +2814,7 @@ internal unsafe partial class Module1
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
         {
-            axc(*(int*)count);
+            ReleaseBoostCount(*(int*)count);
         }
     }
 
@@ -2891,7 +2891,7 @@ internal unsafe partial class Module1
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
         {
-            axc(*(int*)count);
+            ReleaseBoostCount(*(int*)count);
         }
     }
 
@@ -2900,13 +2900,13 @@ internal unsafe partial class Module1
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
         {
-            axc(*(int*)count);
+            ReleaseBoostCount(*(int*)count);
         }
     }
 
     internal static unsafe void DestroyContainer(std.mg* self)
     {
-        bju(self);
+        FreeList(self);
     }
 
     internal static unsafe void FreeConversionBuffer(ATL.mh* self)
@@ -3064,7 +3064,7 @@ internal unsafe partial class Module1
     {
         if (_Count > 268435455U)
         {
-            avk();
+            ThrowCountTooLarge();
         }
 
         uint bytes = _Count * 16U;
@@ -3158,7 +3158,7 @@ internal unsafe partial class Module1
         duplicatesHandle.Target = duplicates;
         // The GCHandles in the target are reused and only their targets change, so the target must
         // already own allocated handles.
-        bjo((boost.gg*)((byte*)self + 8), (boost.gg*)((byte*)other + 8));
+        AssignSharedPointer((boost.gg*)((byte*)self + 8), (boost.gg*)((byte*)other + 8));
         return self;
     }
 
@@ -3183,7 +3183,7 @@ internal unsafe partial class Module1
         mn.CNode* node = *(mn.CNode**)((byte*)self + 4);
         while (node != null)
         {
-            bjb((SearchMusic.CDownloadDataHelper*)((byte*)node + 8));
+            DestroyDownloadDataHelper((SearchMusic.CDownloadDataHelper*)((byte*)node + 8));
             node = *(mn.CNode**)node;
         }
 
@@ -3292,7 +3292,7 @@ internal unsafe partial class Module1
 
     internal static unsafe void RegisterExitHandler()
     {
-        _atexit_m((delegate*<void>)(&blr));
+        _atexit_m((delegate*<void>)(&DestroyStaticPostDllMain));
     }
 
     internal static unsafe void SetConfigBool(ATL.gm* key, [MarshalAs(UnmanagedType.U1)] bool value)
@@ -3360,7 +3360,7 @@ internal unsafe partial class Module1
 
     internal static unsafe void RegisterFacetCleanup()
     {
-        _atexit_m((delegate*<void>)(&brb));
+        _atexit_m((delegate*<void>)(&FreeFacetList));
     }
 
     internal static unsafe void RegisterFacet(std._Facet_base* _This)
@@ -3372,7 +3372,7 @@ internal unsafe partial class Module1
         {
             if (node != null)
             {
-                *(std._Fac_node**)node = akj;
+                *(std._Fac_node**)node = facetListHead;
                 *(std._Facet_base**)((byte*)node + 4) = _This;
                 result = node;
             }
@@ -3393,8 +3393,8 @@ internal unsafe partial class Module1
             }
         }
 
-        // Pushes the node onto the front of the facet list; akj is the list head.
-        akj = result;
+        // Pushes the node onto the front of the facet list; facetListHead is the list head.
+        facetListHead = result;
     }
 
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
@@ -3433,7 +3433,7 @@ internal unsafe partial class Module1
     internal static unsafe void SetLockObject(object value)
     {
         lockHandle = null;
-        brg(value);
+        StoreLockObject(value);
     }
 
     [DebuggerStepThrough]
@@ -3441,7 +3441,7 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsLockInitialized()
     {
-        return brh() != null;
+        return GetLockObject() != null;
     }
 
     [DebuggerStepThrough]
@@ -3466,7 +3466,7 @@ internal unsafe partial class Module1
         // The lock is torn down when the last reference goes away.
         if (lockReferenceCount == 0)
         {
-            bri();
+            FreeLockHandle();
         }
     }
 
@@ -3474,14 +3474,14 @@ internal unsafe partial class Module1
     [SecurityCritical]
     internal static void EnterLock()
     {
-        Monitor.Enter(brh());
+        Monitor.Enter(GetLockObject());
     }
 
     [DebuggerStepThrough]
     [SecurityCritical]
     internal static void ExitLock()
     {
-        Monitor.Exit(brh());
+        Monitor.Exit(GetLockObject());
     }
 
     [DebuggerStepThrough]
@@ -3618,9 +3618,9 @@ internal unsafe partial class Module1
             // The list starts with room for 32 four-byte entries, which is 128 bytes, and begin
             // equals end.
             IntPtr memory = Marshal.AllocHGlobal(128);
-            akk = (void**)EncodePointer(memory.ToPointer());
-            ako = akk;
-            akl = 32U;
+            __onexitbegin_m = (void**)EncodePointer(memory.ToPointer());
+            __onexitend_m = __onexitbegin_m;
+            __exit_list_size = 32U;
             result = 1;
         }
 
@@ -3701,14 +3701,14 @@ internal unsafe partial class Module1
     {
         // Native startup runs when the first branch has not yet started, or when the second branch
         // is idle and native state is still uninitialized.
-        return brz() && !akv || bsa() && !alc &&
+        return HasPerProcessInitializers() && !perProcessInitialized || HasNativeInitializers() && !nativeInitialized &&
                __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool GetStartupFlag()
     {
-        return akt;
+        return startupFinished;
     }
 
     internal static void ResetPerAppDomainInitialized()
@@ -3750,7 +3750,7 @@ internal unsafe partial class Module1
     internal static unsafe void InitializeDefaultDomain(b.LanguageSupport* self)
     {
         SetMessageString((hm*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-        bsd();
+        StartDefaultDomain();
     }
 
     [SecurityCritical]
@@ -3764,15 +3764,15 @@ internal unsafe partial class Module1
     {
         // Exit callbacks run first; the C runtime is shut down only when this module started it.
         _exit_callback();
-        akv = false;
-        if (akz)
+        perProcessInitialized = false;
+        if (nativeStartedByModule)
         {
             _cexit();
             __scrt_current_native_startup_state = __scrt_native_startup_state.uninitialized;
-            akz = false;
+            nativeStartedByModule = false;
         }
 
-        alc = false;
+        nativeInitialized = false;
         return 0;
     }
 
@@ -3785,11 +3785,11 @@ internal unsafe partial class Module1
         // process cleanup.
         if (perAppDomainInitialized != 0 && Interlocked.Exchange(ref uninitialized, 1) == 0)
         {
-            bool lastDomain = Interlocked.Decrement(ref akw) == 0;
+            bool lastDomain = Interlocked.Decrement(ref startedDomainCount) == 0;
             RunAppDomainExitCallbacks();
             if (lastDomain)
             {
-                bsu();
+                ExitDefaultDomain();
             }
         }
     }
@@ -3803,11 +3803,11 @@ internal unsafe partial class Module1
         {
             // On a failed load this undoes the increment from InitializeLanguageSupport; a failure
             // during cleanup is wrapped with the original one.
-            bool lastDomain = Interlocked.Decrement(ref akw) == 0;
+            bool lastDomain = Interlocked.Decrement(ref startedDomainCount) == 0;
             RunAppDomainExitCallbacks();
             if (lastDomain)
             {
-                bsu();
+                ExitDefaultDomain();
             }
         }
         catch (Exception nestedException)
@@ -3847,11 +3847,11 @@ internal unsafe partial class Module1
             }
             finally
             {
-                Interlocked.Increment(ref akw);
+                Interlocked.Increment(ref startedDomainCount);
                 incremented = true;
             }
 
-            bsr(self);
+            RunStartSequence(self);
         }
         catch (Exception innerException)
         {
@@ -3924,14 +3924,14 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsReportingConfigured()
     {
-        // Each check compares two fixed strings; 0 from btg means they are equal.
-        return btg(new string(alv), new string(alx), 0) == 0;
+        // Each check compares two fixed strings; 0 from CompareText means they are equal.
+        return CompareText(new string(reportingSetting), new string(reportingConfiguredValue), 0) == 0;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsReportingEnabled()
     {
-        return btg(new string(alv), new string(alw), 0) == 0;
+        return CompareText(new string(reportingSetting), new string(reportingEnabledValue), 0) == 0;
     }
 
     internal static unsafe int FilterCrashException(uint exceptionCode, _EXCEPTION_POINTERS* pep)

@@ -44,13 +44,13 @@ public unsafe class ModuleStartAndExitTests
         Assert.Equal(new[] { b.Progress.Finished, b.Progress.Finished, b.Progress.Finished, b.Progress.Finished },
             new[] { Module1.vtablesProgress, Module1.nativeProgress, Module1.perProcessProgress, Module1.perAppDomainProgress });
         Assert.True(Module1.GetStartupFlag());
-        Assert.Equal(1, Module1.akw);
+        Assert.Equal(1, Module1.startedDomainCount);
         Assert.Equal(__scrt_native_startup_state.initialized, Module1.__scrt_current_native_startup_state);
         // The process exit list holds the per-process initializers' exit functions; its bounds are encoded.
-        var begin = (void**)Module1.DecodePointer(Module1.akk);
-        Assert.NotEqual((IntPtr)begin, (IntPtr)Module1.akk);
-        Assert.Equal(3, (void**)Module1.DecodePointer(Module1.ako) - begin);
-        Assert.Equal((IntPtr)(delegate*<void>)&Module1.brb, (IntPtr)begin[2]);
+        var begin = (void**)Module1.DecodePointer(Module1.__onexitbegin_m);
+        Assert.NotEqual((IntPtr)begin, (IntPtr)Module1.__onexitbegin_m);
+        Assert.Equal(3, (void**)Module1.DecodePointer(Module1.__onexitend_m) - begin);
+        Assert.Equal((IntPtr)(delegate*<void>)&Module1.FreeFacetList, (IntPtr)begin[2]);
         Assert.Equal(32U, Module1.__exit_list_size_app_domain);
 
         // Registered functions run last-first, once each, and the list grows past 32 entries.
@@ -83,7 +83,7 @@ public unsafe class ModuleStartAndExitTests
             Assert.Equal(guid, Module1.ToGuid((_GUID*)bytes));
         }
 
-        MethodInfo method = typeof(Module1).GetMethod(nameof(Module1.bsd), BindingFlags.NonPublic | BindingFlags.Static);
+        MethodInfo method = typeof(Module1).GetMethod(nameof(Module1.StartDefaultDomain), BindingFlags.NonPublic | BindingFlags.Static);
         Assert.Equal(method.MethodHandle.GetFunctionPointer(),
             (IntPtr)Module1.ResolveMethodPointer((delegate*<void*>)method.MetadataToken));
     }
@@ -91,9 +91,9 @@ public unsafe class ModuleStartAndExitTests
     [Fact]
     public void FailedStartReportsItsStage()
     {
-        int domains = Module1.akw;
+        int domains = Module1.startedDomainCount;
         // The per-process start is due again, but a DllMain attach is in progress: the native start fails.
-        Module1.akv = false;
+        Module1.perProcessInitialized = false;
         Module1.__scrt_native_dllmain_reason = 1;
         try
         {
@@ -101,11 +101,11 @@ public unsafe class ModuleStartAndExitTests
             Assert.Equal("The C++ module failed to load during native initialization.\n", error.Message);
             Assert.IsType<InvalidOperationException>(error.InnerException);
             Assert.Equal(b.Progress.Started, Module1.nativeProgress);
-            Assert.Equal(domains, Module1.akw);
+            Assert.Equal(domains, Module1.startedDomainCount);
         }
         finally
         {
-            Module1.akv = true;
+            Module1.perProcessInitialized = true;
             Module1.__scrt_native_dllmain_reason = -1;
             Module1.nativeProgress = b.Progress.Finished;
             Module1._initatexit_app_domain();

@@ -29,7 +29,7 @@ public unsafe class SharedPointersTests
         long first = Pointer(), second = 0;
         void* converter = *(void**)&first;
         byte* block = *(byte**)((byte*)&first + 4);
-        Module1.bjo((boost.gg*)&second, (boost.gg*)&first);
+        Module1.AssignSharedPointer((boost.gg*)&second, (boost.gg*)&first);
         Assert.Equal(first, second);
         Assert.Equal(2, *(int*)(block + 4));
         void** table = *(void***)block;

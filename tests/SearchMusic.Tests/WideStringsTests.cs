@@ -14,7 +14,7 @@ public unsafe class WideStringsTests
         *(char*)s = '\0';
         fixed (char* p = text)
         {
-            Module1.aut(s, p, (uint)text.Length);
+            Module1.AssignCharacters(s, p, (uint)text.Length);
         }
 
         return s;
@@ -84,7 +84,7 @@ public unsafe class WideStringsTests
         std.bj* s = Make("0123456789abcdef");
         char* buffer = *(char**)s;
         uint capacity = Capacity(s);
-        Module1.aut(s, buffer + 2, 3); // a part of its own text, fitting: same buffer
+        Module1.AssignCharacters(s, buffer + 2, 3); // a part of its own text, fitting: same buffer
         Assert.True(*(char**)s == buffer && Capacity(s) == capacity);
         Assert.Equal("234", Text(s));
         Assert.Equal('\0', buffer[3]);
