@@ -12,10 +12,10 @@ internal unsafe partial class Module1
 
     internal static unsafe void FreeVector(std.bo* self)
     {
-        FreeVector((std.bv*)self);
+        FreeVector((std.ByteVector*)self);
     }
 
-    internal static unsafe void FreeVector(std.bv* self)
+    internal static unsafe void FreeVector(std.ByteVector* self)
     {
         sbyte* first = *(sbyte**)self;
         if (first != null)
@@ -30,17 +30,17 @@ internal unsafe partial class Module1
 
     internal static unsafe void FreeVector(int block)
     {
-        FreeVector((std.bv*)block);
+        FreeVector((std.ByteVector*)block);
     }
 
     internal static unsafe void FreeVector(std.df* self)
     {
-        FreeVector((std.bv*)self);
+        FreeVector((std.ByteVector*)self);
     }
 
     internal static unsafe void FreeVector(std.dh* self)
     {
-        FreeVector((std.bv*)self);
+        FreeVector((std.ByteVector*)self);
     }
 
     internal static unsafe void FreeList(std.gi* self)
@@ -48,7 +48,7 @@ internal unsafe partial class Module1
         FreeListNodes(self, 16U);
     }
 
-    internal static unsafe void FreeList(std.ja* self)
+    internal static unsafe void FreeList(std.SearchResultList* self)
     {
         FreeListNodes(self, 16U);
     }
@@ -78,11 +78,11 @@ internal unsafe partial class Module1
         FreeListNodes(self, 32U);
     }
 
-    internal static unsafe void DestroyTree(std.li* self)
+    internal static unsafe void DestroyTree(std.CStringKeyedTree* self)
     {
         // A tree of CString-keyed nodes: every node from the root, then the head.
-        std.kz* head = *(std.kz**)self;
-        EraseSubtree((std.la*)self, (std.lb*)self, *(std.kz**)((byte*)head + 4));
+        std.CStringKeyedNode* head = *(std.CStringKeyedNode**)self;
+        EraseSubtree((std.CStringKeyedTreeValue*)self, (std.CStringKeyedNodeAllocator*)self, *(std.CStringKeyedNode**)((byte*)head + 4));
         FreeElements(head, 28U);
     }
 

@@ -8,8 +8,8 @@ internal unsafe partial class Module1
     // The two static controls show the dialog's two texts.
     internal static unsafe void ShowConfirmationTexts(CDownloadConfirmationDlg* self)
     {
-        SetWindowText((CWnd*)((byte*)self + 176), GetStringBuffer((ATL.gn*)((byte*)self + 688)));
-        SetWindowText((CWnd*)((byte*)self + 304), GetStringBuffer((ATL.gn*)((byte*)self + 692)));
+        SetWindowText((CWnd*)((byte*)self + 176), GetStringBuffer((ATL.CSimpleStringT*)((byte*)self + 688)));
+        SetWindowText((CWnd*)((byte*)self + 304), GetStringBuffer((ATL.CSimpleStringT*)((byte*)self + 692)));
     }
 
     internal static unsafe void InsertConfirmationColumns(CDownloadConfirmationDlg* self)
@@ -26,13 +26,13 @@ internal unsafe partial class Module1
     internal static unsafe void InsertConfirmationRows(CDownloadConfirmationDlg* self)
     {
         CListCtrl* list = (CListCtrl*)((byte*)self + 432);
-        ATL.gm* track = *(ATL.gm**)((byte*)self + 696);
-        ATL.gm* last = *(ATL.gm**)((byte*)self + 700);
+        ATL.CStringT* track = *(ATL.CStringT**)((byte*)self + 696);
+        ATL.CStringT* last = *(ATL.CStringT**)((byte*)self + 700);
         for (int row = 0; track != last; row++)
         {
             // Mask 1 (LVIF_TEXT): the item's text is the artist.
-            int item = InsertListItem(list, 1U, row, GetStringBuffer((ATL.gn*)track), 0U, 0U, 0, 0);
-            SetListItemText(list, item, 1, GetStringBuffer((ATL.gn*)(track + 1)));
+            int item = InsertListItem(list, 1U, row, GetStringBuffer((ATL.CSimpleStringT*)track), 0U, 0U, 0, 0);
+            SetListItemText(list, item, 1, GetStringBuffer((ATL.CSimpleStringT*)(track + 1)));
             track = track + 2;
         }
     }
@@ -53,7 +53,7 @@ internal unsafe partial class Module1
 
     internal static unsafe void SetAskBeforeDownload(bool askAgain)
     {
-        ATL.gm key;
+        ATL.CStringT key;
         fixed (char* name = "AskBeforeDownload")
         {
             ConstructString(&key, name);

@@ -9,10 +9,10 @@ internal unsafe partial class Module1
         return *(long*)((byte*)self + 16) > 0L;
     }
 
-    internal static unsafe void GetPercentAndStatus(CDownloadingTrackResult* self, int* percent, ATL.gm* status)
+    internal static unsafe void GetPercentAndStatus(CDownloadingTrackResult* self, int* percent, ATL.CStringT* status)
     {
         *percent = CalculatePercent(self, *(long*)((byte*)self + 8), *(long*)((byte*)self + 16));
-        AssignCString(status, GetStringBuffer((ATL.gn*)((byte*)self + 24)));
+        AssignCString(status, GetStringBuffer((ATL.CSimpleStringT*)((byte*)self + 24)));
     }
 
     internal static unsafe bool IsDownloadComplete(CDownloadingTrackResult* self)
@@ -35,7 +35,7 @@ internal unsafe partial class Module1
     internal static unsafe void DestroyDownloadDataHelper(SearchMusic.CDownloadDataHelper* self)
     {
         ReleaseSharedPointer((boost.gg*)((byte*)self + 8));
-        FreeHandle((mi*)((byte*)self + 4));
-        FreeHandle((mj*)self);
+        FreeHandle((DuplicatesInfoHandle*)((byte*)self + 4));
+        FreeHandle((LinkDataHandle*)self);
     }
 }

@@ -115,17 +115,17 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe boost.ge* AppendQualityFormatWithCapacity(std.gl* self, boost.ge* format)
+    internal static unsafe boost.QualityFormatPointer* AppendQualityFormatWithCapacity(std.QualityFormatVector* self, boost.QualityFormatPointer* format)
     {
-        boost.ge* last = *(boost.ge**)((byte*)self + 4);
+        boost.QualityFormatPointer* last = *(boost.QualityFormatPointer**)((byte*)self + 4);
         // An empty pointer assigned the format: both words copied and one use added.
         *(long*)last = 0L;
         AssignSharedPointer((boost.gg*)last, (boost.gg*)format);
-        *(boost.ge**)((byte*)self + 4) = (boost.ge*)((byte*)last + 8);
+        *(boost.QualityFormatPointer**)((byte*)self + 4) = (boost.QualityFormatPointer*)((byte*)last + 8);
         return last;
     }
 
-    internal static unsafe boost.ge* AppendQualityFormatReallocating(std.gl* self, boost.ge* where, boost.ge* format)
+    internal static unsafe boost.QualityFormatPointer* AppendQualityFormatReallocating(std.QualityFormatVector* self, boost.QualityFormatPointer* where, boost.QualityFormatPointer* format)
     {
         byte* first = *(byte**)self;
         byte* last = *(byte**)((byte*)self + 4);
@@ -138,9 +138,9 @@ internal unsafe partial class Module1
             newCapacity = size + 1U;
         }
 
-        byte* block = (byte*)AllocateElements((std.gr*)self, newCapacity);
+        byte* block = (byte*)AllocateElements((std.QualityFormatAllocator*)self, newCapacity);
         uint before = (uint)((byte*)where - first);
-        boost.ge* copy = (boost.ge*)(block + before);
+        boost.QualityFormatPointer* copy = (boost.QualityFormatPointer*)(block + before);
         *(long*)copy = 0L;
         AssignSharedPointer((boost.gg*)copy, (boost.gg*)format);
         // Moved pointers keep their uses: they are copied bytewise and the old block is freed alone.
@@ -157,12 +157,12 @@ internal unsafe partial class Module1
         return copy;
     }
 
-    internal static unsafe void DestroyQualityFormats(std.gl* self)
+    internal static unsafe void DestroyQualityFormats(std.QualityFormatVector* self)
     {
         void* first = *(void**)self;
         if (first != null)
         {
-            DestroyRange(self, (boost.ge*)first, *(boost.ge**)((byte*)self + 4));
+            DestroyRange(self, (boost.QualityFormatPointer*)first, *(boost.QualityFormatPointer**)((byte*)self + 4));
             FreeElements(first, (uint)(*(byte**)((byte*)self + 8) - (byte*)first));
             *(int*)self = 0;
             *(int*)((byte*)self + 4) = 0;

@@ -3,10 +3,10 @@ using System.Runtime.InteropServices;
 
 internal unsafe partial class Module1
 {
-    internal static unsafe void DestroyErrorEntry(std.br* entry, uint flags)
+    internal static unsafe void DestroyErrorEntry(std.ErrorEntry* entry, uint flags)
     {
-        DestroyContainer((std.bp*)((byte*)entry + 24));
-        ReleaseString((std.bj*)entry);
+        DestroyContainer((std.ParameterMap*)((byte*)entry + 24));
+        ReleaseString((std.wstring*)entry);
         if ((flags & 1U) != 0U)
         {
             delete(entry, 32U);
@@ -15,27 +15,27 @@ internal unsafe partial class Module1
 
     // Builds an entry at the given place: an empty inline message (capacity 7) and an empty map, then
     // copies of the message and the parameters into them.
-    private static unsafe void ConstructErrorEntry(std.br* entry, std.bj* message, std.bp* parameters)
+    private static unsafe void ConstructErrorEntry(std.ErrorEntry* entry, std.wstring* message, std.ParameterMap* parameters)
     {
         *(short*)entry = 0;
         *(int*)((byte*)entry + 16) = 0;
         *(int*)((byte*)entry + 20) = 7;
-        AssignString((std.bj*)entry, message, default(std.av));
-        std.bp* copy = (std.bp*)((byte*)entry + 24);
-        *(std.ci**)copy = CreateHeadNode((std.co*)copy);
+        AssignString((std.wstring*)entry, message, default(std.av));
+        std.ParameterMap* copy = (std.ParameterMap*)((byte*)entry + 24);
+        *(std.ParameterNode**)copy = CreateHeadNode((std.ParameterNodeAllocator*)copy);
         *(int*)((byte*)copy + 4) = 0;
         AssignParameters(copy, parameters);
     }
 
-    internal static unsafe std.br* AppendErrorEntryWithCapacity(std.bq* self, std.bj* message, std.bp* parameters)
+    internal static unsafe std.ErrorEntry* AppendErrorEntryWithCapacity(std.ErrorEntryVector* self, std.wstring* message, std.ParameterMap* parameters)
     {
-        std.br* entry = *(std.br**)((byte*)self + 4);
+        std.ErrorEntry* entry = *(std.ErrorEntry**)((byte*)self + 4);
         ConstructErrorEntry(entry, message, parameters);
-        *(std.br**)((byte*)self + 4) = (std.br*)((byte*)entry + 32);
+        *(std.ErrorEntry**)((byte*)self + 4) = (std.ErrorEntry*)((byte*)entry + 32);
         return entry;
     }
 
-    internal static unsafe std.br* AppendErrorEntryReallocating(std.bq* self, std.br* where, std.bj* message, std.bp* parameters)
+    internal static unsafe std.ErrorEntry* AppendErrorEntryReallocating(std.ErrorEntryVector* self, std.ErrorEntry* where, std.wstring* message, std.ParameterMap* parameters)
     {
         byte* first = *(byte**)self;
         byte* last = *(byte**)((byte*)self + 4);
@@ -48,9 +48,9 @@ internal unsafe partial class Module1
             newCapacity = size + 1U;
         }
 
-        byte* block = (byte*)AllocateElements((std.ce*)self, newCapacity);
+        byte* block = (byte*)AllocateElements((std.ErrorEntryAllocator*)self, newCapacity);
         uint before = (uint)((byte*)where - first);
-        std.br* entry = (std.br*)(block + before);
+        std.ErrorEntry* entry = (std.ErrorEntry*)(block + before);
         ConstructErrorEntry(entry, message, parameters);
         // The entries hold no pointer into themselves, so they move bytewise; the old block is then
         // freed without destroying them.
@@ -67,17 +67,17 @@ internal unsafe partial class Module1
         return entry;
     }
 
-    internal static unsafe void ConstructErrorEntryCopy(int address, std.br* entry)
+    internal static unsafe void ConstructErrorEntryCopy(int address, std.ErrorEntry* entry)
     {
-        ConstructErrorEntry((std.br*)address, (std.bj*)entry, (std.bp*)((byte*)entry + 24));
+        ConstructErrorEntry((std.ErrorEntry*)address, (std.wstring*)entry, (std.ParameterMap*)((byte*)entry + 24));
     }
 
-    internal static unsafe void DestroyErrorEntries(std.bq* self)
+    internal static unsafe void DestroyErrorEntries(std.ErrorEntryVector* self)
     {
         void* first = *(void**)self;
         if (first != null)
         {
-            DestroyRange(self, (std.br*)first, *(std.br**)((byte*)self + 4));
+            DestroyRange(self, (std.ErrorEntry*)first, *(std.ErrorEntry**)((byte*)self + 4));
             FreeElements(first, (uint)(*(byte**)((byte*)self + 8) - (byte*)first));
             *(int*)self = 0;
             *(int*)((byte*)self + 4) = 0;
@@ -85,9 +85,9 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe void RecordErrorMessage(UDEErrorSignal* self, std.bj* message, std.bp* parameters)
+    internal static unsafe void RecordErrorMessage(UDEErrorSignal* self, std.wstring* message, std.ParameterMap* parameters)
     {
-        AppendErrorEntry((std.bq*)((byte*)self + 8), message, parameters);
+        AppendErrorEntry((std.ErrorEntryVector*)((byte*)self + 8), message, parameters);
     }
 
     internal static unsafe void DestroySignal(UDESignal* self)

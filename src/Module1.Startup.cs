@@ -47,7 +47,7 @@ internal unsafe partial class Module1
     // The module's start, as a C++ module's constructor: runs RunStartSequence the first time the module is used.
     static Module1()
     {
-        b.LanguageSupport languageSupport;
+        CrtImplementationDetails.LanguageSupport languageSupport;
         ConstructLanguageSupport(&languageSupport);
         try
         {
@@ -153,19 +153,19 @@ internal unsafe partial class Module1
         return true;
     }
 
-    internal static unsafe void RunStartSequence(b.LanguageSupport* self)
+    internal static unsafe void RunStartSequence(CrtImplementationDetails.LanguageSupport* self)
     {
         // The module has no vtables to fix up; the stage only records its progress.
-        SetMessageString((hm*)self, "The C++ module failed to load during vtable initialization.\n");
-        vtablesProgress = b.Progress.Started;
-        vtablesProgress = b.Progress.Finished;
+        SetMessageString((MessageHandle*)self, "The C++ module failed to load during vtable initialization.\n");
+        vtablesProgress = CrtImplementationDetails.Progress.Started;
+        vtablesProgress = CrtImplementationDetails.Progress.Finished;
 
         InitializeDefaultDomain(self);
 
         if (CanInitializeNative())
         {
-            SetMessageString((hm*)self, "The C++ module failed to load during native initialization.\n");
-            nativeProgress = b.Progress.Started;
+            SetMessageString((MessageHandle*)self, "The C++ module failed to load during native initialization.\n");
+            nativeProgress = CrtImplementationDetails.Progress.Started;
             // Native code cannot start inside a DllMain attach or detach.
             if (!__scrt_is_safe_for_managed_code())
             {
@@ -181,25 +181,25 @@ internal unsafe partial class Module1
             __scrt_current_native_startup_state = __scrt_native_startup_state.initialized;
             nativeInitialized = true;
             nativeStartedByModule = true;
-            nativeProgress = b.Progress.Finished;
+            nativeProgress = CrtImplementationDetails.Progress.Finished;
         }
 
-        SetMessageString((hm*)self, "The C++ module failed to load during process initialization.\n");
-        perProcessProgress = b.Progress.Started;
+        SetMessageString((MessageHandle*)self, "The C++ module failed to load during process initialization.\n");
+        perProcessProgress = CrtImplementationDetails.Progress.Started;
         _initatexit_m();
         AttachRawDllMain();
         RegisterExitHandler();
         RegisterFacetCleanup();
         perProcessInitialized = true;
-        perProcessProgress = b.Progress.Finished;
+        perProcessProgress = CrtImplementationDetails.Progress.Finished;
 
-        SetMessageString((hm*)self, "The C++ module failed to load during appdomain initialization.\n");
-        perAppDomainProgress = b.Progress.Started;
+        SetMessageString((MessageHandle*)self, "The C++ module failed to load during appdomain initialization.\n");
+        perAppDomainProgress = CrtImplementationDetails.Progress.Started;
         _initatexit_app_domain();
         perAppDomainInitialized = 1;
-        perAppDomainProgress = b.Progress.Finished;
+        perAppDomainProgress = CrtImplementationDetails.Progress.Finished;
 
-        SetMessageString((hm*)self, "The C++ module failed to load during registration for the unload events.\n");
+        SetMessageString((MessageHandle*)self, "The C++ module failed to load during registration for the unload events.\n");
         RegisterModuleUninitializer(new EventHandler(OnDomainUnload));
         startupFinished = true;
     }

@@ -1,9 +1,9 @@
 internal unsafe partial class Module1
 {
-    internal static unsafe std.cf* InsertCharacters(std.cf* stream, char* data, uint size)
+    internal static unsafe std.wostream* InsertCharacters(std.wostream* stream, char* data, uint size)
     {
         // The ios part is a virtual base: entry 1 of the base table at offset 0 holds its offset.
-        std.cg* ios = (std.cg*)((byte*)stream + *(int*)(*(int*)stream + 4));
+        std.wios* ios = (std.wios*)((byte*)stream + *(int*)(*(int*)stream + 4));
         long width = GetStreamWidth((std.ios_base*)ios);
         long pad = width <= (long)size ? 0L : width - size;
         int state = 0;
@@ -13,7 +13,7 @@ internal unsafe partial class Module1
         }
         else
         {
-            std.ch* buffer = GetStreamBuffer(ios);
+            std.wstreambuf* buffer = GetStreamBuffer(ios);
             char fill = GetFillCharacter(ios);
             // The fill goes first unless the adjust field (0x1C0) says left (0x40); a refused
             // character or a short write sets the bad bit (4).
@@ -48,11 +48,11 @@ internal unsafe partial class Module1
         return stream;
     }
 
-    internal static unsafe void DestroyStringStream(std.bl* self)
+    internal static unsafe void DestroyStringStream(std.wostringstream* self)
     {
         // Given the ios part (+80), the string buffer sits 76 bytes before it, after the base table
         // pointer. Bit 1 of its state word marks characters it allocated over the write area.
-        std.ch* buffer = (std.ch*)((byte*)self - 76);
+        std.wstreambuf* buffer = (std.wstreambuf*)((byte*)self - 76);
         if ((*(int*)((byte*)buffer + 60) & 1) != 0)
         {
             char* first = GetWriteBase(buffer);

@@ -23,7 +23,7 @@ internal unsafe partial class Module1
         return leftSize > rightSize ? 1 : 0;
     }
 
-    internal static unsafe void AssignCharacters(std.bj* self, char* data, uint size)
+    internal static unsafe void AssignCharacters(std.wstring* self, char* data, uint size)
     {
         uint capacity = *(uint*)((byte*)self + 20);
         char* buffer = (char*)self;
@@ -38,7 +38,7 @@ internal unsafe partial class Module1
                 newCapacity = capacity + capacity / 2U;
             }
 
-            buffer = AllocateElements((std.cs*)self, newCapacity + 1U);
+            buffer = AllocateElements((std.WideCharAllocator*)self, newCapacity + 1U);
             memmove(buffer, data, size * 2U);
             ReleaseString(self);
             *(char**)self = buffer;
@@ -59,10 +59,10 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Frees the heap buffer of a wide string (capacity 8 or more) as AllocateElements(std.cs*) took
+    /// Frees the heap buffer of a wide string (capacity 8 or more) as AllocateElements(std.WideCharAllocator*) took
     /// it, and leaves the string empty and inline.
     /// </summary>
-    internal static unsafe void ReleaseString(std.bj* self)
+    internal static unsafe void ReleaseString(std.wstring* self)
     {
         uint capacity = *(uint*)((byte*)self + 20);
         if (8U <= capacity)

@@ -3,88 +3,88 @@ using System.Runtime.InteropServices;
 
 internal unsafe partial class Module1
 {
-    internal static unsafe void FreeNode(std.co* allocator, std.ci* node)
+    internal static unsafe void FreeNode(std.ParameterNodeAllocator* allocator, std.ParameterNode* node)
     {
-        ReleaseString((std.bj*)((byte*)node + 16));
-        ReleaseString((std.bj*)((byte*)node + 40));
+        ReleaseString((std.wstring*)((byte*)node + 16));
+        ReleaseString((std.wstring*)((byte*)node + 40));
         FreeElements(node, 64U);
     }
 
-    internal static unsafe void FreeNode(std.cm* allocator, std.dc* node)
+    internal static unsafe void FreeNode(std.WideStringKeyedNodeAllocator* allocator, std.WideStringKeyedNode* node)
     {
-        ReleaseString((std.bj*)((byte*)node + 16));
+        ReleaseString((std.wstring*)((byte*)node + 16));
         FreeElements(node, 44U);
     }
 
-    internal static unsafe void FreeNode(std.lb* allocator, std.kz* node)
+    internal static unsafe void FreeNode(std.CStringKeyedNodeAllocator* allocator, std.CStringKeyedNode* node)
     {
-        DestroyString((ATL.gm*)((byte*)node + 16));
+        DestroyString((ATL.CStringT*)((byte*)node + 16));
         FreeElements(node, 28U);
     }
 
-    internal static unsafe void DestroyTree(std.cj* tree, std.co* allocator)
+    internal static unsafe void DestroyTree(std.ParameterTreeValue* tree, std.ParameterNodeAllocator* allocator)
     {
-        std.ci* head = *(std.ci**)tree;
-        EraseSubtree(tree, allocator, *(std.ci**)((byte*)head + 4));
+        std.ParameterNode* head = *(std.ParameterNode**)tree;
+        EraseSubtree(tree, allocator, *(std.ParameterNode**)((byte*)head + 4));
         FreeElements(head, 64U);
     }
 
-    internal static unsafe void DestroyTree(std.cl* tree, std.cm* allocator)
+    internal static unsafe void DestroyTree(std.WideStringKeyedTreeValue* tree, std.WideStringKeyedNodeAllocator* allocator)
     {
-        std.dc* head = *(std.dc**)tree;
-        EraseSubtree(tree, allocator, *(std.dc**)((byte*)head + 4));
+        std.WideStringKeyedNode* head = *(std.WideStringKeyedNode**)tree;
+        EraseSubtree(tree, allocator, *(std.WideStringKeyedNode**)((byte*)head + 4));
         FreeElements(head, 44U);
     }
 
-    internal static unsafe void CopyParameterTree(std.bf* self, std.bf* right)
+    internal static unsafe void CopyParameterTree(std.ParameterTree* self, std.ParameterTree* right)
     {
         // The copy is built beside the map, swapped in, and the old contents destroyed with it.
-        std.co* allocator = (std.co*)self;
-        std.ci* head = CreateHeadNode(allocator);
-        std.ci* root = CopyNodes(*(std.ci**)((byte*)*(std.ci**)right + 4), head, head, allocator);
-        std.ci* leftmost = root;
-        std.ci* rightmost = root;
-        while (*(sbyte*)((byte*)*(std.ci**)leftmost + 13) == 0)
+        std.ParameterNodeAllocator* allocator = (std.ParameterNodeAllocator*)self;
+        std.ParameterNode* head = CreateHeadNode(allocator);
+        std.ParameterNode* root = CopyNodes(*(std.ParameterNode**)((byte*)*(std.ParameterNode**)right + 4), head, head, allocator);
+        std.ParameterNode* leftmost = root;
+        std.ParameterNode* rightmost = root;
+        while (*(sbyte*)((byte*)*(std.ParameterNode**)leftmost + 13) == 0)
         {
-            leftmost = *(std.ci**)leftmost;
+            leftmost = *(std.ParameterNode**)leftmost;
         }
 
-        while (*(sbyte*)((byte*)*(std.ci**)((byte*)rightmost + 8) + 13) == 0)
+        while (*(sbyte*)((byte*)*(std.ParameterNode**)((byte*)rightmost + 8) + 13) == 0)
         {
-            rightmost = *(std.ci**)((byte*)rightmost + 8);
+            rightmost = *(std.ParameterNode**)((byte*)rightmost + 8);
         }
 
-        *(std.ci**)head = leftmost;
-        *(std.ci**)((byte*)head + 4) = root;
-        *(std.ci**)((byte*)head + 8) = rightmost;
-        std.bf copy;
-        *(std.ci**)&copy = head;
+        *(std.ParameterNode**)head = leftmost;
+        *(std.ParameterNode**)((byte*)head + 4) = root;
+        *(std.ParameterNode**)((byte*)head + 8) = rightmost;
+        std.ParameterTree copy;
+        *(std.ParameterNode**)&copy = head;
         *(int*)((byte*)&copy + 4) = *(int*)((byte*)right + 4);
         SwapParameterTrees(self, &copy);
-        DestroyTree((std.cj*)&copy, allocator);
+        DestroyTree((std.ParameterTreeValue*)&copy, allocator);
 
         // Copies a subtree node by node, keeping its shape and colours; a sentinel gives the head.
-        static std.ci* CopyNodes(std.ci* source, std.ci* parent, std.ci* head, std.co* allocator)
+        static std.ParameterNode* CopyNodes(std.ParameterNode* source, std.ParameterNode* parent, std.ParameterNode* head, std.ParameterNodeAllocator* allocator)
         {
             if (*(sbyte*)((byte*)source + 13) != 0)
             {
                 return head;
             }
 
-            std.ci* node = AllocateElements(allocator, 1U);
-            *(std.ci**)((byte*)node + 4) = parent;
+            std.ParameterNode* node = AllocateElements(allocator, 1U);
+            *(std.ParameterNode**)((byte*)node + 4) = parent;
             *(short*)((byte*)node + 12) = *(short*)((byte*)source + 12);
             for (int offset = 16; offset <= 40; offset += 24)
             {
-                std.bj* text = (std.bj*)((byte*)node + offset);
+                std.wstring* text = (std.wstring*)((byte*)node + offset);
                 *(int*)((byte*)text + 16) = 0;
                 *(int*)((byte*)text + 20) = 7;
                 *(char*)text = '\0';
-                AssignString(text, (std.bj*)((byte*)source + offset), default);
+                AssignString(text, (std.wstring*)((byte*)source + offset), default);
             }
 
-            *(std.ci**)node = CopyNodes(*(std.ci**)source, node, head, allocator);
-            *(std.ci**)((byte*)node + 8) = CopyNodes(*(std.ci**)((byte*)source + 8), node, head, allocator);
+            *(std.ParameterNode**)node = CopyNodes(*(std.ParameterNode**)source, node, head, allocator);
+            *(std.ParameterNode**)((byte*)node + 8) = CopyNodes(*(std.ParameterNode**)((byte*)source + 8), node, head, allocator);
             return node;
         }
     }

@@ -21,13 +21,13 @@ internal unsafe partial class Module1
     [FixedAddressValueType] internal static int lockReferenceCount;
     [FixedAddressValueType] internal static uint __exit_list_size_app_domain;
     [FixedAddressValueType] internal static unsafe void** __onexitbegin_app_domain;
-    [FixedAddressValueType] internal static b.Progress vtablesProgress;
+    [FixedAddressValueType] internal static CrtImplementationDetails.Progress vtablesProgress;
     [FixedAddressValueType] internal static int uninitialized;
-    [FixedAddressValueType] internal static b.Progress nativeProgress;
+    [FixedAddressValueType] internal static CrtImplementationDetails.Progress nativeProgress;
     [FixedAddressValueType] internal static int perAppDomainInitialized;
-    [FixedAddressValueType] internal static b.Progress perProcessProgress;
+    [FixedAddressValueType] internal static CrtImplementationDetails.Progress perProcessProgress;
     [FixedAddressValueType] internal static bool initializedFlag;
-    [FixedAddressValueType] internal static b.Progress perAppDomainProgress;
+    [FixedAddressValueType] internal static CrtImplementationDetails.Progress perAppDomainProgress;
 
     [DllImport("KERNEL32.dll", EntryPoint = "DecodePointer")]
     [SuppressUnmanagedCodeSecurity]
@@ -50,7 +50,7 @@ internal unsafe partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U2)]
-    internal static extern unsafe char WidenCharacter(std.bi* facet, sbyte value);
+    internal static extern unsafe char WidenCharacter(std.ctype* facet, sbyte value);
 
     [DllImport("msvcp140.dll", EntryPoint = "GetCtypeFacet", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -86,139 +86,139 @@ internal unsafe partial class Module1
     [DllImport("msvcp140.dll", EntryPoint = "WriteUnsigned", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe std.cf* WriteUnsigned(std.cf* stream, uint value);
+    internal static extern unsafe std.wostream* WriteUnsigned(std.wostream* stream, uint value);
 
     [DllImport("msvcp140.dll", EntryPoint = "DestroyOutputStreamBase", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void DestroyOutputStreamBase(std.cf* stream);
+    internal static extern unsafe void DestroyOutputStreamBase(std.wostream* stream);
 
     [DllImport("msvcp140.dll", EntryPoint = "DestroyIos", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void DestroyIos(std.cg* ios);
+    internal static extern unsafe void DestroyIos(std.wios* ios);
 
     [DllImport("msvcp140.dll", EntryPoint = "DestroyStreamBuffer", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void DestroyStreamBuffer(std.ch* buffer);
+    internal static extern unsafe void DestroyStreamBuffer(std.wstreambuf* buffer);
 
     [DllImport("msvcp140.dll", EntryPoint = "ConstructOutputStream", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe std.cf* ConstructOutputStream(std.cf* stream, std.ch* buffer, [MarshalAs(UnmanagedType.U1)] bool isStandard, int state);
+    internal static extern unsafe std.wostream* ConstructOutputStream(std.wostream* stream, std.wstreambuf* buffer, [MarshalAs(UnmanagedType.U1)] bool isStandard, int state);
 
     [DllImport("msvcp140.dll", EntryPoint = "ConstructIos", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe std.cg* ConstructIos(std.cg* ios);
+    internal static extern unsafe std.wios* ConstructIos(std.wios* ios);
 
     [DllImport("msvcp140.dll", EntryPoint = "GetFillCharacter", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U2)]
-    internal static extern unsafe char GetFillCharacter(std.cg* ios);
+    internal static extern unsafe char GetFillCharacter(std.wios* ios);
 
     [DllImport("msvcp140.dll", EntryPoint = "GetStreamBuffer", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe std.ch* GetStreamBuffer(std.cg* ios);
+    internal static extern unsafe std.wstreambuf* GetStreamBuffer(std.wios* ios);
 
     [DllImport("msvcp140.dll", EntryPoint = "SetStreamState", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SetStreamState(std.cg* ios, int state, [MarshalAs(UnmanagedType.U1)] bool reraise);
+    internal static extern unsafe void SetStreamState(std.wios* ios, int state, [MarshalAs(UnmanagedType.U1)] bool reraise);
 
     [DllImport("msvcp140.dll", EntryPoint = "GetBufferStart", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe char* GetBufferStart(std.ch* buffer);
+    internal static extern unsafe char* GetBufferStart(std.wstreambuf* buffer);
 
     [DllImport("msvcp140.dll", EntryPoint = "SetReadPointers", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SetReadPointers(std.ch* buffer, char* begin, char* next, char* end);
+    internal static extern unsafe void SetReadPointers(std.wstreambuf* buffer, char* begin, char* next, char* end);
 
     [DllImport("msvcp140.dll", EntryPoint = "GetReadEnd", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe char* GetReadEnd(std.ch* buffer);
+    internal static extern unsafe char* GetReadEnd(std.wstreambuf* buffer);
 
     [DllImport("msvcp140.dll", EntryPoint = "SetWritePointers", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SetWritePointers(std.ch* buffer, char* begin, char* next, char* end);
+    internal static extern unsafe void SetWritePointers(std.wstreambuf* buffer, char* begin, char* next, char* end);
 
     [DllImport("msvcp140.dll", EntryPoint = "AdvanceReadPointer", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void AdvanceReadPointer(std.ch* buffer, int count);
+    internal static extern unsafe void AdvanceReadPointer(std.wstreambuf* buffer, int count);
 
     [DllImport("msvcp140.dll", EntryPoint = "GetWriteBase", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe char* GetWriteBase(std.ch* buffer);
+    internal static extern unsafe char* GetWriteBase(std.wstreambuf* buffer);
 
     [DllImport("msvcp140.dll", EntryPoint = "GetWriteNext", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe char* GetWriteNext(std.ch* buffer);
+    internal static extern unsafe char* GetWriteNext(std.wstreambuf* buffer);
 
     [DllImport("msvcp140.dll", EntryPoint = "GetReadNext", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe char* GetReadNext(std.ch* buffer);
+    internal static extern unsafe char* GetReadNext(std.wstreambuf* buffer);
 
     [DllImport("msvcp140.dll", EntryPoint = "GetReadBase", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe char* GetReadBase(std.ch* buffer);
+    internal static extern unsafe char* GetReadBase(std.wstreambuf* buffer);
 
     [DllImport("msvcp140.dll", EntryPoint = "FlushOutputStream", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe std.cf* FlushOutputStream(std.cf* stream);
+    internal static extern unsafe std.wostream* FlushOutputStream(std.wostream* stream);
 
     [DllImport("msvcp140.dll", EntryPoint = "ReleaseOutputStreamLock", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void ReleaseOutputStreamLock(std.cf* stream);
+    internal static extern unsafe void ReleaseOutputStreamLock(std.wostream* stream);
 
     [DllImport("msvcp140.dll", EntryPoint = "GetTiedStream", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe std.cf* GetTiedStream(std.cg* ios);
+    internal static extern unsafe std.wostream* GetTiedStream(std.wios* ios);
 
     [DllImport("msvcp140.dll", EntryPoint = "SetWriteRange", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SetWriteRange(std.ch* buffer, char* begin, char* end);
+    internal static extern unsafe void SetWriteRange(std.wstreambuf* buffer, char* begin, char* end);
 
     [DllImport("msvcp140.dll", EntryPoint = "ConstructStreamBuffer", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe std.ch* ConstructStreamBuffer(std.ch* buffer);
+    internal static extern unsafe std.wstreambuf* ConstructStreamBuffer(std.wstreambuf* buffer);
 
     [DllImport("msvcp140.dll", EntryPoint = "GetWriteEnd", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe char* GetWriteEnd(std.ch* buffer);
+    internal static extern unsafe char* GetWriteEnd(std.wstreambuf* buffer);
 
     [DllImport("msvcp140.dll", EntryPoint = "PutCharacter", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe ushort PutCharacter(std.ch* buffer, [MarshalAs(UnmanagedType.U2)] char value);
+    internal static extern unsafe ushort PutCharacter(std.wstreambuf* buffer, [MarshalAs(UnmanagedType.U2)] char value);
 
     [DllImport("msvcp140.dll", EntryPoint = "SetFillCharacter", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U2)]
-    internal static extern unsafe char SetFillCharacter(std.cg* ios, [MarshalAs(UnmanagedType.U2)] char value);
+    internal static extern unsafe char SetFillCharacter(std.wios* ios, [MarshalAs(UnmanagedType.U2)] char value);
 
     [DllImport("msvcp140.dll", EntryPoint = "WriteCharacters", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe long WriteCharacters(std.ch* buffer, char* text, long count);
+    internal static extern unsafe long WriteCharacters(std.wstreambuf* buffer, char* text, long count);
 
     [DllImport("msvcp140.dll", EntryPoint = "IsUncaughtExceptionActive", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -284,7 +284,7 @@ internal unsafe partial class Module1
     [DllImport("msvcp140.dll", EntryPoint = "ConstructStreamPosition", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe std.cx* ConstructStreamPosition(std.cx* position, long offset);
+    internal static extern unsafe std.streampos* ConstructStreamPosition(std.streampos* position, long offset);
 
     [DllImport("ucrtbase.dll", EntryPoint = "calloc", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -359,22 +359,22 @@ internal unsafe partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static extern unsafe bool IsStringEmpty(ATL.gn* text);
+    internal static extern unsafe bool IsStringEmpty(ATL.CSimpleStringT* text);
 
     [DllImport("mfc140u.dll", EntryPoint = "GetStringManager", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe ATL.IAtlStringMgr* GetStringManager(ATL.gm* text);
+    internal static extern unsafe ATL.IAtlStringMgr* GetStringManager(ATL.CStringT* text);
 
     [DllImport("mfc140u.dll", EntryPoint = "ConstructString", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe ATL.gm* ConstructString(ATL.gm* text, ATL.IAtlStringMgr* manager);
+    internal static extern unsafe ATL.CStringT* ConstructString(ATL.CStringT* text, ATL.IAtlStringMgr* manager);
 
     [DllImport("mfc140u.dll", EntryPoint = "CopyCharactersOverlapped", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void CopyCharactersOverlapped(ATL.gn* text, char* destination, int destinationLength, char* source, int sourceLength);
+    internal static extern unsafe void CopyCharactersOverlapped(ATL.CSimpleStringT* text, char* destination, int destinationLength, char* source, int sourceLength);
 
     [DllImport("mfc140u.dll", EntryPoint = "ConstructDialog", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -404,12 +404,12 @@ internal unsafe partial class Module1
     [DllImport("mfc140u.dll", EntryPoint = "ConstructString", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe ATL.gm* ConstructString(ATL.gm* text, sbyte* source);
+    internal static extern unsafe ATL.CStringT* ConstructString(ATL.CStringT* text, sbyte* source);
 
     [DllImport("mfc140u.dll", EntryPoint = "ConstructString", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe ATL.gm* ConstructString(ATL.gm* text, ATL.gm* source);
+    internal static extern unsafe ATL.CStringT* ConstructString(ATL.CStringT* text, ATL.CStringT* source);
 
     [DllImport("mfc140u.dll", EntryPoint = "InsertListColumn", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -424,7 +424,7 @@ internal unsafe partial class Module1
     [DllImport("mfc140u.dll", EntryPoint = "GetStringBuffer", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe char* GetStringBuffer(ATL.gn* text);
+    internal static extern unsafe char* GetStringBuffer(ATL.CSimpleStringT* text);
 
     [DllImport("mfc140u.dll", EntryPoint = "SetWindowText", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -434,7 +434,7 @@ internal unsafe partial class Module1
     [DllImport("mfc140u.dll", EntryPoint = "LoadStringResource", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int LoadStringResource(ATL.gm* text, uint id);
+    internal static extern unsafe int LoadStringResource(ATL.CStringT* text, uint id);
 
     [DllImport("mfc140u.dll", EntryPoint = "DialogOnInit", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -493,37 +493,37 @@ internal unsafe partial class Module1
     [DllImport("mfc140u.dll", EntryPoint = "DestroyString", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void DestroyString(ATL.gm* text);
+    internal static extern unsafe void DestroyString(ATL.CStringT* text);
 
     [DllImport("mfc140u.dll", EntryPoint = "ConstructString", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe ATL.gm* ConstructString(ATL.gm* text);
+    internal static extern unsafe ATL.CStringT* ConstructString(ATL.CStringT* text);
 
     [DllImport("mfc140u.dll", EntryPoint = "GetStringLength", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int GetStringLength(ATL.gn* text);
+    internal static extern unsafe int GetStringLength(ATL.CSimpleStringT* text);
 
     [DllImport("mfc140u.dll", EntryPoint = "AssignCString", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe ATL.gm* AssignCString(ATL.gm* text, ATL.gm* source);
+    internal static extern unsafe ATL.CStringT* AssignCString(ATL.CStringT* text, ATL.CStringT* source);
 
     [DllImport("mfc140u.dll", EntryPoint = "AssignCString", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe ATL.gm* AssignCString(ATL.gm* text, char* source);
+    internal static extern unsafe ATL.CStringT* AssignCString(ATL.CStringT* text, char* source);
 
     [DllImport("mfc140u.dll", EntryPoint = "ConstructString", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe ATL.gm* ConstructString(ATL.gm* text, char* source);
+    internal static extern unsafe ATL.CStringT* ConstructString(ATL.CStringT* text, char* source);
 
     [DllImport("mfc140u.dll", EntryPoint = "ConstructSimpleString", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe ATL.gn* ConstructSimpleString(ATL.gn* text, ATL.IAtlStringMgr* manager);
+    internal static extern unsafe ATL.CSimpleStringT* ConstructSimpleString(ATL.CSimpleStringT* text, ATL.IAtlStringMgr* manager);
 
     [DllImport("mfc140u.dll", EntryPoint = "AfxGetStringManager", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -533,31 +533,31 @@ internal unsafe partial class Module1
     [DllImport("mfc140u.dll", EntryPoint = "DestroySimpleString", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void DestroySimpleString(ATL.gn* text);
+    internal static extern unsafe void DestroySimpleString(ATL.CSimpleStringT* text);
 
     [DllImport("mfc140u.dll", EntryPoint = "FindInString", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int FindInString(ATL.gm* text, char* value);
+    internal static extern unsafe int FindInString(ATL.CStringT* text, char* value);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static extern unsafe bool StringsEqual(ATL.gm* left, ATL.gm* right);
+    internal static extern unsafe bool StringsEqual(ATL.CStringT* left, ATL.CStringT* right);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static extern unsafe bool StringsEqualPrefix(ATL.gm* left, ATL.gm* right, int length);
+    internal static extern unsafe bool StringsEqualPrefix(ATL.CStringT* left, ATL.CStringT* right, int length);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SetFileExtension(ATL.gm* path, char* extension);
+    internal static extern unsafe void SetFileExtension(ATL.CStringT* path, char* extension);
 
     [DllImport("mfc140u.dll", EntryPoint = "TrimString", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe ATL.gm* TrimString(ATL.gm* text);
+    internal static extern unsafe ATL.CStringT* TrimString(ATL.CStringT* text);
 
     [DllImport("VCRUNTIME140.dll", EntryPoint = "__std_type_info_compare", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -571,11 +571,11 @@ internal unsafe partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe ATL.gm* BuildDownloadFileName(CDownloadPreparator* preparator, ATL.gm* result, ITrackResult* track);
+    internal static extern unsafe ATL.CStringT* BuildDownloadFileName(CDownloadPreparator* preparator, ATL.CStringT* result, ITrackResult* track);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe boost.hj* PrepareDownload(CDownloadPreparator* preparator, boost.hj* result, ITrackResult* track, [MarshalAs(UnmanagedType.U1)] bool firstFlag, [MarshalAs(UnmanagedType.U1)] bool secondFlag, boost.hx* options, std.hg* listener);
+    internal static extern unsafe boost.DownloadJobPointer* PrepareDownload(CDownloadPreparator* preparator, boost.DownloadJobPointer* result, ITrackResult* track, [MarshalAs(UnmanagedType.U1)] bool firstFlag, [MarshalAs(UnmanagedType.U1)] bool secondFlag, boost.hx* options, std.hg* listener);
 
     [DllImport("VCRUNTIME140.dll", EntryPoint = "__RTDynamicCast", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -616,7 +616,7 @@ internal unsafe partial class Module1
     [DllImport("mfc140u.dll", EntryPoint = "GetStringPointer", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe char* GetStringPointer(ATL.gn* text);
+    internal static extern unsafe char* GetStringPointer(ATL.CSimpleStringT* text);
 
     [DllImport("KERNEL32.dll", EntryPoint = "Sleep", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -671,20 +671,20 @@ internal unsafe partial class Module1
     [DllImport("mfc140u.dll", EntryPoint = "CompareString", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int CompareString(ATL.gm* text, char* other);
+    internal static extern unsafe int CompareString(ATL.CStringT* text, char* other);
 
     [DllImport("mfc140u.dll", EntryPoint = "ConstructString", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe ATL.gm* ConstructString(ATL.gm* text, sbyte* source, ATL.IAtlStringMgr* manager);
+    internal static extern unsafe ATL.CStringT* ConstructString(ATL.CStringT* text, sbyte* source, ATL.IAtlStringMgr* manager);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe CSearchInfo* ConstructSearchInfo(CSearchInfo* info, ATL.gm* query);
+    internal static extern unsafe CSearchInfo* ConstructSearchInfo(CSearchInfo* info, ATL.CStringT* query);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SplitString(ATL.gm* text, ATL.gm* separator, CStringArray* parts);
+    internal static extern unsafe void SplitString(ATL.CStringT* text, ATL.CStringT* separator, CStringArray* parts);
 
     [DllImport("mfc140u.dll", EntryPoint = "DestroyStringArray", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -711,20 +711,20 @@ internal unsafe partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe IRunningOperation.EOperationState GetSearchState(CNativeSearchOperation* operation, ATL.gm* message);
+    internal static extern unsafe IRunningOperation.EOperationState GetSearchState(CNativeSearchOperation* operation, ATL.CStringT* message);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void GetSearchResults(CNativeSearchOperation* operation, std.ja* results);
+    internal static extern unsafe void GetSearchResults(CNativeSearchOperation* operation, std.SearchResultList* results);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static extern unsafe bool StartSearch(CNativeSearchOperation* operation, CSearchMusicNativeFacade* facade, ATL.gm* query, uint* count);
+    internal static extern unsafe bool StartSearch(CNativeSearchOperation* operation, CSearchMusicNativeFacade* facade, ATL.CStringT* query, uint* count);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe CNativeSearchOperation* ConstructSearchOperation(CNativeSearchOperation* operation, boost.kj* info);
+    internal static extern unsafe CNativeSearchOperation* ConstructSearchOperation(CNativeSearchOperation* operation, boost.SearchInfoPointer* info);
 
     [DllImport("mfc140u.dll", EntryPoint = "AfxThrowInvalidArgException", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -734,7 +734,7 @@ internal unsafe partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static extern unsafe bool FindSearchResult(CSearchMusicNativeFacade* facade, ATL.gm* query, boost.hz* result);
+    internal static extern unsafe bool FindSearchResult(CSearchMusicNativeFacade* facade, ATL.CStringT* query, boost.SearchResultPointer* result);
 
     [DllImport("BaseServices.dll", EntryPoint = "RaiseErrorSignal", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -744,12 +744,12 @@ internal unsafe partial class Module1
     [DllImport("BaseServices.dll", EntryPoint = "ReportEvent", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void ReportEvent(uint eventId, ATL.gm* source, [MarshalAs(UnmanagedType.U1)] bool sourceFlag, ATL.gm* details, [MarshalAs(UnmanagedType.U1)] bool detailsFlag, ATL.gm* firstExtra, ATL.gm* secondExtra);
+    internal static extern unsafe void ReportEvent(uint eventId, ATL.CStringT* source, [MarshalAs(UnmanagedType.U1)] bool sourceFlag, ATL.CStringT* details, [MarshalAs(UnmanagedType.U1)] bool detailsFlag, ATL.CStringT* firstExtra, ATL.CStringT* secondExtra);
 
     [DllImport("mfc140u.dll", EntryPoint = "AssignCString", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe ATL.gm* AssignCString(ATL.gm* text, sbyte* source);
+    internal static extern unsafe ATL.CStringT* AssignCString(ATL.CStringT* text, sbyte* source);
 
     [DllImport("KERNEL32.dll", EntryPoint = "DeleteFileW", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -759,11 +759,11 @@ internal unsafe partial class Module1
     [DllImport("mfc140u.dll", EntryPoint = "EmptyString", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void EmptyString(ATL.gn* text);
+    internal static extern unsafe void EmptyString(ATL.CSimpleStringT* text);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SplitTrackName(ATL.gm* text, ATL.gm* artist, ATL.gm* title, bool* success);
+    internal static extern unsafe void SplitTrackName(ATL.CStringT* text, ATL.CStringT* artist, ATL.CStringT* title, bool* success);
 
     [DllImport("ucrtbase.dll", EntryPoint = "_wcsdup", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -778,7 +778,7 @@ internal unsafe partial class Module1
     [DllImport("BaseServices.dll", EntryPoint = "ConstructScopedTrace", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe ScopedTrace* ConstructScopedTrace(ScopedTrace* trace, ATL.gm* name);
+    internal static extern unsafe ScopedTrace* ConstructScopedTrace(ScopedTrace* trace, ATL.CStringT* name);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -863,7 +863,7 @@ internal unsafe partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static extern unsafe bool GetNextTrackResult(CSearchMusicNativeFacade* facade, boost.hi* result);
+    internal static extern unsafe bool GetNextTrackResult(CSearchMusicNativeFacade* facade, boost.TrackResultPointer* result);
 
     [DllImport("RSTagLib.dll", EntryPoint = "GetTrackNumberTag", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -875,30 +875,30 @@ internal unsafe partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static extern unsafe bool GetArtistTag(RSTagLib.CTags* tags, ATL.gm* value);
+    internal static extern unsafe bool GetArtistTag(RSTagLib.CTags* tags, ATL.CStringT* value);
 
     [DllImport("RSTagLib.dll", EntryPoint = "GetTitleTag", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static extern unsafe bool GetTitleTag(RSTagLib.CTags* tags, ATL.gm* value);
+    internal static extern unsafe bool GetTitleTag(RSTagLib.CTags* tags, ATL.CStringT* value);
 
     [DllImport("RSTagLib.dll", EntryPoint = "GetAlbumTag", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static extern unsafe bool GetAlbumTag(RSTagLib.CTags* tags, ATL.gm* value);
+    internal static extern unsafe bool GetAlbumTag(RSTagLib.CTags* tags, ATL.CStringT* value);
 
     [DllImport("RSTagLib.dll", EntryPoint = "GetGenreTag", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static extern unsafe bool GetGenreTag(RSTagLib.CTags* tags, ATL.gm* value);
+    internal static extern unsafe bool GetGenreTag(RSTagLib.CTags* tags, ATL.CStringT* value);
 
     [DllImport("RSTagLib.dll", EntryPoint = "GetPictureMimeType", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe ATL.gm* GetPictureMimeType(RSTagLib.CPictureTag* picture, ATL.gm* result);
+    internal static extern unsafe ATL.CStringT* GetPictureMimeType(RSTagLib.CPictureTag* picture, ATL.CStringT* result);
 
     [DllImport("RSTagLib.dll", EntryPoint = "GetPictureTag", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -924,7 +924,7 @@ internal unsafe partial class Module1
     [DllImport("RSTagLib.dll", EntryPoint = "CreateTagsReader", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe RSTagLib.ITagsReader* CreateTagsReader(ATL.gm* fileName);
+    internal static extern unsafe RSTagLib.ITagsReader* CreateTagsReader(ATL.CStringT* fileName);
 
     [DllImport("RSTagLib.dll", EntryPoint = "DestroyTags", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -962,35 +962,35 @@ internal unsafe partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SetTrackArtist(CTrackResult* track, ATL.gm* value);
+    internal static extern unsafe void SetTrackArtist(CTrackResult* track, ATL.CStringT* value);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SetTrackTitle(CTrackResult* track, ATL.gm* value);
+    internal static extern unsafe void SetTrackTitle(CTrackResult* track, ATL.CStringT* value);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SetTrackAlbum(CTrackResult* track, ATL.gm* value);
+    internal static extern unsafe void SetTrackAlbum(CTrackResult* track, ATL.CStringT* value);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SetTrackGenre(CTrackResult* track, ATL.gm* value);
+    internal static extern unsafe void SetTrackGenre(CTrackResult* track, ATL.CStringT* value);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SetTrackUrl(CTrackResult* track, ATL.gm* value);
+    internal static extern unsafe void SetTrackUrl(CTrackResult* track, ATL.CStringT* value);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SetTrackSource(CTrackResult* track, ATL.gm* value);
+    internal static extern unsafe void SetTrackSource(CTrackResult* track, ATL.CStringT* value);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SetTrackFormat(CTrackResult* track, ATL.gm* value);
+    internal static extern unsafe void SetTrackFormat(CTrackResult* track, ATL.CStringT* value);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SetTrackFileName(CTrackResult* track, ATL.gm* value);
+    internal static extern unsafe void SetTrackFileName(CTrackResult* track, ATL.CStringT* value);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -1002,7 +1002,7 @@ internal unsafe partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SetTrackId(CTrackResult* track, ATL.gm* value);
+    internal static extern unsafe void SetTrackId(CTrackResult* track, ATL.CStringT* value);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -1010,15 +1010,15 @@ internal unsafe partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SetTrackYear(CTrackResult* track, ATL.gm* value);
+    internal static extern unsafe void SetTrackYear(CTrackResult* track, ATL.CStringT* value);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SetTrackComment(CTrackResult* track, ATL.gm* value);
+    internal static extern unsafe void SetTrackComment(CTrackResult* track, ATL.CStringT* value);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe CTrackResult* ConstructTrackResult(CTrackResult* track, ATL.gm* url, uint id, [MarshalAs(UnmanagedType.U1)] bool available);
+    internal static extern unsafe CTrackResult* ConstructTrackResult(CTrackResult* track, ATL.CStringT* url, uint id, [MarshalAs(UnmanagedType.U1)] bool available);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -1039,7 +1039,7 @@ internal unsafe partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe ATL.gm* GetCommonAppDataDir(ATL.gm* result);
+    internal static extern unsafe ATL.CStringT* GetCommonAppDataDir(ATL.CStringT* result);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -1053,7 +1053,7 @@ internal unsafe partial class Module1
     [DllImport("BaseServices.dll", EntryPoint = "ConstructLog", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe Log* ConstructLog(Log* log, ATL.gm* name);
+    internal static extern unsafe Log* ConstructLog(Log* log, ATL.CStringT* name);
 
     [DllImport("mfc140u.dll", EntryPoint = "AfxIsModuleDll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -1238,12 +1238,12 @@ internal unsafe partial class Module1
         return *((byte*)self + 104) != 0;
     }
 
-    internal static unsafe void DestroyOutputStream(std.bl* self)
+    internal static unsafe void DestroyOutputStream(std.wostringstream* self)
     {
         // The ios base is at offset 80, so the stream part is torn down before the virtual base it
         // depends on.
-        DestroyStringStream((std.bl*)((byte*)self + 80));
-        DestroyIos((std.cg*)((byte*)self + 80));
+        DestroyStringStream((std.wostringstream*)((byte*)self + 80));
+        DestroyIos((std.wios*)((byte*)self + 80));
     }
 
     internal static unsafe void SetAreaDetail(UDESignal* self, uint _area_detail)
@@ -1261,40 +1261,40 @@ internal unsafe partial class Module1
         FreeList((std.ca*)self);
     }
 
-    internal static unsafe void DestroyContainer(std.bp* self)
+    internal static unsafe void DestroyContainer(std.ParameterMap* self)
     {
-        DestroyTree((std.cj*)self, (std.co*)self);
+        DestroyTree((std.ParameterTreeValue*)self, (std.ParameterNodeAllocator*)self);
     }
 
     internal static unsafe void DestroySuccessSignal(UDESuccessSignal* self)
     {
         // The offsets cancel to 8, so the parameter tree is destroyed before the base signal at
         // offset 16.
-        std.bp* parameters = (std.bp*)((byte*)self + 16 - 16 + 8);
-        DestroyTree((std.cj*)parameters, (std.co*)parameters);
+        std.ParameterMap* parameters = (std.ParameterMap*)((byte*)self + 16 - 16 + 8);
+        DestroyTree((std.ParameterTreeValue*)parameters, (std.ParameterNodeAllocator*)parameters);
         DestroySignal((UDESignal*)((byte*)self + 16));
     }
 
     internal static unsafe void ClearParameters(UDESuccessSignal* self)
     {
-        ClearParameterTree((std.bf*)((byte*)self + 8));
+        ClearParameterTree((std.ParameterTree*)((byte*)self + 8));
     }
 
     internal static unsafe void DestroyErrorSignal(UDEErrorSignal* self)
     {
         // The error entry list at offset 8 is destroyed before the base signal at offset 24.
-        DestroyErrorEntries((std.bq*)((byte*)self + 24 - 24 + 8));
+        DestroyErrorEntries((std.ErrorEntryVector*)((byte*)self + 24 - 24 + 8));
         DestroySignal((UDESignal*)((byte*)self + 24));
     }
 
-    internal static unsafe void SetErrorMessage(UDEErrorSignal* self, std.bj* msg, std.bp* @params)
+    internal static unsafe void SetErrorMessage(UDEErrorSignal* self, std.wstring* msg, std.ParameterMap* @params)
     {
         RecordErrorMessage(self, msg, @params);
     }
 
     internal static unsafe void ClearErrors(UDEErrorSignal* self)
     {
-        ClearErrorEntries((std.bq*)((byte*)self + 8));
+        ClearErrorEntries((std.ErrorEntryVector*)((byte*)self + 8));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -1305,12 +1305,12 @@ internal unsafe partial class Module1
         return *(int*)entries != *(int*)(entries + 4);
     }
 
-    internal static unsafe std.br* AppendErrorEntry(std.bq* self, std.bj* message, std.bp* parameters)
+    internal static unsafe std.ErrorEntry* AppendErrorEntry(std.ErrorEntryVector* self, std.wstring* message, std.ParameterMap* parameters)
     {
-        std.br** last = (std.br**)((byte*)self + 4);
+        std.ErrorEntry** last = (std.ErrorEntry**)((byte*)self + 4);
         // With spare capacity the entry is built in place; otherwise the slower path reallocates
         // at the current end.
-        if (*last != *(std.br**)((byte*)self + 8))
+        if (*last != *(std.ErrorEntry**)((byte*)self + 8))
         {
             return AppendErrorEntryWithCapacity(self, message, parameters);
         }
@@ -1323,7 +1323,7 @@ internal unsafe partial class Module1
         DestroySignalFactory((UDESignalFactory*)self);
     }
 
-    internal static unsafe void DestroyContainer(std.bv* self)
+    internal static unsafe void DestroyContainer(std.ByteVector* self)
     {
         FreeVector(self);
     }
@@ -1358,25 +1358,25 @@ internal unsafe partial class Module1
         FreeList(self);
     }
 
-    internal static unsafe void DestroyContainer(std.cb* self)
+    internal static unsafe void DestroyContainer(std.WideStringKeyedMap* self)
     {
-        DestroyTree((std.cl*)self, (std.cm*)self);
+        DestroyTree((std.WideStringKeyedTreeValue*)self, (std.WideStringKeyedNodeAllocator*)self);
     }
 
-    internal static unsafe ushort PutBackCharacter(std.cc* self, ushort _Meta)
+    internal static unsafe ushort PutBackCharacter(std.wstringbuf* self, ushort _Meta)
     {
-        char* next = GetReadNext((std.ch*)self);
-        if (next != null && (nuint)next > (nuint)GetReadBase((std.ch*)self))
+        char* next = GetReadNext((std.wstreambuf*)self);
+        if (next != null && (nuint)next > (nuint)GetReadBase((std.wstreambuf*)self))
         {
             // 65535 is the end-of-file marker, which only steps the read pointer back. Any other
             // character may be put back if it equals the previous one or the buffer is writable;
             // bit 2 of the flag word marks a constant buffer.
             if (_Meta == 65535 || (char)_Meta == next[-1] || (*(int*)((byte*)self + 60) & 2) == 0)
             {
-                AdvanceReadPointer((std.ch*)self, -1);
+                AdvanceReadPointer((std.wstreambuf*)self, -1);
                 if (_Meta != 65535)
                 {
-                    *(ushort*)GetReadNext((std.ch*)self) = _Meta;
+                    *(ushort*)GetReadNext((std.wstreambuf*)self) = _Meta;
                 }
 
                 // Putting back end-of-file reports 0 rather than 65535, so callers do not read
@@ -1388,14 +1388,14 @@ internal unsafe partial class Module1
         return 65535;
     }
 
-    internal static unsafe void ClearErrorEntries(std.bq* self)
+    internal static unsafe void ClearErrorEntries(std.ErrorEntryVector* self)
     {
-        std.br** first = (std.br**)self;
-        std.br** last = (std.br**)((byte*)self + 4);
-        std.br* end = *last;
+        std.ErrorEntry** first = (std.ErrorEntry**)self;
+        std.ErrorEntry** last = (std.ErrorEntry**)((byte*)self + 4);
+        std.ErrorEntry* end = *last;
         // Each entry is 32 bytes; entries are destroyed in place and the end is reset to the
         // start, so the capacity is kept.
-        for (std.br* entry = *first; entry != end; entry = (std.br*)((byte*)entry + 32))
+        for (std.ErrorEntry* entry = *first; entry != end; entry = (std.ErrorEntry*)((byte*)entry + 32))
         {
             DestroyErrorEntry(entry, 0U);
         }
@@ -1403,25 +1403,25 @@ internal unsafe partial class Module1
         *last = *first;
     }
 
-    internal static unsafe void ClearParameterTree(std.bf* self)
+    internal static unsafe void ClearParameterTree(std.ParameterTree* self)
     {
-        std.cj* tree = (std.cj*)self;
-        std.ci* head = *(std.ci**)tree;
-        std.ci* node = *(std.ci**)((byte*)head + 4);
+        std.ParameterTreeValue* tree = (std.ParameterTreeValue*)self;
+        std.ParameterNode* head = *(std.ParameterNode**)tree;
+        std.ParameterNode* node = *(std.ParameterNode**)((byte*)head + 4);
         // Byte 13 of a node is nonzero only for the head sentinel, so the loop stops at the
         // sentinel. The right subtree is erased by recursion and the left child by iteration,
         // which keeps the stack depth bounded by the tree height.
         while (*(sbyte*)((byte*)node + 13) == 0)
         {
-            EraseSubtree(tree, (std.co*)self, *(std.ci**)((byte*)node + 8));
-            std.ci* erased = node;
-            node = *(std.ci**)node;
-            FreeNode((std.co*)self, erased);
+            EraseSubtree(tree, (std.ParameterNodeAllocator*)self, *(std.ParameterNode**)((byte*)node + 8));
+            std.ParameterNode* erased = node;
+            node = *(std.ParameterNode**)node;
+            FreeNode((std.ParameterNodeAllocator*)self, erased);
         }
 
-        *(std.ci**)((byte*)head + 4) = head;
-        *(std.ci**)head = head;
-        *(std.ci**)((byte*)head + 8) = head;
+        *(std.ParameterNode**)((byte*)head + 4) = head;
+        *(std.ParameterNode**)head = head;
+        *(std.ParameterNode**)((byte*)head + 8) = head;
         *(int*)((byte*)tree + 4) = 0;
     }
 
@@ -1430,7 +1430,7 @@ internal unsafe partial class Module1
         FreeVector(self);
     }
 
-    internal static unsafe std.am* GetStringEnd(std.bj* self, std.am* result)
+    internal static unsafe std.WideStringIterator* GetStringEnd(std.wstring* self, std.WideStringIterator* result)
     {
         char* data = (char*)self;
         // With a capacity of 8 or more the text is on the heap and the first word points to it;
@@ -1444,20 +1444,20 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static unsafe void DestroyRange(std.bq* self, std.br* _First, std.br* _Last)
+    internal static unsafe void DestroyRange(std.ErrorEntryVector* self, std.ErrorEntry* _First, std.ErrorEntry* _Last)
     {
-        for (std.br* entry = _First; entry != _Last; entry = (std.br*)((byte*)entry + 32))
+        for (std.ErrorEntry* entry = _First; entry != _Last; entry = (std.ErrorEntry*)((byte*)entry + 32))
         {
             DestroyErrorEntry(entry, 0U);
         }
     }
 
-    internal static unsafe std.co* GetParameterAllocator(std.bf* self)
+    internal static unsafe std.ParameterNodeAllocator* GetParameterAllocator(std.ParameterTree* self)
     {
-        return (std.co*)self;
+        return (std.ParameterNodeAllocator*)self;
     }
 
-    internal static unsafe void AssignString(std.bj* self, std.bj* _Right, std.av __unnamed001)
+    internal static unsafe void AssignString(std.wstring* self, std.wstring* _Right, std.av __unnamed001)
     {
         uint size = *(uint*)((byte*)_Right + 16);
         char* data = (char*)_Right;
@@ -1560,7 +1560,7 @@ internal unsafe partial class Module1
         return current;
     }
 
-    internal static unsafe std.cf* WriteStringToStream(std.cf* _Ostr, std.bj* _Str)
+    internal static unsafe std.wostream* WriteStringToStream(std.wostream* _Ostr, std.wstring* _Str)
     {
         uint size = *(uint*)((byte*)_Str + 16);
         char* data = (char*)_Str;
@@ -1578,13 +1578,13 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static unsafe void EraseSubtree(std.cj* self, std.co* _Al, std.ci* _Rootnode)
+    internal static unsafe void EraseSubtree(std.ParameterTreeValue* self, std.ParameterNodeAllocator* _Al, std.ParameterNode* _Rootnode)
     {
         while (*(sbyte*)((byte*)_Rootnode + 13) == 0)
         {
-            EraseSubtree(self, _Al, *(std.ci**)((byte*)_Rootnode + 8));
-            std.ci* erased = _Rootnode;
-            _Rootnode = *(std.ci**)_Rootnode;
+            EraseSubtree(self, _Al, *(std.ParameterNode**)((byte*)_Rootnode + 8));
+            std.ParameterNode* erased = _Rootnode;
+            _Rootnode = *(std.ParameterNode**)_Rootnode;
             FreeNode(_Al, erased);
         }
     }
@@ -1593,23 +1593,23 @@ internal unsafe partial class Module1
     /// A new head sentinel points to itself on all three links and is marked black and as the
     /// sentinel; an empty tree is exactly this node.
     /// </summary>
-    internal static unsafe std.dc* CreateHeadNode(std.cm* _Al)
+    internal static unsafe std.WideStringKeyedNode* CreateHeadNode(std.WideStringKeyedNodeAllocator* _Al)
     {
-        std.dc* head = AllocateElements(_Al, 1U);
-        *(std.dc**)head = head;
-        *(std.dc**)((byte*)head + 4) = head;
-        *(std.dc**)((byte*)head + 8) = head;
+        std.WideStringKeyedNode* head = AllocateElements(_Al, 1U);
+        *(std.WideStringKeyedNode**)head = head;
+        *(std.WideStringKeyedNode**)((byte*)head + 4) = head;
+        *(std.WideStringKeyedNode**)((byte*)head + 8) = head;
         *((sbyte*)head + 12) = 1;
         *((sbyte*)head + 13) = 1;
         return head;
     }
 
-    internal static unsafe std.ci* CreateHeadNode(std.co* _Al)
+    internal static unsafe std.ParameterNode* CreateHeadNode(std.ParameterNodeAllocator* _Al)
     {
-        std.ci* head = AllocateElements(_Al, 1U);
-        *(std.ci**)head = head;
-        *(std.ci**)((byte*)head + 4) = head;
-        *(std.ci**)((byte*)head + 8) = head;
+        std.ParameterNode* head = AllocateElements(_Al, 1U);
+        *(std.ParameterNode**)head = head;
+        *(std.ParameterNode**)((byte*)head + 4) = head;
+        *(std.ParameterNode**)((byte*)head + 8) = head;
         *((sbyte*)head + 12) = 1;
         *((sbyte*)head + 13) = 1;
         return head;
@@ -1639,7 +1639,7 @@ internal unsafe partial class Module1
         return node;
     }
 
-    internal static unsafe std.dc* AllocateElements(std.cm* self, uint _Count)
+    internal static unsafe std.WideStringKeyedNode* AllocateElements(std.WideStringKeyedNodeAllocator* self, uint _Count)
     {
         // 97612893 times 44 is the largest product that stays within 32 bits.
         if (_Count > 97612893U)
@@ -1662,10 +1662,10 @@ internal unsafe partial class Module1
             memory = null;
         }
 
-        return (std.dc*)memory;
+        return (std.WideStringKeyedNode*)memory;
     }
 
-    internal static unsafe std.br* AllocateElements(std.ce* self, uint _Count)
+    internal static unsafe std.ErrorEntry* AllocateElements(std.ErrorEntryAllocator* self, uint _Count)
     {
         // 134217727 times 32 is the largest product that stays within 32 bits.
         if (_Count > 134217727U)
@@ -1688,16 +1688,16 @@ internal unsafe partial class Module1
             memory = null;
         }
 
-        return (std.br*)memory;
+        return (std.ErrorEntry*)memory;
     }
 
-    internal static unsafe std.bp* AssignParameters(std.bp* self, std.bp* _Right)
+    internal static unsafe std.ParameterMap* AssignParameters(std.ParameterMap* self, std.ParameterMap* _Right)
     {
-        CopyParameterTree((std.bf*)self, (std.bf*)_Right);
+        CopyParameterTree((std.ParameterTree*)self, (std.ParameterTree*)_Right);
         return self;
     }
 
-    internal static unsafe std.ci* AllocateElements(std.co* self, uint _Count)
+    internal static unsafe std.ParameterNode* AllocateElements(std.ParameterNodeAllocator* self, uint _Count)
     {
         // 67108863 times 64 is the largest product that stays within 32 bits.
         if (_Count > 67108863U)
@@ -1720,7 +1720,7 @@ internal unsafe partial class Module1
             memory = null;
         }
 
-        return (std.ci*)memory;
+        return (std.ParameterNode*)memory;
     }
 
     internal static unsafe void DestroyContainer(std.dq* self)
@@ -1737,7 +1737,7 @@ internal unsafe partial class Module1
     /// The begin and current pointers both start at the new block and the end pointer marks the
     /// capacity, so the buffer starts out empty.
     /// </summary>
-    internal static unsafe void AllocateByteBuffer(std.bv* self, uint _Newcapacity)
+    internal static unsafe void AllocateByteBuffer(std.ByteVector* self, uint _Newcapacity)
     {
         void* memory;
         if (_Newcapacity >= 4096U)
@@ -1763,13 +1763,13 @@ internal unsafe partial class Module1
     /// Swapping only the head pointers and sizes exchanges whole trees in constant time; any
     /// iterators move with their nodes.
     /// </summary>
-    internal static unsafe void SwapParameterTrees(std.bf* self, std.bf* _Right)
+    internal static unsafe void SwapParameterTrees(std.ParameterTree* self, std.ParameterTree* _Right)
     {
-        std.cj* left = (std.cj*)self;
-        std.cj* right = (std.cj*)_Right;
-        std.ci* head = *(std.ci**)left;
-        *(std.ci**)left = *(std.ci**)right;
-        *(std.ci**)right = head;
+        std.ParameterTreeValue* left = (std.ParameterTreeValue*)self;
+        std.ParameterTreeValue* right = (std.ParameterTreeValue*)_Right;
+        std.ParameterNode* head = *(std.ParameterNode**)left;
+        *(std.ParameterNode**)left = *(std.ParameterNode**)right;
+        *(std.ParameterNode**)right = head;
         uint* rightSize = (uint*)((byte*)right + 4);
         uint* leftSize = (uint*)((byte*)left + 4);
         uint size = *leftSize;
@@ -1777,7 +1777,7 @@ internal unsafe partial class Module1
         *rightSize = size;
     }
 
-    internal static unsafe std.al* CopyStringView(std.al* self, std.al* _Source)
+    internal static unsafe std.wstring_view* CopyStringView(std.wstring_view* self, std.wstring_view* _Source)
     {
         uint size = *(uint*)((byte*)_Source + 4);
         int data = *(int*)_Source;
@@ -1786,7 +1786,7 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static unsafe std.al* InitStringView(std.al* self, a.cy* _Source)
+    internal static unsafe std.wstring_view* InitStringView(std.wstring_view* self, a.cy* _Source)
     {
         *(a.cy**)self = _Source;
         a.cy* end = _Source;
@@ -1802,43 +1802,43 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static unsafe void EraseSubtree(std.cl* self, std.cm* _Al, std.dc* _Rootnode)
+    internal static unsafe void EraseSubtree(std.WideStringKeyedTreeValue* self, std.WideStringKeyedNodeAllocator* _Al, std.WideStringKeyedNode* _Rootnode)
     {
         while (*(sbyte*)((byte*)_Rootnode + 13) == 0)
         {
-            EraseSubtree(self, _Al, *(std.dc**)((byte*)_Rootnode + 8));
-            std.dc* erased = _Rootnode;
-            _Rootnode = *(std.dc**)_Rootnode;
+            EraseSubtree(self, _Al, *(std.WideStringKeyedNode**)((byte*)_Rootnode + 8));
+            std.WideStringKeyedNode* erased = _Rootnode;
+            _Rootnode = *(std.WideStringKeyedNode**)_Rootnode;
             FreeNode(_Al, erased);
         }
     }
 
-    internal static unsafe sbyte* ConstructBytes(sbyte* _First, uint _Count, std.bw* _Al)
+    internal static unsafe sbyte* ConstructBytes(sbyte* _First, uint _Count, std.ByteAllocator* _Al)
     {
         ZeroBytes(_First, _First + _Count);
         return _First + _Count;
     }
 
-    internal static unsafe void DestroyBuffer(std.dy* self)
+    internal static unsafe void DestroyBuffer(std.ErrorEntryBuffer* self)
     {
-        std.br* end = *(std.br**)((byte*)self + 4);
-        for (std.br* entry = *(std.br**)self; entry != end; entry = (std.br*)((byte*)entry + 32))
+        std.ErrorEntry* end = *(std.ErrorEntry**)((byte*)self + 4);
+        for (std.ErrorEntry* entry = *(std.ErrorEntry**)self; entry != end; entry = (std.ErrorEntry*)((byte*)entry + 32))
         {
             DestroyErrorEntry(entry, 0U);
         }
     }
 
-    internal static unsafe void DestroySignalHolder(std.ea* self)
+    internal static unsafe void DestroySignalHolder(std.SuccessSignalHolder* self)
     {
         DestroySuccessSignal((UDESuccessSignal*)((byte*)self + 16));
     }
 
-    internal static unsafe void DestroySignalHolder(std.eb* self)
+    internal static unsafe void DestroySignalHolder(std.ErrorSignalHolder* self)
     {
         DestroyErrorSignal((UDEErrorSignal*)((byte*)self + 16));
     }
 
-    internal static unsafe void EmplaceErrorEntry(std.dy* self, std.br* entry)
+    internal static unsafe void EmplaceErrorEntry(std.ErrorEntryBuffer* self, std.ErrorEntry* entry)
     {
         // The entry is built at the end pointer, which then moves forward one 32-byte slot; room
         // must already be reserved.
@@ -1847,12 +1847,12 @@ internal unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool StringLess(std.bj* _Left, std.bj* _Right)
+    internal static unsafe bool StringLess(std.wstring* _Left, std.wstring* _Right)
     {
         return CompareStrings(_Left, _Right) < 0;
     }
 
-    internal static unsafe int CompareStrings(std.bj* self, std.bj* _Right)
+    internal static unsafe int CompareStrings(std.wstring* self, std.wstring* _Right)
     {
         uint rightSize = *(uint*)((byte*)_Right + 16);
         char* rightData = (char*)_Right;
@@ -1871,22 +1871,22 @@ internal unsafe partial class Module1
         return CompareCharacters(leftData, leftSize, rightData, rightSize);
     }
 
-    internal static unsafe void DestroyTreeGuard(std.ee* self)
+    internal static unsafe void DestroyTreeGuard(std.ParameterTreeGuard* self)
     {
         // A null tree pointer means ownership was handed on, so the guard frees nothing.
         if (*(int*)((byte*)self + 4) != 0)
         {
-            DestroyTree(*(std.cj**)((byte*)self + 4), *(std.co**)self);
+            DestroyTree(*(std.ParameterTreeValue**)((byte*)self + 4), *(std.ParameterNodeAllocator**)self);
         }
     }
 
-    internal static unsafe void EraseNodes(std.cj* self, std.co* _Al, std.ci* _Rootnode)
+    internal static unsafe void EraseNodes(std.ParameterTreeValue* self, std.ParameterNodeAllocator* _Al, std.ParameterNode* _Rootnode)
     {
         while (*(sbyte*)((byte*)_Rootnode + 13) == 0)
         {
-            EraseNodes(self, _Al, *(std.ci**)((byte*)_Rootnode + 8));
-            std.ci* erased = _Rootnode;
-            _Rootnode = *(std.ci**)_Rootnode;
+            EraseNodes(self, _Al, *(std.ParameterNode**)((byte*)_Rootnode + 8));
+            std.ParameterNode* erased = _Rootnode;
+            _Rootnode = *(std.ParameterNode**)_Rootnode;
             FreeNode(_Al, erased);
         }
     }
@@ -1895,7 +1895,7 @@ internal unsafe partial class Module1
     {
     }
 
-    internal static unsafe char* AllocateElements(std.cs* self, uint _Count)
+    internal static unsafe char* AllocateElements(std.WideCharAllocator* self, uint _Count)
     {
         // 2147483647 times 2 is the largest product that stays within 32 bits.
         if (_Count > 2147483647U)
@@ -2081,7 +2081,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe void ReleaseSharedPointer(boost.hj* self)
+    internal static unsafe void ReleaseSharedPointer(boost.DownloadJobPointer* self)
     {
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
@@ -2090,7 +2090,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe void ReleaseSharedPointer(boost.hi* self)
+    internal static unsafe void ReleaseSharedPointer(boost.TrackResultPointer* self)
     {
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
@@ -2099,7 +2099,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe void GetDownloadProgress(CDownloadingTrackResult* self, ATL.gm* statusText, ATL.gm* tooltipText,
+    internal static unsafe void GetDownloadProgress(CDownloadingTrackResult* self, ATL.CStringT* statusText, ATL.CStringT* tooltipText,
         int* iProgressPercent)
     {
         // -1 tells the caller that no percentage is known.
@@ -2132,7 +2132,7 @@ internal unsafe partial class Module1
     {
     }
 
-    internal static unsafe void GetCorrectorProgress(CMediaFileExtensionCorrector* self, ATL.gm* statusText, ATL.gm* tooltipText,
+    internal static unsafe void GetCorrectorProgress(CMediaFileExtensionCorrector* self, ATL.CStringT* statusText, ATL.CStringT* tooltipText,
         int* iProgressPercent)
     {
         *iProgressPercent = -1;
@@ -2142,7 +2142,7 @@ internal unsafe partial class Module1
     {
     }
 
-    internal static unsafe void ReleaseSharedPointer(boost.ge* self)
+    internal static unsafe void ReleaseSharedPointer(boost.QualityFormatPointer* self)
     {
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
@@ -2169,7 +2169,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe void ReleaseSharedPointer(boost.hz* self)
+    internal static unsafe void ReleaseSharedPointer(boost.SearchResultPointer* self)
     {
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
@@ -2187,10 +2187,10 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe boost.ge* AppendQualityFormat(std.gl* self, boost.ge* format)
+    internal static unsafe boost.QualityFormatPointer* AppendQualityFormat(std.QualityFormatVector* self, boost.QualityFormatPointer* format)
     {
-        boost.ge** last = (boost.ge**)((byte*)self + 4);
-        if (*last != *(boost.ge**)((byte*)self + 8))
+        boost.QualityFormatPointer** last = (boost.QualityFormatPointer**)((byte*)self + 4);
+        if (*last != *(boost.QualityFormatPointer**)((byte*)self + 8))
         {
             return AppendQualityFormatWithCapacity(self, format);
         }
@@ -2198,15 +2198,15 @@ internal unsafe partial class Module1
         return AppendQualityFormatReallocating(self, *last, format);
     }
 
-    internal static unsafe void DestroyContainer(std.gl* self)
+    internal static unsafe void DestroyContainer(std.QualityFormatVector* self)
     {
         DestroyQualityFormats(self);
     }
 
-    internal static unsafe void DestroyRange(std.gl* self, boost.ge* _First, boost.ge* _Last)
+    internal static unsafe void DestroyRange(std.QualityFormatVector* self, boost.QualityFormatPointer* _First, boost.QualityFormatPointer* _Last)
     {
         // Each shared pointer is 8 bytes, with its count pointer at offset 4.
-        for (boost.ge* format = _First; format != _Last; format = (boost.ge*)((byte*)format + 8))
+        for (boost.QualityFormatPointer* format = _First; format != _Last; format = (boost.QualityFormatPointer*)((byte*)format + 8))
         {
             boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)format + 4);
             if (*(int*)count != 0)
@@ -2216,7 +2216,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe boost.ge* AllocateElements(std.gr* self, uint _Count)
+    internal static unsafe boost.QualityFormatPointer* AllocateElements(std.QualityFormatAllocator* self, uint _Count)
     {
         if (_Count > 536870911U)
         {
@@ -2238,13 +2238,13 @@ internal unsafe partial class Module1
             memory = null;
         }
 
-        return (boost.ge*)memory;
+        return (boost.QualityFormatPointer*)memory;
     }
 
-    internal static unsafe void DestroyBuffer(std.ie* self)
+    internal static unsafe void DestroyBuffer(std.QualityFormatBuffer* self)
     {
-        boost.ge* end = *(boost.ge**)((byte*)self + 4);
-        for (boost.ge* format = *(boost.ge**)self; format != end; format = (boost.ge*)((byte*)format + 8))
+        boost.QualityFormatPointer* end = *(boost.QualityFormatPointer**)((byte*)self + 4);
+        for (boost.QualityFormatPointer* format = *(boost.QualityFormatPointer**)self; format != end; format = (boost.QualityFormatPointer*)((byte*)format + 8))
         {
             boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)format + 4);
             if (*(int*)count != 0)
@@ -2300,7 +2300,7 @@ internal unsafe partial class Module1
         if (*(byte*)self != 0)
         {
             boost.detail.ic* format = (boost.detail.ic*)((byte*)self + 4);
-            DestroyQualityFormats((std.gl*)((byte*)format + 8));
+            DestroyQualityFormats((std.QualityFormatVector*)((byte*)format + 8));
             *(sbyte*)self = 0;
         }
     }
@@ -2365,7 +2365,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe void DestroyContainer(std.ja* self)
+    internal static unsafe void DestroyContainer(std.SearchResultList* self)
     {
         FreeList(self);
     }
@@ -2592,7 +2592,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe void ReleaseSharedPointer(boost.kj* self)
+    internal static unsafe void ReleaseSharedPointer(boost.SearchInfoPointer* self)
     {
         boost.detail.shared_count* count = (boost.detail.shared_count*)((byte*)self + 4);
         if (*(int*)count != 0)
@@ -2601,7 +2601,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe ATL.gm* ForwardString(ATL.gm* value)
+    internal static unsafe ATL.CStringT* ForwardString(ATL.CStringT* value)
     {
         return value;
     }
@@ -2624,7 +2624,7 @@ internal unsafe partial class Module1
     {
         if (*(byte*)self != 0)
         {
-            DestroyString((ATL.gm*)((byte*)self + 4));
+            DestroyString((ATL.CStringT*)((byte*)self + 4));
             *(sbyte*)self = 0;
         }
     }
@@ -2683,12 +2683,12 @@ internal unsafe partial class Module1
         return (std.hp*)memory;
     }
 
-    internal static unsafe std.kz* CreateHeadNode(std.lb* _Al)
+    internal static unsafe std.CStringKeyedNode* CreateHeadNode(std.CStringKeyedNodeAllocator* _Al)
     {
-        std.kz* head = AllocateElements(_Al, 1U);
-        *(std.kz**)head = head;
-        *(std.kz**)((byte*)head + 4) = head;
-        *(std.kz**)((byte*)head + 8) = head;
+        std.CStringKeyedNode* head = AllocateElements(_Al, 1U);
+        *(std.CStringKeyedNode**)head = head;
+        *(std.CStringKeyedNode**)((byte*)head + 4) = head;
+        *(std.CStringKeyedNode**)((byte*)head + 8) = head;
         *((sbyte*)head + 12) = 1;
         *((sbyte*)head + 13) = 1;
         return head;
@@ -2706,7 +2706,7 @@ internal unsafe partial class Module1
         return node;
     }
 
-    internal static unsafe std.kz* AllocateElements(std.lb* self, uint _Count)
+    internal static unsafe std.CStringKeyedNode* AllocateElements(std.CStringKeyedNodeAllocator* self, uint _Count)
     {
         if (_Count > 153391689U)
         {
@@ -2728,25 +2728,25 @@ internal unsafe partial class Module1
             memory = null;
         }
 
-        return (std.kz*)memory;
+        return (std.CStringKeyedNode*)memory;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool LowerBoundMatches(std.kw* self, std.kz* _Bound, ATL.gm* _Keyval)
+    internal static unsafe bool LowerBoundMatches(std.kw* self, std.CStringKeyedNode* _Bound, ATL.CStringT* _Keyval)
     {
         // The bound matches only when it is a real node and its key is not greater than the search
         // key.
         return *(sbyte*)((byte*)_Bound + 13) == 0 &&
-               !(CompareString(_Keyval, GetStringBuffer((ATL.gn*)((byte*)_Bound + 16))) < 0);
+               !(CompareString(_Keyval, GetStringBuffer((ATL.CSimpleStringT*)((byte*)_Bound + 16))) < 0);
     }
 
-    internal static unsafe void EraseSubtree(std.la* self, std.lb* _Al, std.kz* _Rootnode)
+    internal static unsafe void EraseSubtree(std.CStringKeyedTreeValue* self, std.CStringKeyedNodeAllocator* _Al, std.CStringKeyedNode* _Rootnode)
     {
         while (*(sbyte*)((byte*)_Rootnode + 13) == 0)
         {
-            EraseSubtree(self, _Al, *(std.kz**)((byte*)_Rootnode + 8));
-            std.kz* erased = _Rootnode;
-            _Rootnode = *(std.kz**)_Rootnode;
+            EraseSubtree(self, _Al, *(std.CStringKeyedNode**)((byte*)_Rootnode + 8));
+            std.CStringKeyedNode* erased = _Rootnode;
+            _Rootnode = *(std.CStringKeyedNode**)_Rootnode;
             FreeNode(_Al, erased);
         }
     }
@@ -2766,16 +2766,16 @@ internal unsafe partial class Module1
         return null;
     }
 
-    internal static unsafe void DestroyContainer(std.lk* self)
+    internal static unsafe void DestroyContainer(std.CStringKeyedMap* self)
     {
-        DestroyTree((std.li*)self);
+        DestroyTree((std.CStringKeyedTree*)self);
     }
 
-    internal static unsafe void GetJobProgress(IPostProcessingQueue.CJob* self, ATL.gm* statusText, ATL.gm* tooltipText,
+    internal static unsafe void GetJobProgress(IPostProcessingQueue.CJob* self, ATL.CStringT* statusText, ATL.CStringT* tooltipText,
         int* iProgressPercent)
     {
-        EmptyString((ATL.gn*)statusText);
-        EmptyString((ATL.gn*)tooltipText);
+        EmptyString((ATL.CSimpleStringT*)statusText);
+        EmptyString((ATL.CSimpleStringT*)tooltipText);
         *iProgressPercent = -1;
     }
 
@@ -2819,7 +2819,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe TagsCollection GetTagsCollection(hl* self)
+    internal static unsafe TagsCollection GetTagsCollection(TagsCollectionHandle* self)
     {
         nint address = new IntPtr(*(void**)self);
         // The native slot holds a GCHandle as an IntPtr; the handle must have been allocated and
@@ -2838,22 +2838,22 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static unsafe boost.hi* ForwardTrackResult(boost.hi* value)
+    internal static unsafe boost.TrackResultPointer* ForwardTrackResult(boost.TrackResultPointer* value)
     {
         return value;
     }
 
-    internal static unsafe boost.hj* ForwardDownloadJob(boost.hj* value)
+    internal static unsafe boost.DownloadJobPointer* ForwardDownloadJob(boost.DownloadJobPointer* value)
     {
         return value;
     }
 
-    internal static unsafe ATL.gm* ForwardText(ATL.gm* value)
+    internal static unsafe ATL.CStringT* ForwardText(ATL.CStringT* value)
     {
         return value;
     }
 
-    internal static unsafe ATL.gm* ForwardValue(ATL.gm* value)
+    internal static unsafe ATL.CStringT* ForwardValue(ATL.CStringT* value)
     {
         return value;
     }
@@ -2909,7 +2909,7 @@ internal unsafe partial class Module1
         FreeList(self);
     }
 
-    internal static unsafe void FreeConversionBuffer(ATL.mh* self)
+    internal static unsafe void FreeConversionBuffer(ATL.CW2AEX* self)
     {
         sbyte* buffer = *(sbyte**)self;
         // Memory is freed only when it is not the inline fixed buffer.
@@ -2920,7 +2920,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe DuplicatesInfo GetDuplicatesInfo(mi* self)
+    internal static unsafe DuplicatesInfo GetDuplicatesInfo(DuplicatesInfoHandle* self)
     {
         nint address = new IntPtr(*(void**)self);
         GCHandle handle = GCHandle.FromIntPtr(address);
@@ -2929,7 +2929,7 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe mi* SetDuplicatesInfo(mi* self, DuplicatesInfo value)
+    internal static unsafe DuplicatesInfoHandle* SetDuplicatesInfo(DuplicatesInfoHandle* self, DuplicatesInfo value)
     {
         nint address = new IntPtr(*(void**)self);
         GCHandle handle = GCHandle.FromIntPtr(address);
@@ -2939,7 +2939,7 @@ internal unsafe partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe void FreeHandle(mi* self)
+    internal static unsafe void FreeHandle(DuplicatesInfoHandle* self)
     {
         nint address = new IntPtr(*(void**)self);
         GCHandle handle = GCHandle.FromIntPtr(address);
@@ -2950,7 +2950,7 @@ internal unsafe partial class Module1
 
     [SecuritySafeCritical]
     [DebuggerStepThrough]
-    internal static unsafe mi* AllocateHandle(mi* self)
+    internal static unsafe DuplicatesInfoHandle* AllocateHandle(DuplicatesInfoHandle* self)
     {
         IntPtr handle = (IntPtr)GCHandle.Alloc(null);
         *(void**)self = handle.ToPointer();
@@ -2958,7 +2958,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe DownloadingSearchLinkData GetLinkData(mj* self)
+    internal static unsafe DownloadingSearchLinkData GetLinkData(LinkDataHandle* self)
     {
         nint address = new IntPtr(*(void**)self);
         GCHandle handle = GCHandle.FromIntPtr(address);
@@ -2967,7 +2967,7 @@ internal unsafe partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe mj* SetLinkData(mj* self, DownloadingSearchLinkData value)
+    internal static unsafe LinkDataHandle* SetLinkData(LinkDataHandle* self, DownloadingSearchLinkData value)
     {
         nint address = new IntPtr(*(void**)self);
         GCHandle handle = GCHandle.FromIntPtr(address);
@@ -2977,7 +2977,7 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe void FreeHandle(mj* self)
+    internal static unsafe void FreeHandle(LinkDataHandle* self)
     {
         nint address = new IntPtr(*(void**)self);
         GCHandle handle = GCHandle.FromIntPtr(address);
@@ -2987,7 +2987,7 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static unsafe mj* AllocateHandle(mj* self)
+    internal static unsafe LinkDataHandle* AllocateHandle(LinkDataHandle* self)
     {
         IntPtr handle = (IntPtr)GCHandle.Alloc(null);
         *(void**)self = handle.ToPointer();
@@ -2995,7 +2995,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe ManagedTormeraItemState GetItemState(gk* self)
+    internal static unsafe ManagedTormeraItemState GetItemState(ItemStateHandle* self)
     {
         nint address = new IntPtr(*(void**)self);
         GCHandle handle = GCHandle.FromIntPtr(address);
@@ -3004,7 +3004,7 @@ internal unsafe partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe void FreeHandle(gk* self)
+    internal static unsafe void FreeHandle(ItemStateHandle* self)
     {
         nint address = new IntPtr(*(void**)self);
         GCHandle handle = GCHandle.FromIntPtr(address);
@@ -3014,14 +3014,14 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static unsafe gk* AllocateHandle(gk* self)
+    internal static unsafe ItemStateHandle* AllocateHandle(ItemStateHandle* self)
     {
         IntPtr handle = (IntPtr)GCHandle.Alloc(null);
         *(void**)self = handle.ToPointer();
         return self;
     }
 
-    internal static unsafe void ConvertWideToMultiByte(ATL.mh* self, char* psz, uint nConvertCodePage)
+    internal static unsafe void ConvertWideToMultiByte(ATL.CW2AEX* self, char* psz, uint nConvertCodePage)
     {
         if (psz == null)
         {
@@ -3149,11 +3149,11 @@ internal unsafe partial class Module1
     internal static unsafe SearchMusic.CDownloadDataHelper* CopyDownloadDataHelper(SearchMusic.CDownloadDataHelper* self,
         SearchMusic.CDownloadDataHelper* other)
     {
-        DownloadingSearchLinkData linkData = ReadLinkData((mj*)other);
+        DownloadingSearchLinkData linkData = ReadLinkData((LinkDataHandle*)other);
         GCHandle linkHandle = GCHandle.FromIntPtr(new IntPtr(*(void**)self));
         linkHandle.Target = linkData;
-        mi* duplicatesSlot = (mi*)((byte*)self + 4);
-        DuplicatesInfo duplicates = ReadDuplicatesInfo((mi*)((byte*)other + 4));
+        DuplicatesInfoHandle* duplicatesSlot = (DuplicatesInfoHandle*)((byte*)self + 4);
+        DuplicatesInfo duplicates = ReadDuplicatesInfo((DuplicatesInfoHandle*)((byte*)other + 4));
         GCHandle duplicatesHandle = GCHandle.FromIntPtr(new IntPtr(*(void**)duplicatesSlot));
         duplicatesHandle.Target = duplicates;
         // The GCHandles in the target are reused and only their targets change, so the target must
@@ -3163,7 +3163,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe DuplicatesInfo ReadDuplicatesInfo(mi* self)
+    internal static unsafe DuplicatesInfo ReadDuplicatesInfo(DuplicatesInfoHandle* self)
     {
         nint address = new IntPtr(*(void**)self);
         GCHandle handle = GCHandle.FromIntPtr(address);
@@ -3171,20 +3171,20 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe DownloadingSearchLinkData ReadLinkData(mj* self)
+    internal static unsafe DownloadingSearchLinkData ReadLinkData(LinkDataHandle* self)
     {
         nint address = new IntPtr(*(void**)self);
         GCHandle handle = GCHandle.FromIntPtr(address);
         return (DownloadingSearchLinkData)handle.Target;
     }
 
-    internal static unsafe void RemoveAllDownloadData(mn* self)
+    internal static unsafe void RemoveAllDownloadData(DownloadDataList* self)
     {
-        mn.CNode* node = *(mn.CNode**)((byte*)self + 4);
+        DownloadDataList.CNode* node = *(DownloadDataList.CNode**)((byte*)self + 4);
         while (node != null)
         {
             DestroyDownloadDataHelper((SearchMusic.CDownloadDataHelper*)((byte*)node + 8));
-            node = *(mn.CNode**)node;
+            node = *(DownloadDataList.CNode**)node;
         }
 
         *(int*)((byte*)self + 12) = 0;
@@ -3295,25 +3295,25 @@ internal unsafe partial class Module1
         _atexit_m((delegate*<void>)(&DestroyStaticPostDllMain));
     }
 
-    internal static unsafe void SetConfigBool(ATL.gm* key, [MarshalAs(UnmanagedType.U1)] bool value)
+    internal static unsafe void SetConfigBool(ATL.CStringT* key, [MarshalAs(UnmanagedType.U1)] bool value)
     {
         IConfig config = Config.Instance;
-        string name = new string(GetStringBuffer((ATL.gn*)key));
+        string name = new string(GetStringBuffer((ATL.CSimpleStringT*)key));
         config.Set(name, value);
     }
 
-    internal static unsafe double GetConfigDouble(ATL.gm* key)
+    internal static unsafe double GetConfigDouble(ATL.CStringT* key)
     {
         IConfig config = Config.Instance;
-        string name = new string(GetStringBuffer((ATL.gn*)key));
+        string name = new string(GetStringBuffer((ATL.CSimpleStringT*)key));
         return config.GetDouble(name);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool GetConfigBool(ATL.gm* key)
+    internal static unsafe bool GetConfigBool(ATL.CStringT* key)
     {
         IConfig config = Config.Instance;
-        string name = new string(GetStringBuffer((ATL.gn*)key));
+        string name = new string(GetStringBuffer((ATL.CSimpleStringT*)key));
         return config.Is(name);
     }
 
@@ -3644,24 +3644,24 @@ internal unsafe partial class Module1
 
     internal static void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException)
     {
-        throw new b.ModuleLoadExceptionHandlerException(
+        throw new CrtImplementationDetails.ModuleLoadExceptionHandlerException(
             "A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n",
             innerException, nestedException);
     }
 
     internal static void ThrowModuleLoadException(string errorMessage)
     {
-        throw new b.ModuleLoadException(errorMessage);
+        throw new CrtImplementationDetails.ModuleLoadException(errorMessage);
     }
 
     internal static void ThrowModuleLoadException(string errorMessage, Exception innerException)
     {
-        throw new b.ModuleLoadException(errorMessage, innerException);
+        throw new CrtImplementationDetails.ModuleLoadException(errorMessage, innerException);
     }
 
     internal static void RegisterModuleUninitializer(EventHandler handler)
     {
-        b.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+        CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
     }
 
     [SecuritySafeCritical]
@@ -3728,28 +3728,28 @@ internal unsafe partial class Module1
 
     internal static void ResetPerAppDomainProgress()
     {
-        perAppDomainProgress = b.Progress.NotStarted;
+        perAppDomainProgress = CrtImplementationDetails.Progress.NotStarted;
     }
 
     internal static void ResetPerProcessProgress()
     {
-        perProcessProgress = b.Progress.NotStarted;
+        perProcessProgress = CrtImplementationDetails.Progress.NotStarted;
     }
 
     internal static void ResetVtablesProgress()
     {
-        vtablesProgress = b.Progress.NotStarted;
+        vtablesProgress = CrtImplementationDetails.Progress.NotStarted;
     }
 
     internal static void ResetNativeProgress()
     {
-        nativeProgress = b.Progress.NotStarted;
+        nativeProgress = CrtImplementationDetails.Progress.NotStarted;
     }
 
     [SecuritySafeCritical]
-    internal static unsafe void InitializeDefaultDomain(b.LanguageSupport* self)
+    internal static unsafe void InitializeDefaultDomain(CrtImplementationDetails.LanguageSupport* self)
     {
-        SetMessageString((hm*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+        SetMessageString((MessageHandle*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
         StartDefaultDomain();
     }
 
@@ -3797,7 +3797,7 @@ internal unsafe partial class Module1
     [SecurityCritical]
     [DebuggerStepThrough]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-    internal static unsafe void CleanupAfterFailure(b.LanguageSupport* self, Exception innerException)
+    internal static unsafe void CleanupAfterFailure(CrtImplementationDetails.LanguageSupport* self, Exception innerException)
     {
         try
         {
@@ -3817,28 +3817,28 @@ internal unsafe partial class Module1
     }
 
     [SecurityCritical]
-    internal static unsafe b.LanguageSupport* ConstructLanguageSupport(b.LanguageSupport* self)
+    internal static unsafe CrtImplementationDetails.LanguageSupport* ConstructLanguageSupport(CrtImplementationDetails.LanguageSupport* self)
     {
-        AllocateHandle((hm*)self);
+        AllocateHandle((MessageHandle*)self);
         return self;
     }
 
     [SecurityCritical]
-    internal static unsafe void DestroyLanguageSupport(b.LanguageSupport* self)
+    internal static unsafe void DestroyLanguageSupport(CrtImplementationDetails.LanguageSupport* self)
     {
-        FreeHandle((hm*)self);
+        FreeHandle((MessageHandle*)self);
     }
 
     [SecurityCritical]
     [DebuggerStepThrough]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-    internal static unsafe void InitializeLanguageSupport(b.LanguageSupport* self)
+    internal static unsafe void InitializeLanguageSupport(CrtImplementationDetails.LanguageSupport* self)
     {
         bool incremented = false;
         RuntimeHelpers.PrepareConstrainedRegions();
         try
         {
-            SetMessageString((hm*)self, "The C++ module failed to load.\n");
+            SetMessageString((MessageHandle*)self, "The C++ module failed to load.\n");
             RuntimeHelpers.PrepareConstrainedRegions();
             // The increment sits in a constrained finally, so the flag always matches whether the
             // count was raised.
@@ -3862,12 +3862,12 @@ internal unsafe partial class Module1
 
             // The message rethrown is whatever was set last, so a later stage can replace the
             // default text.
-            ThrowModuleLoadException(GetMessageString((hm*)self), innerException);
+            ThrowModuleLoadException(GetMessageString((MessageHandle*)self), innerException);
         }
     }
 
     [SecuritySafeCritical]
-    internal static unsafe string GetMessageString(hm* self)
+    internal static unsafe string GetMessageString(MessageHandle* self)
     {
         nint address = new IntPtr(*(void**)self);
         GCHandle handle = GCHandle.FromIntPtr(address);
@@ -3876,7 +3876,7 @@ internal unsafe partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe hm* SetMessageString(hm* self, string value)
+    internal static unsafe MessageHandle* SetMessageString(MessageHandle* self, string value)
     {
         nint address = new IntPtr(*(void**)self);
         GCHandle handle = GCHandle.FromIntPtr(address);
@@ -3886,7 +3886,7 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe void FreeHandle(hm* self)
+    internal static unsafe void FreeHandle(MessageHandle* self)
     {
         nint address = new IntPtr(*(void**)self);
         GCHandle handle = GCHandle.FromIntPtr(address);
@@ -3896,7 +3896,7 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static unsafe hm* AllocateHandle(hm* self)
+    internal static unsafe MessageHandle* AllocateHandle(MessageHandle* self)
     {
         IntPtr handle = (IntPtr)GCHandle.Alloc(null);
         *(void**)self = handle.ToPointer();
@@ -3906,7 +3906,7 @@ internal unsafe partial class Module1
     [DebuggerStepThrough]
     internal static ModuleHandle GetThisModuleHandle()
     {
-        return typeof(b.ThisModule).Module.ModuleHandle;
+        return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
     }
 
     [SecurityCritical]

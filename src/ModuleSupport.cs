@@ -23,7 +23,7 @@ internal struct IRunningOperation
     }
 }
 
-namespace b
+namespace CrtImplementationDetails
 {
     internal enum Progress
     {

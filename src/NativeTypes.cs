@@ -7,11 +7,11 @@ namespace ATL
     internal struct CAtlComModule { }
     internal struct IAtlStringMgr { }
     [StructLayout(LayoutKind.Sequential, Size = 4)]
-    internal struct gm { }
+    internal struct CStringT { }
     [StructLayout(LayoutKind.Sequential, Size = 4)]
-    internal struct gn { }
+    internal struct CSimpleStringT { }
     [StructLayout(LayoutKind.Sequential, Size = 132)]
-    internal struct mh { }
+    internal struct CW2AEX { }
 }
 
 namespace RSTagLib
@@ -60,19 +60,19 @@ namespace boost
         internal struct shared_count { }
     }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct ge { }
+    internal struct QualityFormatPointer { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal struct gg { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct hi { }
+    internal struct TrackResultPointer { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct hj { }
+    internal struct DownloadJobPointer { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal struct hx { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal struct hy { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct hz { }
+    internal struct SearchResultPointer { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal struct ia { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
@@ -86,7 +86,7 @@ namespace boost
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal struct ix { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct kj { }
+    internal struct SearchInfoPointer { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal struct ko { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
@@ -123,25 +123,25 @@ namespace std
     internal struct _Lockit { }
     internal struct _Ref_count_base { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct al { }
+    internal struct wstring_view { }
     [StructLayout(LayoutKind.Sequential, Size = 4)]
-    internal struct am { }
+    internal struct WideStringIterator { }
     internal struct av { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct bf { }
-    internal struct bi { }
+    internal struct ParameterTree { }
+    internal struct ctype { }
     [StructLayout(LayoutKind.Sequential, Size = 24)]
-    internal struct bj { }
+    internal struct wstring { }
     [StructLayout(LayoutKind.Sequential, Size = 104)]
-    internal struct bl { }
+    internal struct wostringstream { }
     internal struct bn { }
     internal struct bo { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct bp { }
+    internal struct ParameterMap { }
     [StructLayout(LayoutKind.Sequential, Size = 12)]
-    internal struct bq { }
+    internal struct ErrorEntryVector { }
     [StructLayout(LayoutKind.Sequential, Size = 32)]
-    internal struct br { }
+    internal struct ErrorEntry { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal struct bs { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
@@ -149,34 +149,34 @@ namespace std
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal struct bu { }
     [StructLayout(LayoutKind.Sequential, Size = 12)]
-    internal struct bv { }
-    internal struct bw { }
+    internal struct ByteVector { }
+    internal struct ByteAllocator { }
     internal struct ca { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct cb { }
+    internal struct WideStringKeyedMap { }
     [StructLayout(LayoutKind.Sequential, Size = 64)]
-    internal struct cc { }
-    internal struct ce { }
-    internal struct cf { }
+    internal struct wstringbuf { }
+    internal struct ErrorEntryAllocator { }
+    internal struct wostream { }
     [StructLayout(LayoutKind.Sequential, Size = 24)]
-    internal struct cg { }
+    internal struct wios { }
     [StructLayout(LayoutKind.Sequential, Size = 56)]
-    internal struct ch { }
+    internal struct wstreambuf { }
     [StructLayout(LayoutKind.Sequential, Size = 64)]
-    internal struct ci { }
+    internal struct ParameterNode { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct cj { }
+    internal struct ParameterTreeValue { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct cl { }
-    internal struct cm { }
-    internal struct co { }
+    internal struct WideStringKeyedTreeValue { }
+    internal struct WideStringKeyedNodeAllocator { }
+    internal struct ParameterNodeAllocator { }
     [StructLayout(LayoutKind.Sequential, Size = 48)]
     internal struct cq { }
     internal struct cr
     {
         internal struct _Bxty { }
     }
-    internal struct cs { }
+    internal struct WideCharAllocator { }
     internal struct cu { }
     internal struct cv
     {
@@ -184,9 +184,9 @@ namespace std
     }
     [StructLayout(LayoutKind.Sequential, Size = 2)]
     internal struct cw { }
-    internal struct cx { }
+    internal struct streampos { }
     [StructLayout(LayoutKind.Sequential, Size = 44)]
-    internal struct dc { }
+    internal struct WideStringKeyedNode { }
     internal struct df { }
     internal struct dh { }
     [StructLayout(LayoutKind.Sequential, Size = 4)]
@@ -195,23 +195,23 @@ namespace std
     internal struct dq { }
     internal struct dr { }
     [StructLayout(LayoutKind.Sequential, Size = 12)]
-    internal struct dy { }
+    internal struct ErrorEntryBuffer { }
     [StructLayout(LayoutKind.Sequential, Size = 140)]
-    internal struct ea { }
+    internal struct SuccessSignalHolder { }
     [StructLayout(LayoutKind.Sequential, Size = 148)]
-    internal struct eb { }
+    internal struct ErrorSignalHolder { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct ee { }
+    internal struct ParameterTreeGuard { }
     internal struct fm { }
     internal struct fp { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal struct gi { }
     [StructLayout(LayoutKind.Sequential, Size = 12)]
-    internal struct gl { }
+    internal struct QualityFormatVector { }
     [StructLayout(LayoutKind.Sequential, Size = 16)]
     internal struct go { }
     internal struct gq { }
-    internal struct gr { }
+    internal struct QualityFormatAllocator { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal struct gt { }
     internal struct hg { }
@@ -220,12 +220,12 @@ namespace std
     [StructLayout(LayoutKind.Sequential, Size = 12)]
     internal struct hp { }
     [StructLayout(LayoutKind.Sequential, Size = 12)]
-    internal struct ie { }
+    internal struct QualityFormatBuffer { }
     internal struct ig { }
     internal struct ios_base { }
     internal struct iu { }
     internal struct iw { }
-    internal struct ja { }
+    internal struct SearchResultList { }
     internal struct jd { }
     internal struct jh { }
     [StructLayout(LayoutKind.Sequential, Size = 16)]
@@ -248,14 +248,14 @@ namespace std
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal struct kw { }
     [StructLayout(LayoutKind.Sequential, Size = 28)]
-    internal struct kz { }
+    internal struct CStringKeyedNode { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct la { }
-    internal struct lb { }
+    internal struct CStringKeyedTreeValue { }
+    internal struct CStringKeyedNodeAllocator { }
     internal struct ld { }
-    internal struct li { }
+    internal struct CStringKeyedTree { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct lk { }
+    internal struct CStringKeyedMap { }
     internal struct locale
     {
         internal struct _Locimp { }
@@ -298,10 +298,10 @@ internal struct CDialogWithExceptionHandler { }
 [StructLayout(LayoutKind.Explicit, Size = 704)]
 internal unsafe struct CDownloadConfirmationDlg
 {
-    [FieldOffset(688)] internal ATL.gm firstText;
-    [FieldOffset(692)] internal ATL.gm secondText;
-    [FieldOffset(696)] internal ATL.gm* firstTrack;
-    [FieldOffset(700)] internal ATL.gm* lastTrack;
+    [FieldOffset(688)] internal ATL.CStringT firstText;
+    [FieldOffset(692)] internal ATL.CStringT secondText;
+    [FieldOffset(696)] internal ATL.CStringT* firstTrack;
+    [FieldOffset(700)] internal ATL.CStringT* lastTrack;
 }
 
 internal struct CDownloadPreparator { }
@@ -311,7 +311,7 @@ internal struct CDownloadingTrackResult
 {
     [FieldOffset(8)] internal long received;
     [FieldOffset(16)] internal long total;
-    [FieldOffset(24)] internal ATL.gm status;
+    [FieldOffset(24)] internal ATL.CStringT status;
 }
 
 internal struct CListCtrl { }
@@ -405,27 +405,27 @@ internal struct __std_type_info_data { }
 internal struct _s__ThrowInfo { }
 
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct gk { }
+internal struct ItemStateHandle { }
 
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct hl { }
+internal struct TagsCollectionHandle { }
 
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct hm { }
+internal struct MessageHandle { }
 
 [StructLayout(LayoutKind.Sequential, Size = 4)]
 internal struct hn { }
 
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct mi { }
+internal struct DuplicatesInfoHandle { }
 
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct mj { }
+internal struct LinkDataHandle { }
 
 internal struct type_info { }
 
 [StructLayout(LayoutKind.Sequential, Size = 28)]
-internal struct mn
+internal struct DownloadDataList
 {
     [StructLayout(LayoutKind.Sequential, Size = 24)]
     internal struct CNode { }

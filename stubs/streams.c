@@ -9,14 +9,14 @@
 #define EOF16 0xFFFF
 #define BADBIT 4
 
-/* The buffer part (std.ch): 56 bytes, of which the stand-in uses the read and write pointers. */
+/* The buffer part (std.wstreambuf): 56 bytes, of which the stand-in uses the read and write pointers. */
 struct streambuf
 {
     wchar16 *read_base, *read_next, *read_end;
     wchar16 *write_base, *write_next, *write_end;
 };
 
-/* The ios part (std.cg, beginning with std.ios_base): 24 bytes. */
+/* The ios part (std.wios, beginning with std.ios_base): 24 bytes. */
 struct ios
 {
     int32_t state;  /* eofbit 1, failbit 2, badbit 4 */

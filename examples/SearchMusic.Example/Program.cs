@@ -50,8 +50,8 @@ internal static unsafe class Program
 
     private static int PrintUtf8(string text)
     {
-        ATL.mh buffer;
-        ATL.mh* converted = &buffer;
+        ATL.CW2AEX buffer;
+        ATL.CW2AEX* converted = &buffer;
         // As the ATL conversion class does, the buffer pointer starts at the inline bytes.
         *(sbyte**)converted = (sbyte*)converted + 4;
         fixed (char* source = text)
@@ -70,9 +70,9 @@ internal static unsafe class Program
         return 0;
     }
 
-    private static ATL.gm Text(string value)
+    private static ATL.CStringT Text(string value)
     {
-        ATL.gm text;
+        ATL.CStringT text;
         fixed (char* chars = value)
         {
             Module1.ConstructString(&text, chars);
@@ -81,7 +81,7 @@ internal static unsafe class Program
         return text;
     }
 
-    private static string Read(ATL.gm* text) => new string(Module1.GetStringBuffer((ATL.gn*)text));
+    private static string Read(ATL.CStringT* text) => new string(Module1.GetStringBuffer((ATL.CSimpleStringT*)text));
 
     private static int PrintProgress(long received, long total)
     {
@@ -89,7 +89,7 @@ internal static unsafe class Program
         {
             received = received, total = total, status = Text("Downloading " + received + " of " + total + " bytes")
         };
-        ATL.gm status = Text(""), tooltip = Text("");
+        ATL.CStringT status = Text(""), tooltip = Text("");
         int percent;
         Module1.GetDownloadProgress(&download, &status, &tooltip, &percent);
         Console.WriteLine("percent: " + percent);
@@ -103,7 +103,7 @@ internal static unsafe class Program
         CDownloadConfirmationDlg* dialog = (CDownloadConfirmationDlg*)Module1.calloc(1U, (uint)sizeof(CDownloadConfirmationDlg));
         dialog->firstText = Text("1 track to download");
         dialog->secondText = Text("Download it now?");
-        ATL.gm* track = (ATL.gm*)Module1.calloc(2U, 4U);
+        ATL.CStringT* track = (ATL.CStringT*)Module1.calloc(2U, 4U);
         track[0] = Text("Some Artist");
         track[1] = Text("Some Title");
         dialog->firstTrack = track;
@@ -117,7 +117,7 @@ internal static unsafe class Program
         Module1.SendMessageW(checkBox, 241U, check ? 1U : 0U, 0);
         Module1.ConfirmDownloadDialog(dialog);
 
-        ATL.gm key = Text("AskBeforeDownload");
+        ATL.CStringT key = Text("AskBeforeDownload");
         Console.WriteLine("ask again: " + Module1.GetConfigBool(&key));
         Module1.DestroyExceptionHandlerDialog((CDialogWithExceptionHandler*)dialog);
         return 0;

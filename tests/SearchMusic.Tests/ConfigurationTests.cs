@@ -6,19 +6,19 @@ public unsafe class ConfigurationTests
     [Fact]
     public void Configuration()
     {
-        ATL.gm flag = DownloadProgressTests.Text("ShowCovers");
+        ATL.CStringT flag = DownloadProgressTests.Text("ShowCovers");
         Module1.SetConfigBool(&flag, true);
         Assert.True(Module1.GetConfigBool(&flag));
         Module1.SetConfigBool(&flag, false);
         Assert.False(Module1.GetConfigBool(&flag));
 
-        ATL.gm unset = DownloadProgressTests.Text("NeverSet");
+        ATL.CStringT unset = DownloadProgressTests.Text("NeverSet");
         Assert.False(Module1.GetConfigBool(&unset));
         Assert.Equal(0d, Module1.GetConfigDouble(&unset));
 
         // A double as the settings hold it.
         ((Config)Config.Instance).values["Volume"] = 0.75;
-        ATL.gm volume = DownloadProgressTests.Text("Volume");
+        ATL.CStringT volume = DownloadProgressTests.Text("Volume");
         Assert.Equal(0.75, Module1.GetConfigDouble(&volume));
     }
 }

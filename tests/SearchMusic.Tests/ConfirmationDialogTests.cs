@@ -8,7 +8,7 @@ public unsafe class ConfirmationDialogTests
 
     private static HWND__* Handle(void* window) => *(HWND__**)((byte*)window + 32);
 
-    private static void Set(ATL.gm* text, string value)
+    private static void Set(ATL.CStringT* text, string value)
     {
         fixed (char* chars = value)
         {
@@ -42,7 +42,7 @@ public unsafe class ConfirmationDialogTests
 
     private static bool AskAgain()
     {
-        ATL.gm key;
+        ATL.CStringT key;
         Set(&key, "AskBeforeDownload");
         return Module1.GetConfigBool(&key);
     }
@@ -53,7 +53,7 @@ public unsafe class ConfirmationDialogTests
         var dialog = (CDownloadConfirmationDlg*)Module1.calloc(1U, (uint)sizeof(CDownloadConfirmationDlg));
         Set(&dialog->firstText, "2 tracks to download");
         Set(&dialog->secondText, "Start now?");
-        var tracks = (ATL.gm*)Module1.calloc(4U, 4U);
+        var tracks = (ATL.CStringT*)Module1.calloc(4U, 4U);
         Set(tracks, "Artist A");
         Set(tracks + 1, "Title A");
         Set(tracks + 2, "Artist B");

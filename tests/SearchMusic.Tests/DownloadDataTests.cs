@@ -8,8 +8,8 @@ public unsafe class DownloadDataTests
     // A helper with allocated handles and an empty shared pointer.
     private static SearchMusic.CDownloadDataHelper* NewHelper(byte* at)
     {
-        Module1.AllocateHandle((mj*)at);
-        Module1.AllocateHandle((mi*)(at + 4));
+        Module1.AllocateHandle((LinkDataHandle*)at);
+        Module1.AllocateHandle((DuplicatesInfoHandle*)(at + 4));
         *(long*)(at + 8) = 0;
         return (SearchMusic.CDownloadDataHelper*)at;
     }
@@ -25,15 +25,15 @@ public unsafe class DownloadDataTests
         // A count block (table 0, uses +4, weaks +8) whose other use the test keeps.
         int* count = stackalloc int[3] { 0, 2, 1 };
         SearchMusic.CDownloadDataHelper* original = NewHelper(first + 8);
-        Module1.SetLinkData((mj*)original, link);
-        Module1.SetDuplicatesInfo((mi*)((byte*)original + 4), duplicates);
+        Module1.SetLinkData((LinkDataHandle*)original, link);
+        Module1.SetDuplicatesInfo((DuplicatesInfoHandle*)((byte*)original + 4), duplicates);
         *(int**)((byte*)original + 12) = count;
         *(int*)((byte*)original + 8) = 1234;
 
         SearchMusic.CDownloadDataHelper* copy = NewHelper(second + 8);
         Assert.True(Module1.CopyDownloadDataHelper(copy, original) == copy);
-        Assert.Same(link, Module1.ReadLinkData((mj*)copy));
-        Assert.Same(duplicates, Module1.ReadDuplicatesInfo((mi*)((byte*)copy + 4)));
+        Assert.Same(link, Module1.ReadLinkData((LinkDataHandle*)copy));
+        Assert.Same(duplicates, Module1.ReadDuplicatesInfo((DuplicatesInfoHandle*)((byte*)copy + 4)));
         Assert.Equal(*(long*)((byte*)original + 8), *(long*)((byte*)copy + 8));
         Assert.Equal(3, count[1]);
 
@@ -48,7 +48,7 @@ public unsafe class DownloadDataTests
         long* a = (long*)original, b = (long*)copy;
         Assert.Equal(new[] { a[0], a[1], b[0], b[1] }, new[] { loaded[0], loaded[1], loaded[2], loaded[3] });
 
-        var list = (mn*)Module1.calloc(1U, 28U);
+        var list = (DownloadDataList*)Module1.calloc(1U, 28U);
         *(byte**)first = second;
         *(byte**)(second + 4) = first;
         int* words = (int*)list;

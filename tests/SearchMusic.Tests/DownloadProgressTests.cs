@@ -2,9 +2,9 @@ using Xunit;
 
 public unsafe class DownloadProgressTests
 {
-    internal static ATL.gm Text(string value)
+    internal static ATL.CStringT Text(string value)
     {
-        ATL.gm text;
+        ATL.CStringT text;
         fixed (char* chars = value)
         {
             Module1.ConstructString(&text, chars);
@@ -13,13 +13,13 @@ public unsafe class DownloadProgressTests
         return text;
     }
 
-    private static string Read(ATL.gm* text) => new string(Module1.GetStringBuffer((ATL.gn*)text));
+    private static string Read(ATL.CStringT* text) => new string(Module1.GetStringBuffer((ATL.CSimpleStringT*)text));
 
     [Fact]
     public void DownloadProgress()
     {
         var download = new CDownloadingTrackResult { received = 512, total = 2048, status = Text("Downloading") };
-        ATL.gm status = Text(""), tooltip = Text("");
+        ATL.CStringT status = Text(""), tooltip = Text("");
         int percent;
         Module1.GetDownloadProgress(&download, &status, &tooltip, &percent);
         Assert.Equal(25, percent);
@@ -35,11 +35,11 @@ public unsafe class DownloadProgressTests
         Assert.Equal(IPostProcessingQueue.CJob.eStates.Running, Module1.GetDownloadState(&unsized));
 
         // The corrector and a plain job: -1 and empty texts.
-        ATL.gm cleared = Text(""), clearedTip = Text("");
+        ATL.CStringT cleared = Text(""), clearedTip = Text("");
         percent = 0;
         Module1.GetCorrectorProgress(null, &cleared, &clearedTip, &percent);
         Assert.Equal((-1, "", ""), (percent, Read(&cleared), Read(&clearedTip)));
-        ATL.gm jobStatus = Text("Busy"), jobTip = Text("Tip");
+        ATL.CStringT jobStatus = Text("Busy"), jobTip = Text("Tip");
         percent = 0;
         Module1.GetJobProgress(null, &jobStatus, &jobTip, &percent);
         Assert.Equal((-1, "", ""), (percent, Read(&jobStatus), Read(&jobTip)));

@@ -41,7 +41,7 @@ public unsafe class ErrorsAndLocksTests
         Assert.True(FreeForOthers(mutex));
 
         // A code page the system does not know fails with ERROR_INVALID_PARAMETER (87).
-        ATL.mh* buffer = stackalloc ATL.mh[1];
+        ATL.CW2AEX* buffer = stackalloc ATL.CW2AEX[1];
         *(byte**)buffer = (byte*)buffer + 4;
         fixed (char* pinned = "song")
         {

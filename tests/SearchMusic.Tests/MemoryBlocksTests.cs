@@ -10,13 +10,13 @@ public unsafe class MemoryBlocksTests
     // Every AllocateElements overload with its element size.
     private static readonly (Func<uint, IntPtr> allocate, uint size)[] Allocators =
     {
-        (n => (IntPtr)Module1.AllocateElements((std.cu*)null, n), 48), (n => (IntPtr)Module1.AllocateElements((std.cm*)null, n), 44),
-        (n => (IntPtr)Module1.AllocateElements((std.ce*)null, n), 32), (n => (IntPtr)Module1.AllocateElements((std.co*)null, n), 64),
-        (n => (IntPtr)Module1.AllocateElements((std.cs*)null, n), 2), (n => (IntPtr)Module1.AllocateElements((std.gq*)null, n), 16),
-        (n => (IntPtr)Module1.AllocateElements((std.gr*)null, n), 8), (n => (IntPtr)Module1.AllocateElements((std.jp*)null, n), 16),
+        (n => (IntPtr)Module1.AllocateElements((std.cu*)null, n), 48), (n => (IntPtr)Module1.AllocateElements((std.WideStringKeyedNodeAllocator*)null, n), 44),
+        (n => (IntPtr)Module1.AllocateElements((std.ErrorEntryAllocator*)null, n), 32), (n => (IntPtr)Module1.AllocateElements((std.ParameterNodeAllocator*)null, n), 64),
+        (n => (IntPtr)Module1.AllocateElements((std.WideCharAllocator*)null, n), 2), (n => (IntPtr)Module1.AllocateElements((std.gq*)null, n), 16),
+        (n => (IntPtr)Module1.AllocateElements((std.QualityFormatAllocator*)null, n), 8), (n => (IntPtr)Module1.AllocateElements((std.jp*)null, n), 16),
         (n => (IntPtr)Module1.AllocateElements((std.jq*)null, n), 16), (n => (IntPtr)Module1.AllocateElements((std.jr*)null, n), 16),
         (n => (IntPtr)Module1.AllocateElements((std.jw*)null, n), 32), (n => (IntPtr)Module1.AllocateElements((std.jx*)null, n), 24),
-        (n => (IntPtr)Module1.AllocateElements((std.ho*)null, n), 12), (n => (IntPtr)Module1.AllocateElements((std.lb*)null, n), 28),
+        (n => (IntPtr)Module1.AllocateElements((std.ho*)null, n), 12), (n => (IntPtr)Module1.AllocateElements((std.CStringKeyedNodeAllocator*)null, n), 28),
         (n => (IntPtr)Module1.AllocateElements((std.mm*)null, n), 16),
     };
 
@@ -37,7 +37,7 @@ public unsafe class MemoryBlocksTests
     public void MemoryBlocks()
     {
         byte* buffer = stackalloc byte[12];
-        Module1.AllocateByteBuffer((std.bv*)buffer, 5000U);
+        Module1.AllocateByteBuffer((std.ByteVector*)buffer, 5000U);
         byte* first = *(byte**)buffer;
         Assert.True(*(byte**)(buffer + 4) == first && *(byte**)(buffer + 8) == first + 5000);
         Assert.Equal(0U, (uint)first % 32U);
@@ -56,8 +56,8 @@ public unsafe class MemoryBlocksTests
         Assert.Equal(5035U, bytes);
         Assert.InRange((uint)first - raw, 4U, 35U);
 
-        Assert.Throws<OutOfMemoryException>(() => (IntPtr)Module1.AllocateElements((std.cs*)null, 2147483648U));
-        Module1.AllocateByteBuffer((std.bv*)buffer, 0U);
+        Assert.Throws<OutOfMemoryException>(() => (IntPtr)Module1.AllocateElements((std.WideCharAllocator*)null, 2147483648U));
+        Module1.AllocateByteBuffer((std.ByteVector*)buffer, 0U);
         Assert.True(*(byte**)buffer == null && *(byte**)(buffer + 8) == null);
     }
 

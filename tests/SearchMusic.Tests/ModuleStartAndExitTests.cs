@@ -25,7 +25,7 @@ public unsafe class ModuleStartAndExitTests
 
     private static void Start()
     {
-        b.LanguageSupport support;
+        CrtImplementationDetails.LanguageSupport support;
         Module1.ConstructLanguageSupport(&support);
         try
         {
@@ -41,7 +41,7 @@ public unsafe class ModuleStartAndExitTests
     public void ModuleStartAndExit()
     {
         // Using the module ran its start once.
-        Assert.Equal(new[] { b.Progress.Finished, b.Progress.Finished, b.Progress.Finished, b.Progress.Finished },
+        Assert.Equal(new[] { CrtImplementationDetails.Progress.Finished, CrtImplementationDetails.Progress.Finished, CrtImplementationDetails.Progress.Finished, CrtImplementationDetails.Progress.Finished },
             new[] { Module1.vtablesProgress, Module1.nativeProgress, Module1.perProcessProgress, Module1.perAppDomainProgress });
         Assert.True(Module1.GetStartupFlag());
         Assert.Equal(1, Module1.startedDomainCount);
@@ -97,17 +97,17 @@ public unsafe class ModuleStartAndExitTests
         Module1.__scrt_native_dllmain_reason = 1;
         try
         {
-            var error = Assert.Throws<b.ModuleLoadException>(Start);
+            var error = Assert.Throws<CrtImplementationDetails.ModuleLoadException>(Start);
             Assert.Equal("The C++ module failed to load during native initialization.\n", error.Message);
             Assert.IsType<InvalidOperationException>(error.InnerException);
-            Assert.Equal(b.Progress.Started, Module1.nativeProgress);
+            Assert.Equal(CrtImplementationDetails.Progress.Started, Module1.nativeProgress);
             Assert.Equal(domains, Module1.startedDomainCount);
         }
         finally
         {
             Module1.perProcessInitialized = true;
             Module1.__scrt_native_dllmain_reason = -1;
-            Module1.nativeProgress = b.Progress.Finished;
+            Module1.nativeProgress = CrtImplementationDetails.Progress.Finished;
             Module1._initatexit_app_domain();
         }
     }

@@ -32,7 +32,7 @@ public unsafe class QualityFormatsTests
         {
             fixed (long* format = &formats[i])
             {
-                long* added = (long*)Module1.AppendQualityFormat((std.gl*)vector, (boost.ge*)format);
+                long* added = (long*)Module1.AppendQualityFormat((std.QualityFormatVector*)vector, (boost.QualityFormatPointer*)format);
                 Assert.Equal(*format, *added);
             }
         }
@@ -46,14 +46,14 @@ public unsafe class QualityFormatsTests
             Assert.Equal(2, Uses(formats[i]));
         }
 
-        Module1.DestroyContainer((std.gl*)vector);
+        Module1.DestroyContainer((std.QualityFormatVector*)vector);
         Assert.Equal(0L, vector[0]);
         for (int i = 0; i < 6; i++)
         {
             Assert.Equal(1, Uses(formats[i]));
             fixed (long* format = &formats[i])
             {
-                Module1.ReleaseSharedPointer((boost.ge*)format);
+                Module1.ReleaseSharedPointer((boost.QualityFormatPointer*)format);
             }
         }
     }
@@ -69,22 +69,22 @@ public unsafe class QualityFormatsTests
         *(int*)(block + 4) = 1;
         *(int*)(block + 8) = 1;
         *(int*)(block + 16) = 1;
-        std.gl* vector = (std.gl*)(block + 28);
+        std.QualityFormatVector* vector = (std.QualityFormatVector*)(block + 28);
         *(long*)vector = *(int*)((byte*)vector + 8) = 0;
         fixed (long* format = formats)
         {
-            Module1.AppendQualityFormat(vector, (boost.ge*)format);
-            Module1.AppendQualityFormat(vector, (boost.ge*)(format + 1));
+            Module1.AppendQualityFormat(vector, (boost.QualityFormatPointer*)format);
+            Module1.AppendQualityFormat(vector, (boost.QualityFormatPointer*)(format + 1));
         }
 
         long pointer = 0;
         *(byte**)((byte*)&pointer + 4) = block;
-        Module1.ReleaseSharedPointer((boost.ge*)&pointer);
+        Module1.ReleaseSharedPointer((boost.QualityFormatPointer*)&pointer);
         Assert.Equal((1, 1), (Uses(formats[0]), Uses(formats[1])));
         fixed (long* format = formats)
         {
-            Module1.ReleaseSharedPointer((boost.ge*)format);
-            Module1.ReleaseSharedPointer((boost.ge*)(format + 1));
+            Module1.ReleaseSharedPointer((boost.QualityFormatPointer*)format);
+            Module1.ReleaseSharedPointer((boost.QualityFormatPointer*)(format + 1));
         }
     }
 }

@@ -5,14 +5,14 @@ using Xunit;
 public unsafe class SignalsTests
 {
     // A parameter map of one entry, key=value, with the module's helpers.
-    private static void Map(std.bp* map, string key, string value)
+    private static void Map(std.ParameterMap* map, string key, string value)
     {
-        std.ci* head = Module1.CreateHeadNode((std.co*)map);
-        std.ci* node = Module1.AllocateElements((std.co*)map, 1);
+        std.ParameterNode* head = Module1.CreateHeadNode((std.ParameterNodeAllocator*)map);
+        std.ParameterNode* node = Module1.AllocateElements((std.ParameterNodeAllocator*)map, 1);
         *(void**)node = *(void**)((byte*)node + 4) = *(void**)((byte*)node + 8) = head;
         *(short*)((byte*)node + 12) = 1;
-        WideStringsTests.Init((std.bj*)((byte*)node + 16), key);
-        WideStringsTests.Init((std.bj*)((byte*)node + 40), value);
+        WideStringsTests.Init((std.wstring*)((byte*)node + 16), key);
+        WideStringsTests.Init((std.wstring*)((byte*)node + 40), value);
         *(void**)head = *(void**)((byte*)head + 4) = *(void**)((byte*)head + 8) = node;
         *(void**)map = head;
         *(int*)((byte*)map + 4) = 1;
@@ -24,8 +24,8 @@ public unsafe class SignalsTests
         // Messages and values of 200 KB: the heap figures, read around the module's calls alone, show
         // their memory taken and returned, give or take half of one.
         const int big = 100000;
-        std.bj* message = WideStringsTests.Make(new string('m', big));
-        std.bp parameters;
+        std.wstring* message = WideStringsTests.Make(new string('m', big));
+        std.ParameterMap parameters;
         Map(&parameters, "track", new string('v', big));
         byte* holder = (byte*)Marshal.AllocHGlobal(148);
         Module1.ConstructBytes((sbyte*)holder, 148U, null);
@@ -50,10 +50,10 @@ public unsafe class SignalsTests
         Assert.True(*(byte**)((byte*)error + 12) == first + 128);
         for (byte* entry = first; entry < first + 128; entry += 32)
         {
-            Assert.Equal(big, WideStringsTests.Text((std.bj*)entry).Length);
+            Assert.Equal(big, WideStringsTests.Text((std.wstring*)entry).Length);
             byte* node = *(byte**)(*(byte**)(entry + 24) + 4);
-            Assert.Equal((1, "track", big), (*(int*)(entry + 28), WideStringsTests.Text((std.bj*)(node + 16)),
-                WideStringsTests.Text((std.bj*)(node + 40)).Length));
+            Assert.Equal((1, "track", big), (*(int*)(entry + 28), WideStringsTests.Text((std.wstring*)(node + 16)),
+                WideStringsTests.Text((std.wstring*)(node + 40)).Length));
         }
 
         // Cleared: no entries, the block and its capacity kept, the messages' memory returned.
@@ -65,14 +65,14 @@ public unsafe class SignalsTests
 
         Module1.SetErrorMessage(error, message, &parameters);
         before = TreesAndListsTests.InUse();
-        Module1.DestroySignalHolder((std.eb*)holder);
+        Module1.DestroySignalHolder((std.ErrorSignalHolder*)holder);
         Assert.InRange(before - TreesAndListsTests.InUse(), 3 * big, 5 * big);
         Assert.False(Module1.IsSignalActive(signal));
         Assert.Equal(0L, *(long*)((byte*)error + 8));
 
         // A success signal: its parameters cleared, then torn down with a copy of the long value.
         UDESuccessSignal* success = (UDESuccessSignal*)(holder + 16);
-        std.bp* own = (std.bp*)((byte*)success + 8);
+        std.ParameterMap* own = (std.ParameterMap*)((byte*)success + 8);
         Map(own, "track", "7");
         Module1.ClearParameters(success);
         byte* head = *(byte**)own;
@@ -80,7 +80,7 @@ public unsafe class SignalsTests
         Module1.AssignParameters(own, &parameters);
         *((byte*)success + 16 + 104) = 1;
         before = TreesAndListsTests.InUse();
-        Module1.DestroySignalHolder((std.ea*)holder);
+        Module1.DestroySignalHolder((std.SuccessSignalHolder*)holder);
         Assert.InRange(before - TreesAndListsTests.InUse(), big, 3 * big);
         Assert.False(Module1.IsSignalActive((UDESignal*)((byte*)success + 16)));
         Module1.DestroyContainer(&parameters);

@@ -8,40 +8,40 @@ public unsafe class StreamsTests
     // the string buffer at +4 over `count` allocated characters (state bit 1), the ios part at +80.
     private static byte* NewStream(int mode, uint count)
     {
-        byte* s = (byte*)Marshal.AllocHGlobal(sizeof(std.bl) + 8);
-        int* table = (int*)(s + sizeof(std.bl));
+        byte* s = (byte*)Marshal.AllocHGlobal(sizeof(std.wostringstream) + 8);
+        int* table = (int*)(s + sizeof(std.wostringstream));
         table[0] = 0;
         table[1] = 80;
         *(int**)s = table;
-        Module1.ConstructIos((std.cg*)(s + 80));
-        std.ch* buffer = Module1.ConstructStreamBuffer((std.ch*)(s + 4));
+        Module1.ConstructIos((std.wios*)(s + 80));
+        std.wstreambuf* buffer = Module1.ConstructStreamBuffer((std.wstreambuf*)(s + 4));
         *(int*)(s + 60) = 0;
         *(int*)(s + 64) = Module1.TranslateOpenMode(mode) | 1;
-        char* chars = Module1.AllocateElements((std.cs*)null, count);
+        char* chars = Module1.AllocateElements((std.WideCharAllocator*)null, count);
         Module1.SetReadPointers(buffer, chars, chars, chars);
         Module1.SetWritePointers(buffer, chars, chars, chars + count);
-        Module1.ConstructOutputStream((std.cf*)s, buffer, false, 0);
+        Module1.ConstructOutputStream((std.wostream*)s, buffer, false, 0);
         return s;
     }
 
     private static void Free(byte* s)
     {
-        Module1.DestroyOutputStream((std.bl*)s);
+        Module1.DestroyOutputStream((std.wostringstream*)s);
         Marshal.FreeHGlobal((IntPtr)s);
     }
 
-    private static std.ch* Buf(byte* s) => (std.ch*)(s + 4);
+    private static std.wstreambuf* Buf(byte* s) => (std.wstreambuf*)(s + 4);
 
     private static string Written(byte* s) => new string(Module1.GetWriteBase(Buf(s)), 0, (int)(Module1.GetWriteNext(Buf(s)) - Module1.GetWriteBase(Buf(s))));
 
     // Writes a short string padded to width 8 with '*'; returns the stream's state word.
     private static int Write(byte* s, string text)
     {
-        std.bj* str = stackalloc std.bj[1];
+        std.wstring* str = stackalloc std.wstring[1];
         WideStringsTests.Init(str, text);
         Module1.SetStreamWidth((std.ios_base*)(s + 80), 8L);
-        Module1.SetFillCharacter((std.cg*)(s + 80), '*');
-        Assert.True(Module1.WriteStringToStream((std.cf*)s, str) == (std.cf*)s);
+        Module1.SetFillCharacter((std.wios*)(s + 80), '*');
+        Assert.True(Module1.WriteStringToStream((std.wostream*)s, str) == (std.wostream*)s);
         Assert.Equal(0L, Module1.GetStreamWidth((std.ios_base*)(s + 80)));
         return *(int*)(s + 80);
     }
@@ -63,11 +63,11 @@ public unsafe class StreamsTests
         // Read back what was written and put the last character back.
         char* chars = Module1.GetWriteBase(Buf(s));
         Module1.SetReadPointers(Buf(s), chars, chars + 8, chars + 8);
-        Assert.Equal((ushort)'c', Module1.PutBackCharacter((std.cc*)Buf(s), 'c'));
+        Assert.Equal((ushort)'c', Module1.PutBackCharacter((std.wstringbuf*)Buf(s), 'c'));
         Assert.True(Module1.GetReadNext(Buf(s)) == chars + 7);
 
         // The stream lets go of its characters and its buffer.
-        Module1.DestroyOutputStream((std.bl*)s);
+        Module1.DestroyOutputStream((std.wostringstream*)s);
         Assert.True(Module1.GetWriteBase(Buf(s)) == null && Module1.GetReadNext(Buf(s)) == null);
         Assert.Equal(0, *(int*)(s + 64) & 1);
         Marshal.FreeHGlobal((IntPtr)s);
@@ -77,7 +77,7 @@ public unsafe class StreamsTests
     public void PutBackNeedsSameCharacterOrWritableBuffer()
     {
         byte* s = NewStream(3, 4);
-        std.cc* buffer = (std.cc*)Buf(s);
+        std.wstringbuf* buffer = (std.wstringbuf*)Buf(s);
         char* chars = Module1.GetWriteBase(Buf(s));
         chars[0] = 'a';
         Module1.SetReadPointers(Buf(s), chars, chars, chars + 1);

@@ -5,7 +5,7 @@ using Xunit;
 public unsafe class TextConversionTests
 {
     // Converts into the buffer, whose pointer starts at its inline bytes as the ATL constructor sets it.
-    private static byte[] Convert(ATL.mh* buffer, string text, uint codePage = 65001U)
+    private static byte[] Convert(ATL.CW2AEX* buffer, string text, uint codePage = 65001U)
     {
         fixed (char* source = text)
         {
@@ -24,12 +24,12 @@ public unsafe class TextConversionTests
         return copy;
     }
 
-    private static bool Inline(ATL.mh* buffer) => *(byte**)buffer == (byte*)buffer + 4;
+    private static bool Inline(ATL.CW2AEX* buffer) => *(byte**)buffer == (byte*)buffer + 4;
 
     [Fact]
     public void TextConversion()
     {
-        ATL.mh buffer;
+        ATL.CW2AEX buffer;
         *(byte**)&buffer = (byte*)&buffer + 4;
         Assert.Equal(new byte[] { 0x4E, 0xC3, 0xA9, 0xE2, 0x82, 0xAC, 0xF0, 0x9F, 0x8E, 0xB5 }, Convert(&buffer, "N\u00E9\u20AC\U0001F3B5"));
         Assert.True(Inline(&buffer));
@@ -52,7 +52,7 @@ public unsafe class TextConversionTests
     [Fact]
     public void BufferMovesBetweenInlineAndHeap()
     {
-        ATL.mh buffer;
+        ATL.CW2AEX buffer;
         *(byte**)&buffer = (byte*)&buffer + 4;
         Assert.Equal(40, Convert(&buffer, new string('c', 40)).Length);
         // A longer text grows the heap buffer, a short one goes back inline.

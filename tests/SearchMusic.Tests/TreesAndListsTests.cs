@@ -24,23 +24,23 @@ public unsafe class TreesAndListsTests
 
     private static bool IsHead(void* node) => *((sbyte*)node + 13) != 0;
 
-    private static std.ci* Node(std.bp* map, void* parent, string key, string value)
+    private static std.ParameterNode* Node(std.ParameterMap* map, void* parent, string key, string value)
     {
-        std.ci* node = Module1.AllocateElements((std.co*)map, 1);
+        std.ParameterNode* node = Module1.AllocateElements((std.ParameterNodeAllocator*)map, 1);
         *L(node, 0) = *L(node, 8) = *(void**)map;
         *L(node, 4) = parent;
         *(short*)L(node, 12) = 0;
-        WideStringsTests.Init((std.bj*)L(node, 16), key);
-        WideStringsTests.Init((std.bj*)L(node, 40), value);
+        WideStringsTests.Init((std.wstring*)L(node, 16), key);
+        WideStringsTests.Init((std.wstring*)L(node, 40), value);
         return node;
     }
 
     // The map a=<value>, b=2, c=3: b black over red a and c, with the module's helpers.
-    private static void Build(std.bp* map, string value)
+    private static void Build(std.ParameterMap* map, string value)
     {
-        std.ci* head = Module1.CreateHeadNode((std.co*)map);
+        std.ParameterNode* head = Module1.CreateHeadNode((std.ParameterNodeAllocator*)map);
         *(void**)map = head;
-        std.ci* b = Node(map, head, "b", "2");
+        std.ParameterNode* b = Node(map, head, "b", "2");
         *((sbyte*)b + 12) = 1;
         *L(head, 0) = *L(b, 0) = Node(map, b, "a", value);
         *L(head, 8) = *L(b, 8) = Node(map, b, "c", "3");
@@ -49,14 +49,14 @@ public unsafe class TreesAndListsTests
     }
 
     // The entries in order, checking the parent links, the size and the head's extremes.
-    private static string Contents(std.bp* map)
+    private static string Contents(std.ParameterMap* map)
     {
         void* head = *(void**)map;
         string Walk(void* node, void* parent)
         {
             Assert.True(IsHead(node) || *L(node, 4) == parent);
-            string value = IsHead(node) ? "" : WideStringsTests.Text((std.bj*)L(node, 40));
-            return IsHead(node) ? "" : Walk(*L(node, 0), node) + WideStringsTests.Text((std.bj*)L(node, 16)) + "=" +
+            string value = IsHead(node) ? "" : WideStringsTests.Text((std.wstring*)L(node, 40));
+            return IsHead(node) ? "" : Walk(*L(node, 0), node) + WideStringsTests.Text((std.wstring*)L(node, 16)) + "=" +
                 (value.Length > 9 ? value.Length.ToString() : value) + ";" + Walk(*L(node, 8), node);
         }
 
@@ -73,22 +73,22 @@ public unsafe class TreesAndListsTests
     public void TreesAndLists()
     {
         const string entries = "a=100000;b=2;c=3;";
-        std.bp map, copy;
+        std.ParameterMap map, copy;
         Build(&map, new string('x', 100000));
-        *(void**)&copy = Module1.CreateHeadNode((std.co*)&copy);
+        *(void**)&copy = Module1.CreateHeadNode((std.ParameterNodeAllocator*)&copy);
         *(int*)L(&copy, 4) = 0;
         Module1.AssignParameters(&copy, &map);
         Assert.Equal(entries, Contents(&copy));
 
         // Cleared: the head linked to itself, size 0; the copy keeps its own entries.
-        Module1.ClearParameterTree((std.bf*)&map);
+        Module1.ClearParameterTree((std.ParameterTree*)&map);
         void* head = *(void**)&map;
         Assert.True(*L(head, 0) == head && *L(head, 4) == head && *L(head, 8) == head);
         Assert.Equal("", Contents(&map));
         Assert.Equal(entries, Contents(&copy));
 
         void* copyHead = *(void**)&copy;
-        Module1.SwapParameterTrees((std.bf*)&map, (std.bf*)&copy);
+        Module1.SwapParameterTrees((std.ParameterTree*)&map, (std.ParameterTree*)&copy);
         Assert.True(*(void**)&map == copyHead && *(void**)&copy == head);
         Assert.Equal(entries, Contents(&map));
         Assert.Equal("", Contents(&copy));
@@ -102,7 +102,7 @@ public unsafe class TreesAndListsTests
         // A guard whose tree was handed on frees nothing; with the tree it destroys it. Both maps
         // hold the 200 KB value: destroying them returns both.
         long built = InUse();
-        std.ee guard;
+        std.ParameterTreeGuard guard;
         *(void**)&guard = &map;
         *L(&guard, 4) = null;
         Module1.DestroyTreeGuard(&guard);
@@ -115,9 +115,9 @@ public unsafe class TreesAndListsTests
     [Fact]
     public void LowerBoundMatchesRealNodesNotAboveTheKey()
     {
-        std.lk tree;
-        std.kz* head = Module1.CreateHeadNode((std.lb*)&tree);
-        std.kz* node = Module1.AllocateElements((std.lb*)&tree, 1);
+        std.CStringKeyedMap tree;
+        std.CStringKeyedNode* head = Module1.CreateHeadNode((std.CStringKeyedNodeAllocator*)&tree);
+        std.CStringKeyedNode* node = Module1.AllocateElements((std.CStringKeyedNodeAllocator*)&tree, 1);
         *(void**)&tree = head;
         *(int*)L(&tree, 4) = 1;
         *L(head, 0) = *L(head, 4) = *L(head, 8) = node;
@@ -126,12 +126,12 @@ public unsafe class TreesAndListsTests
         string key = "k" + new string('y', 50000);
         fixed (char* p = key)
         {
-            Module1.ConstructString((ATL.gm*)L(node, 16), p);
+            Module1.ConstructString((ATL.CStringT*)L(node, 16), p);
         }
 
         foreach (var (search, matches) in new[] { (key, true), ("l", true), ("k", false) })
         {
-            ATL.gm text;
+            ATL.CStringT text;
             fixed (char* p = search)
             {
                 Module1.ConstructString(&text, p);

@@ -5,9 +5,9 @@ using Xunit;
 public unsafe class WideStringsTests
 {
     // An empty string as the module keeps one (inline, capacity 7), given its text by the module.
-    internal static std.bj* Make(string text) => Init((std.bj*)Marshal.AllocHGlobal(24), text);
+    internal static std.wstring* Make(string text) => Init((std.wstring*)Marshal.AllocHGlobal(24), text);
 
-    internal static std.bj* Init(std.bj* s, string text)
+    internal static std.wstring* Init(std.wstring* s, string text)
     {
         *(int*)((byte*)s + 16) = 0;
         *(int*)((byte*)s + 20) = 7;
@@ -20,30 +20,30 @@ public unsafe class WideStringsTests
         return s;
     }
 
-    internal static void Free(std.bj* s)
+    internal static void Free(std.wstring* s)
     {
         Module1.ReleaseString(s);
         Marshal.FreeHGlobal((IntPtr)s);
     }
 
-    private static char* Data(std.bj* s) => Capacity(s) >= 8 ? *(char**)s : (char*)s;
+    private static char* Data(std.wstring* s) => Capacity(s) >= 8 ? *(char**)s : (char*)s;
 
-    private static uint Capacity(std.bj* s) => *(uint*)((byte*)s + 20);
+    private static uint Capacity(std.wstring* s) => *(uint*)((byte*)s + 20);
 
-    private static char* End(std.bj* s)
+    private static char* End(std.wstring* s)
     {
-        std.am end;
+        std.WideStringIterator end;
         Module1.GetStringEnd(s, &end);
         return *(char**)&end;
     }
 
-    internal static string Text(std.bj* s) => new string(Data(s), 0, (int)(End(s) - Data(s)));
+    internal static string Text(std.wstring* s) => new string(Data(s), 0, (int)(End(s) - Data(s)));
 
     [Fact]
     public void WideStrings()
     {
-        std.bj* inline = Make("abcdefg");
-        std.bj* heap = Make("abcdefgh");
+        std.wstring* inline = Make("abcdefg");
+        std.wstring* heap = Make("abcdefgh");
         Assert.Equal(7U, Capacity(inline));
         Assert.True(Capacity(heap) >= 8);
         Assert.True(End(inline) == (char*)inline + 7);
@@ -66,7 +66,7 @@ public unsafe class WideStringsTests
 
         fixed (char* p = "view")
         {
-            std.al view, copy;
+            std.wstring_view view, copy;
             Module1.InitStringView(&view, (a.cy*)p);
             Module1.CopyStringView(&copy, &view);
             Assert.True(*(char**)&copy == p);
@@ -81,7 +81,7 @@ public unsafe class WideStringsTests
     [Fact]
     public void AssignmentReusesOrGrowsTheBuffer()
     {
-        std.bj* s = Make("0123456789abcdef");
+        std.wstring* s = Make("0123456789abcdef");
         char* buffer = *(char**)s;
         uint capacity = Capacity(s);
         Module1.AssignCharacters(s, buffer + 2, 3); // a part of its own text, fitting: same buffer
@@ -89,7 +89,7 @@ public unsafe class WideStringsTests
         Assert.Equal("234", Text(s));
         Assert.Equal('\0', buffer[3]);
 
-        std.bj* longer = Make(new string('x', 3000)); // 6002 bytes: the aligned path
+        std.wstring* longer = Make(new string('x', 3000)); // 6002 bytes: the aligned path
         Module1.AssignString(s, longer, default);
         Assert.Equal(new string('x', 3000), Text(s));
         Assert.True(*(char**)s != buffer && Capacity(s) >= 3000);
@@ -103,8 +103,8 @@ public unsafe class WideStringsTests
         (string, string, int)[] cases = { ("abd", "abc", 1), ("b", "abc", 1), ("\u00e4", "z", 1), ("\uffff", "a", 1), ("", "a", -1), ("same", "same", 0) };
         foreach (var (left, right, sign) in cases)
         {
-            std.bj* l = Make(left);
-            std.bj* r = Make(right);
+            std.wstring* l = Make(left);
+            std.wstring* r = Make(right);
             Assert.Equal(sign, Math.Sign(Module1.CompareStrings(l, r)));
             Assert.Equal(-sign, Math.Sign(Module1.CompareStrings(r, l)));
             Free(l);
