@@ -1158,7 +1158,7 @@ internal unsafe partial class Module1
             return false;
         }
 
-        uint value = LoadUnaligned((void*)_First);
+        uint value = LoadUnaligned(_First);
         // Masks out bit 0x20 so lower and upper case compare alike, then one unsigned subtraction
         // tests that the pair is a letter followed by a colon; any value below the base wraps to a
         // huge number and fails the test.
@@ -1268,9 +1268,8 @@ internal unsafe partial class Module1
 
     internal static unsafe void DestroySuccessSignal(UDESuccessSignal* self)
     {
-        // The offsets cancel to 8, so the parameter tree is destroyed before the base signal at
-        // offset 16.
-        std.ParameterMap* parameters = (std.ParameterMap*)((byte*)self + 16 - 16 + 8);
+        // The parameter tree at offset 8 is destroyed before the base signal at offset 16.
+        std.ParameterMap* parameters = (std.ParameterMap*)((byte*)self + 8);
         DestroyTree((std.ParameterTreeValue*)parameters, (std.ParameterNodeAllocator*)parameters);
         DestroySignal((UDESignal*)((byte*)self + 16));
     }
@@ -1283,7 +1282,7 @@ internal unsafe partial class Module1
     internal static unsafe void DestroyErrorSignal(UDEErrorSignal* self)
     {
         // The error entry list at offset 8 is destroyed before the base signal at offset 24.
-        DestroyErrorEntries((std.ErrorEntryVector*)((byte*)self + 24 - 24 + 8));
+        DestroyErrorEntries((std.ErrorEntryVector*)((byte*)self + 8));
         DestroySignal((UDESignal*)((byte*)self + 24));
     }
 
@@ -2830,7 +2829,7 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe hn* SetHandleTarget(hn* self, object value)
+    internal static unsafe ObjectHandle* SetHandleTarget(ObjectHandle* self, object value)
     {
         nint address = new IntPtr(*(void**)self);
         GCHandle handle = GCHandle.FromIntPtr(address);

@@ -414,7 +414,7 @@ internal struct TagsCollectionHandle { }
 internal struct MessageHandle { }
 
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct hn { }
+internal struct ObjectHandle { }
 
 [StructLayout(LayoutKind.Sequential, Size = 4)]
 internal struct DuplicatesInfoHandle { }
