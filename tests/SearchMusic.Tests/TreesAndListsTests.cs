@@ -20,18 +20,18 @@ public unsafe class TreesAndListsTests
     }
 
     // The link word at an offset of a node (0 left or next, 4 parent or previous, 8 right).
-    private static void** L(void* node, int offset) => (void**)((byte*)node + offset);
+    private static void** Link(void* node, int offset) => (void**)((byte*)node + offset);
 
     private static bool IsHead(void* node) => *((sbyte*)node + 13) != 0;
 
     private static std.ParameterNode* Node(std.ParameterMap* map, void* parent, string key, string value)
     {
         std.ParameterNode* node = Module1.AllocateElements((std.ParameterNodeAllocator*)map, 1);
-        *L(node, 0) = *L(node, 8) = *(void**)map;
-        *L(node, 4) = parent;
-        *(short*)L(node, 12) = 0;
-        WideStringsTests.Init((std.wstring*)L(node, 16), key);
-        WideStringsTests.Init((std.wstring*)L(node, 40), value);
+        *Link(node, 0) = *Link(node, 8) = *(void**)map;
+        *Link(node, 4) = parent;
+        *(short*)Link(node, 12) = 0;
+        WideStringsTests.Init((std.wstring*)Link(node, 16), key);
+        WideStringsTests.Init((std.wstring*)Link(node, 40), value);
         return node;
     }
 
@@ -42,10 +42,10 @@ public unsafe class TreesAndListsTests
         *(void**)map = head;
         std.ParameterNode* b = Node(map, head, "b", "2");
         *((sbyte*)b + 12) = 1;
-        *L(head, 0) = *L(b, 0) = Node(map, b, "a", value);
-        *L(head, 8) = *L(b, 8) = Node(map, b, "c", "3");
-        *L(head, 4) = b;
-        *(int*)L(map, 4) = 3;
+        *Link(head, 0) = *Link(b, 0) = Node(map, b, "a", value);
+        *Link(head, 8) = *Link(b, 8) = Node(map, b, "c", "3");
+        *Link(head, 4) = b;
+        *(int*)Link(map, 4) = 3;
     }
 
     // The entries in order, checking the parent links, the size and the head's extremes.
@@ -54,18 +54,18 @@ public unsafe class TreesAndListsTests
         void* head = *(void**)map;
         string Walk(void* node, void* parent)
         {
-            Assert.True(IsHead(node) || *L(node, 4) == parent);
-            string value = IsHead(node) ? "" : WideStringsTests.Text((std.wstring*)L(node, 40));
-            return IsHead(node) ? "" : Walk(*L(node, 0), node) + WideStringsTests.Text((std.wstring*)L(node, 16)) + "=" +
-                (value.Length > 9 ? value.Length.ToString() : value) + ";" + Walk(*L(node, 8), node);
+            Assert.True(IsHead(node) || *Link(node, 4) == parent);
+            string value = IsHead(node) ? "" : WideStringsTests.Text((std.wstring*)Link(node, 40));
+            return IsHead(node) ? "" : Walk(*Link(node, 0), node) + WideStringsTests.Text((std.wstring*)Link(node, 16)) + "=" +
+                (value.Length > 9 ? value.Length.ToString() : value) + ";" + Walk(*Link(node, 8), node);
         }
 
-        string text = Walk(*L(head, 4), head);
-        Assert.Equal(text.Split(';').Length - 1, *(int*)L(map, 4));
-        void* min = *L(head, 4), max = min;
-        while (!IsHead(*L(min, 0))) min = *L(min, 0);
-        while (!IsHead(*L(max, 8))) max = *L(max, 8);
-        Assert.True(*L(head, 0) == min && *L(head, 8) == max);
+        string text = Walk(*Link(head, 4), head);
+        Assert.Equal(text.Split(';').Length - 1, *(int*)Link(map, 4));
+        void* min = *Link(head, 4), max = min;
+        while (!IsHead(*Link(min, 0))) min = *Link(min, 0);
+        while (!IsHead(*Link(max, 8))) max = *Link(max, 8);
+        Assert.True(*Link(head, 0) == min && *Link(head, 8) == max);
         return text;
     }
 
@@ -76,14 +76,14 @@ public unsafe class TreesAndListsTests
         std.ParameterMap map, copy;
         Build(&map, new string('x', 100000));
         *(void**)&copy = Module1.CreateHeadNode((std.ParameterNodeAllocator*)&copy);
-        *(int*)L(&copy, 4) = 0;
+        *(int*)Link(&copy, 4) = 0;
         Module1.AssignParameters(&copy, &map);
         Assert.Equal(entries, Contents(&copy));
 
         // Cleared: the head linked to itself, size 0; the copy keeps its own entries.
         Module1.ClearParameterTree((std.ParameterTree*)&map);
         void* head = *(void**)&map;
-        Assert.True(*L(head, 0) == head && *L(head, 4) == head && *L(head, 8) == head);
+        Assert.True(*Link(head, 0) == head && *Link(head, 4) == head && *Link(head, 8) == head);
         Assert.Equal("", Contents(&map));
         Assert.Equal(entries, Contents(&copy));
 
@@ -104,9 +104,9 @@ public unsafe class TreesAndListsTests
         long built = InUse();
         std.ParameterTreeGuard guard;
         *(void**)&guard = &map;
-        *L(&guard, 4) = null;
+        *Link(&guard, 4) = null;
         Module1.DestroyTreeGuard(&guard);
-        *L(&guard, 4) = &map;
+        *Link(&guard, 4) = &map;
         Module1.DestroyTreeGuard(&guard);
         Module1.DestroyContainer(&copy);
         Assert.InRange(built - InUse(), 300000, 500000);
@@ -119,14 +119,14 @@ public unsafe class TreesAndListsTests
         std.CStringKeyedNode* head = Module1.CreateHeadNode((std.CStringKeyedNodeAllocator*)&tree);
         std.CStringKeyedNode* node = Module1.AllocateElements((std.CStringKeyedNodeAllocator*)&tree, 1);
         *(void**)&tree = head;
-        *(int*)L(&tree, 4) = 1;
-        *L(head, 0) = *L(head, 4) = *L(head, 8) = node;
-        *L(node, 0) = *L(node, 4) = *L(node, 8) = head;
-        *(short*)L(node, 12) = 1;
+        *(int*)Link(&tree, 4) = 1;
+        *Link(head, 0) = *Link(head, 4) = *Link(head, 8) = node;
+        *Link(node, 0) = *Link(node, 4) = *Link(node, 8) = head;
+        *(short*)Link(node, 12) = 1;
         string key = "k" + new string('y', 50000);
         fixed (char* p = key)
         {
-            Module1.ConstructString((ATL.CStringT*)L(node, 16), p);
+            Module1.ConstructString((ATL.CStringT*)Link(node, 16), p);
         }
 
         foreach (var (search, matches) in new[] { (key, true), ("l", true), ("k", false) })
@@ -153,22 +153,22 @@ public unsafe class TreesAndListsTests
         std.gi list;
         std.gt builder;
         std.go* head = Module1.AllocateElements((std.gq*)&list, 1);
-        *L(head, 0) = *L(head, 4) = *(void**)&list = head;
+        *Link(head, 0) = *Link(head, 4) = *(void**)&list = head;
         *(void**)&builder = &list;
         var nodes = new IntPtr[2000];
         for (int i = 0; i < nodes.Length; i++)
         {
             // Two nodes after the head, then each one between the first and the one after it.
             std.go* node = Module1.AllocateElements((std.gq*)&list, 1);
-            *L(&builder, 4) = node;
+            *Link(&builder, 4) = node;
             nodes[i] = (IntPtr)node;
-            Assert.True(Module1.InsertNode(&builder, i < 2 ? head : (std.go*)nodes[1]) == node && *L(&builder, 4) == null);
+            Assert.True(Module1.InsertNode(&builder, i < 2 ? head : (std.go*)nodes[1]) == node && *Link(&builder, 4) == null);
         }
 
-        *(int*)L(&list, 4) = nodes.Length;
+        *(int*)Link(&list, 4) = nodes.Length;
         void* first = (void*)nodes[0], second = (void*)nodes[1], last = (void*)nodes[1999];
-        Assert.True(*L(head, 0) == first && *L(first, 0) == (void*)nodes[2] && *L(last, 0) == second && *L(second, 0) == head);
-        Assert.True(*L(head, 4) == second && *L(second, 4) == last && *L((void*)nodes[2], 4) == first && *L(first, 4) == head);
+        Assert.True(*Link(head, 0) == first && *Link(first, 0) == (void*)nodes[2] && *Link(last, 0) == second && *Link(second, 0) == head);
+        Assert.True(*Link(head, 4) == second && *Link(second, 4) == last && *Link((void*)nodes[2], 4) == first && *Link(first, 4) == head);
         long built = InUse();
         Module1.DestroyContainer(&list);
         Assert.True(built - InUse() >= 2000 * 16);
