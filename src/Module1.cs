@@ -2118,7 +2118,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static unsafe int CalculatePercent(CDownloadingTrackResult* self, long received, long total)
     {
-        float ratio = (float)((double)(float)received / (double)(float)total);
+        float ratio = (float)received / (float)total;
         return (int)(ratio * 100d);
     }
 
